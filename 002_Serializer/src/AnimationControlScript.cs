@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class AnimationControlScript : MonoBehaviour {
+	public FlashWhite WhiteFlashScript;
+	public void FlashWhiteRedirect() {
+	
+	}
+}

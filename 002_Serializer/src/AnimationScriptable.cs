@@ -1,0 +1,17 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+
+/// <summary>
+/// The base routine only waits one frame, so subclasses override it to animate for
+/// _animationLength.
+/// </summary>
+public abstract class AnimationScriptable : ScriptableObject
+{
+    [SerializeField] protected float _animationLength;
+    virtual public IEnumerator AnimationRoutine(Transform transform, float delay = 0, System.Action OnAnimationStart = null, System.Action OnAnimationStep = null, System.Action OnAnimationComplete = null)
+    {
+        yield return null;
+    }
+}

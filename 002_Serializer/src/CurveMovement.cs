@@ -1,0 +1,43 @@
+using UnityEngine;
+
+public partial class CurveMovement : MonoBehaviour 
+{
+	public bool useUnscaledTime;
+	public float horizontalSpeed = 1.0f;
+	public float verticalSpeed = 1.0f;
+	public AnimationCurve horizontalMovement;
+	public AnimationCurve verticalMovement;
+	public float horizontalOffset;
+	public float verticalOffset;
+
+	float timePassed = 0.0f;
+	Transform _transform;
+
+	void Awake()
+	{
+		_transform = GetComponent<Transform>();
+		// origPos is declared in another part of this partial class.
+		origPos = _transform.position;
+	}
+
+	void Update () 
+	{
+		if (useUnscaledTime) 
+		{
+			timePassed += Time.unscaledDeltaTime;
+		} 
+		else 
+		{
+			timePassed += Time.deltaTime;
+		}
+
+		// The curve result is multiplied by the offset, so a curve value of 0.5 with an offset of
+		// 2 moves 1 unit.
+		float horizontal = horizontalMovement.Evaluate (timePassed * horizontalSpeed) * horizontalOffset;
+		float vertical = verticalMovement.Evaluate (timePassed * verticalSpeed) * verticalOffset;
+
+		// The curve result is added to the position every frame instead of being assigned, so the
+		// offsets add up over time.
+		_transform.position += new Vector3(horizontal, vertical, _transform.position.z);
+	}
+}

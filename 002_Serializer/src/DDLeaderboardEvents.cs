@@ -1,0 +1,7 @@
+public enum DDLeaderboardEvents
+{
+    /// <summary>
+    /// Raised when leaderboard data changes.
+    /// </summary>
+    LeaderboardUpdated
+}

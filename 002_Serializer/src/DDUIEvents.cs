@@ -1,0 +1,7 @@
+public enum DDUIEvents
+{
+    /// <summary>
+    /// Raised when the UI theme changes.
+    /// </summary>
+    ThemeChanged
+}

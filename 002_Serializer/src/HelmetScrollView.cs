@@ -1,0 +1,8 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Holds no members or behaviour.
+/// </summary>
+public class HelmetScrollView {
+}

@@ -1,0 +1,97 @@
+using UnityEngine;
+using CalbeDex;
+
+public abstract partial class TouchArea : MonoBehaviour 
+{
+    [SerializeField]
+    [ReadOnlyInInspector]
+    protected Camera uiCamera;
+    
+    [HideInInspector]
+    public bool allowTouchFromAnywhere;
+	
+	[HideInInspector]
+    public bool touchEnabled = true;
+
+	private bool _mouseButtonDown;
+
+	private int _touchesDown;
+ 
+	// Reads touches and mouse input
+	private void Start()
+    {
+		uiCamera = SingletonBase<UICamera>.Instance.GetUICamera();
+    }
+	
+	/// <summary>
+	/// With touch disabled, no input is dispatched, but ScrollUpdate still runs so animations
+	/// finish.
+	/// </summary>
+	private void Update()
+	{
+		if (!touchEnabled)
+		{
+			ScrollUpdate();
+		}
+		else
+		{
+			// The mouse is read only when no finger is down or began this frame, so emulated mouse
+			// events from touches are not handled twice.
+			bool flag = _touchesDown > 0;
+			RectTransform component = GetComponent<RectTransform>();
+			foreach (Touch touch in Input.touches)
+			{
+				Vector2 position;
+				RectTransformUtility.ScreenPointToLocalPointInRectangle(component, touch.position, uiCamera, out position);
+				if (touch.phase == TouchPhase.Began)
+				{
+					if (allowTouchFromAnywhere || RectTransformUtility.RectangleContainsScreenPoint(component, touch.position, uiCamera))
+					{
+						TouchBegan(touch.fingerId, position);
+                        _touchesDown++;
+						flag = true;
+					}
+				}
+				else if (touch.phase == TouchPhase.Moved)
+				{
+					TouchMoved(touch.fingerId, position);
+				}
+				else if (touch.phase == TouchPhase.Ended)
+				{
+					TouchEnded(touch.fingerId, position);
+                    _touchesDown--;
+				}
+                else if (touch.phase == TouchPhase.Canceled)
+                {
+                    TouchCanceled(touch.fingerId);
+                    _touchesDown--;
+                }
+			}
+			if (!flag)
+			{
+				Vector2 position2;
+				RectTransformUtility.ScreenPointToLocalPointInRectangle(component, new Vector2(Input.mousePosition.x, Input.mousePosition.y), uiCamera, out position2);
+				if (Input.GetMouseButtonDown(0) && (allowTouchFromAnywhere || RectTransformUtility.RectangleContainsScreenPoint(component, Input.mousePosition, uiCamera)))
+				{
+                    TouchBegan(-1, position2);
+					_mouseButtonDown = true;
+				}
+				// Sent every frame while the button is held, even without movement.
+				if (_mouseButtonDown)
+				{
+                    TouchMoved(-1, position2);
+				}
+				if (Input.GetMouseButtonUp(0))
+				{
+                    TouchEnded(-1, position2);
+					_mouseButtonDown = false;
+				}
+			}
+			ScrollUpdate();
+		}
+	}
+	
+	abstract public void ScrollUpdate();
+
+    abstract public void TouchCanceled(int id);
+}

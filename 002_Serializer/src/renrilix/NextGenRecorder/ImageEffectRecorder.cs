@@ -1,0 +1,9 @@
+namespace renrilix.NextGenRecorder
+{
+    /// <summary>
+    /// Empty subclass that puts the base recorder in the Add Component menu.
+    /// </summary>
+    [UnityEngine.AddComponentMenu("Next Gen Recorder/Image Effect Recorder")]
+    public class ImageEffectRecorder : Recorder.VideoRecorderBase
+    { }
+}
