@@ -1,0 +1,50 @@
+// Stand-in for the Unity engine (plain, see README): Mathf.
+using System;
+
+namespace UnityEngine
+{
+    public static class Mathf
+    {
+        public const float PI = MathF.PI;
+        public const float Infinity = float.PositiveInfinity;
+        public const float Deg2Rad = MathF.PI / 180f;
+        public const float Rad2Deg = 180f / MathF.PI;
+
+        public static float Sin(float f) => MathF.Sin(f);
+        public static float Cos(float f) => MathF.Cos(f);
+        public static float Atan2(float y, float x) => MathF.Atan2(y, x);
+        public static float Sqrt(float f) => MathF.Sqrt(f);
+        public static float Pow(float f, float p) => MathF.Pow(f, p);
+        public static float Log(float f, float p) => MathF.Log(f, p);
+
+        public static float Abs(float f) => MathF.Abs(f);
+        public static int Abs(int value) => Math.Abs(value);
+        public static float Min(float a, float b) => a < b ? a : b;
+        public static int Min(int a, int b) => a < b ? a : b;
+        public static float Max(float a, float b) => a > b ? a : b;
+        public static int Max(int a, int b) => a > b ? a : b;
+
+        // As Unity: 1 for zero and positive values, -1 for negative ones.
+        public static float Sign(float f) => f >= 0f ? 1f : -1f;
+
+        public static float Floor(float f) => MathF.Floor(f);
+        public static float Ceil(float f) => MathF.Ceiling(f);
+        // Halves round to the even neighbour, as Unity.
+        public static float Round(float f) => MathF.Round(f);
+        public static int RoundToInt(float f) => (int)MathF.Round(f);
+
+        public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
+        public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
+        public static float Clamp01(float value) => value < 0f ? 0f : value > 1f ? 1f : value;
+
+        public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
+
+        // Goes from 0 up to length and back down, repeating.
+        public static float PingPong(float t, float length)
+        {
+            float period = length * 2f;
+            float repeated = Clamp(t - Floor(t / period) * period, 0f, period);
+            return length - Abs(repeated - length);
+        }
+    }
+}
