@@ -1,10 +1,8 @@
 using System.Collections.Generic;
-using DDSportsGames;
 
 using UnityEngine.Assertions;
 using UnityEngine.Timeline;
 using UnityEngine;
-using DG.Tweening;
 
 /// <summary>
 /// Scene for preview non-gameplay versions of games.

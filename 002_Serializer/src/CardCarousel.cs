@@ -1,4 +1,3 @@
-using Hermod;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using GameAnalyticsSDK.Setup;
 using System.Collections.Generic;
 using UnityEngine;
 

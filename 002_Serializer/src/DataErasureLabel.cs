@@ -1,4 +1,3 @@
-using GameAnalyticsSDK.Setup;
 using UnityEngine;
 
 /// <summary>

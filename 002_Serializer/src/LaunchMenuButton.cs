@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using static Utils;
+using Utils;
 
 public class LaunchMenuButton : MonoBehaviour
 {

@@ -1,10 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
-using DDSportsGames;
 using UnityEngine;
 using UnityEngine.Assertions;
 using UnityEngine.UI;
-using DG.Tweening;
 using UnityEngine.SceneManagement;
 
 public class LeagueManager : MonoBehaviour, ILorvaRelObserver {

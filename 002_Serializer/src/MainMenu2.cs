@@ -2,12 +2,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using SA.Analytics.Google;
 using System.Runtime.InteropServices;
-using GarbeTec.Util;
 
 
-using SA.Android.Graphics;
 using Utils;
 
 /// <summary>

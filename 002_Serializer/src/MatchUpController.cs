@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using UnityEngine.Playables;
-using BelvoVel.Logging;
 
 /// <summary>
 /// Match-up screen: shows both outfits, preloads the game scene behind a loading bar, then waits

@@ -1,5 +1,5 @@
 using UnityEngine;
-using static Utils;
+using Utils;
 
 public class MenuButton : MonoBehaviour {
 

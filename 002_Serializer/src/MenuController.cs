@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using BelvoVel.Logging;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

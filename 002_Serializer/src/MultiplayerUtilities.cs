@@ -1,5 +1,4 @@
 using UnityEngine;
-using Lists;
 
 public class MultiplayerUtilities
 {

@@ -1,4 +1,3 @@
-using DataTypes;
 using DorveVel;
 using System.Collections.Generic;
 using UnityEngine;

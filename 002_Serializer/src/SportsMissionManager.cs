@@ -1,7 +1,5 @@
-using GameAnalyticsSDK;
 using UnityEngine;
 using UnityEngine.UI;
-using Stores;
 using Utils;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Utils;
-using Fabric;
 using UnityEngine.Networking;
 
 public class SuddenDeathCows : MonoBehaviour, ISuddenDeath

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Supersonic;
 
 public class SuperSonicHelper : SingletonBase<SuperSonicHelper>
 {

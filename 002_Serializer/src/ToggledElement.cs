@@ -1,4 +1,3 @@
-using Assets._Scripts.UIElements;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-using NorveVikAssets;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,8 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Vexe.Runtime.Extensions;
-using FullSerializer;
-using NorveVikAssets;
 
 public class TournamentWinningEffects : MonoBehaviour
 {

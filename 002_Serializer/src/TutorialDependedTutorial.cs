@@ -1,6 +1,5 @@
 using Firebase.Analytics;
 using UnityEngine;
-using LogIDs = Logs.PP_Logs.LogIDs;
 
 public class TutorialDependedTutorial : Tutorial
 {

@@ -23,6 +23,7 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
+        public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
     }
 
     public class Behaviour : Component
@@ -59,11 +60,14 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(string methodName)
         {
-            return StartCoroutine((IEnumerator)PlayerLoop.FindMessage(GetType(), methodName, 0).Invoke(this, null));
+            Coroutine c = StartCoroutine((IEnumerator)PlayerLoop.FindMessage(GetType(), methodName, 0).Invoke(this, null));
+            if (c != null) c.m_MethodName = methodName;
+            return c;
         }
 
         public void StopCoroutine(Coroutine routine) { PlayerLoop.StopCoroutines(this, c => c == routine); }
         public void StopCoroutine(IEnumerator routine) { PlayerLoop.StopCoroutines(this, c => c.m_Root == routine); }
+        public void StopCoroutine(string methodName) { PlayerLoop.StopCoroutines(this, c => c.m_MethodName == methodName); }
         public void StopAllCoroutines() { PlayerLoop.StopCoroutines(this, c => true); }
 
         public void Invoke(string methodName, float time) { PlayerLoop.AddInvoke(this, methodName, time, -1f); }

@@ -150,6 +150,20 @@ namespace UnityEngine
             return default(T);
         }
 
+        // Calls the method on every script of the object that has it; none having it is an error.
+        public void SendMessage(string methodName)
+        {
+            bool received = false;
+            foreach (MonoBehaviour b in GetComponents<MonoBehaviour>())
+            {
+                MethodInfo m = PlayerLoop.FindMessage(b.GetType(), methodName, 0);
+                if (m == null) continue;
+                received = true;
+                m.Invoke(b, null);
+            }
+            if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+
         public static GameObject Find(string name)
         {
             foreach (GameObject go in PlayerLoop.LiveGameObjects())

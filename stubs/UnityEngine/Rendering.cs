@@ -16,6 +16,7 @@ namespace UnityEngine
     {
         public virtual int width { get; set; }
         public virtual int height { get; set; }
+        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
         public IntPtr GetNativeTexturePtr() { return new IntPtr(GetInstanceID()); }
     }
 
@@ -47,6 +48,37 @@ namespace UnityEngine
         public bool allowMSAA { get; set; } = true;
         public int cullingMask { get; set; } = -1;
         public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
+        public bool orthographic { get; set; }
+        public float orthographicSize { get; set; } = 5f;
+        public float fieldOfView { get; set; } = 60f;
+        public float nearClipPlane { get; set; } = 0.3f;
+        public float aspect { get { return (float)Screen.width / Screen.height; } }
+
+        // A custom projection is kept; nothing uses it to draw.
+        public Matrix4x4 projectionMatrix { get; set; } = Matrix4x4.identity;
+        public void ResetProjectionMatrix() { projectionMatrix = Matrix4x4.identity; }
+        public void ResetWorldToCameraMatrix() { }
+
+        // Half the view's height at a depth in front of the camera.
+        float HalfHeight(float depth) { return orthographic ? orthographicSize : depth * MathF.Tan(fieldOfView * Mathf.Deg2Rad / 2f); }
+
+        public Vector3 ViewportToWorldPoint(Vector3 position)
+        {
+            float h = HalfHeight(position.z), w = h * aspect;
+            return transform.position + transform.rotation * new Vector3((position.x * 2f - 1f) * w, (position.y * 2f - 1f) * h, position.z);
+        }
+
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            return ViewportToWorldPoint(new Vector3(position.x / Screen.width, position.y / Screen.height, position.z));
+        }
+
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 p = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            float h = HalfHeight(p.z), w = h * aspect;
+            return new Vector3((p.x / w + 1f) / 2f * Screen.width, (p.y / h + 1f) / 2f * Screen.height, p.z);
+        }
 
         static IEnumerable<Camera> Enabled()
         {
@@ -68,6 +100,8 @@ namespace UnityEngine
 
     public static class GL
     {
+        public static bool invertCulling { get; set; }
+
         // Calls the native render-event function, as the render thread would.
         public static unsafe void IssuePluginEvent(IntPtr callback, int eventID)
         {

@@ -38,6 +38,14 @@ namespace UnityEngine
             return file == null ? null : Read(file);
         }
 
+        // The engine's own assets (e.g. the Arial font): a blank one of the asked type.
+        public static Object GetBuiltinResource(Type type, string path)
+        {
+            Object o = (Object)Activator.CreateInstance(type, true);
+            o.name = Path.GetFileNameWithoutExtension(path);
+            return o;
+        }
+
         public static T[] LoadAll<T>(string path) where T : Object
         {
             string folder = Path.Combine(Root, path);

@@ -29,6 +29,13 @@ namespace UnityEngine
 
         public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
 
+        public static Quaternion AngleAxis(float angle, Vector3 axis)
+        {
+            Vector3 n = axis.normalized;
+            float h = angle * Mathf.Deg2Rad * 0.5f, s = MathF.Sin(h);
+            return new Quaternion(n.x * s, n.y * s, n.z * s, MathF.Cos(h));
+        }
+
         public Vector3 eulerAngles
         {
             get
@@ -94,6 +101,28 @@ namespace UnityEngine
             Quaternion r = new Quaternion(wa * a.x + wb * b.x, wa * a.y + wb * b.y, wa * a.z + wb * b.z, wa * a.w + wb * b.w);
             float n = MathF.Sqrt(r.x * r.x + r.y * r.y + r.z * r.z + r.w * r.w);
             return n > 1e-12f ? new Quaternion(r.x / n, r.y / n, r.z / n, r.w / n) : identity;
+        }
+
+        static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
+        static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+
+        // The shortest rotation taking one direction to the other.
+        public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
+        {
+            Vector3 a = fromDirection.normalized, b = toDirection.normalized;
+            float d = Dot(a, b);
+            if (d < -0.999999f) return AngleAxis(180f, Cross(a, MathF.Abs(a.x) > 0.9f ? Vector3.up : Vector3.right));
+            Vector3 c = Cross(a, b);
+            float n = MathF.Sqrt(c.sqrMagnitude + (1f + d) * (1f + d));
+            return n < 1e-12f ? identity : new Quaternion(c.x / n, c.y / n, c.z / n, (1f + d) / n);
+        }
+
+        // Forward along the direction, up as near the world's up as it can be.
+        public static Quaternion LookRotation(Vector3 forward)
+        {
+            Quaternion q = FromToRotation(Vector3.forward, forward);
+            Vector3 f = forward.normalized, up = Vector3.up - f * Dot(Vector3.up, f);
+            return up.sqrMagnitude < 1e-10f ? q : FromToRotation(q * Vector3.up, up) * q;
         }
 
         public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);

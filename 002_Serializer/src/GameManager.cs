@@ -1,0 +1,312 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Threading;
+using Serializer;
+using UnityEngine;
+
+/// <summary>
+/// The game's persistent root: the player's saved data, the settings of the next match, the
+/// server time and the small key-value store the menus use.
+/// </summary>
+public class GameManager : SingletonBase<GameManager>
+{
+	public enum GamePhase
+	{
+		FirstVisitUI = 8,
+		SpendPoints,
+		TapRacePreview,
+		OutOfUpgradePopup
+	}
+
+	/// <summary>The match the next "Game" scene plays.</summary>
+	[Serializable]
+	public class MatchSettings
+	{
+		public Utils.GameMode gameMode;
+		public int level;
+		public int p1Car;
+		public int p2Car;
+		public int p1Helmet;
+		public int p2Helmet;
+		public float p1Scale = 1f;
+		public float p2Scale = 1f;
+		public bool p1AIOn;
+		public bool p2AIOn = true;
+		public float ballScale = 1f;
+		public float timer;
+		public float suddenDeathTime;
+		public bool demoMode;
+		public string aiSkinBody;
+		public string aiSkinHelmet;
+		public string aiSkinTyre;
+	}
+
+	/// <summary>The time server asked at start; a setting, as the scene would give it.</summary>
+	public string ntpServer = "pool.ntp.org";
+
+	private const string SaveFileName = "playerdata.dat";
+
+	public PlayerDataObject PlayerData;
+	public bool FirstRun;
+	public MatchSettings matchSettings = new MatchSettings();
+
+	public int activeCharacter = 1;
+	public int numberOfCharacters;
+	public Utils.SportsType lastActiveSports;
+	public Utils.SpecialEventType lastActiveEvent;
+	public Utils.Scenes activeScene;
+	public Utils.GameMode selectedGameMode;
+	public string activeTree;
+	public List<Utils.Menus> initialMenuOrder = new List<Utils.Menus>();
+	public int matchLength;
+	public int overrideMatchLength;
+	public int footballScore1;
+	public int footballScore2;
+	public bool foundFlawless;
+	public int coinsAwardedFromMission;
+	public bool loadingSocial;
+	public bool achievementsInit;
+	public bool playfabDisabledInDebug;
+	public float resolutionRatio = 1f;
+
+	public Dictionary<string, string> CrossPromoLinks = new Dictionary<string, string>();
+	public string CrosspromoTitle;
+	public string CrosspromoARTitle;
+	public Utils.SerializableDictionary<string, int> FirstTimeFlowTimesFromPlayfab;
+
+	public bool isOnline;
+	private TimeSpan _serverTimeOffset;
+	private bool _saveRequested;
+	private Coroutine _sloMoRoutine;
+
+	protected override void OnAwake()
+	{
+		resolutionRatio = (float)Screen.width / Screen.height;
+		LoadGame();
+		PlayerData.sessionNumber++;
+		RequestServerTime();
+	}
+
+	private string SavePath
+	{
+		get { return Path.Combine(Application.persistentDataPath, SaveFileName); }
+	}
+
+	/// <summary>
+	/// Reads the saved game; with none (or an unreadable one) a new player starts, and that
+	/// start counts as the first run.
+	/// </summary>
+	private void LoadGame()
+	{
+		FirstRun = !File.Exists(SavePath);
+		if (!FirstRun)
+		{
+			try
+			{
+				using (FileStream stream = File.OpenRead(SavePath))
+					PlayerData = (PlayerDataObject)new BinaryFormatter().Deserialize(stream);
+			}
+			catch (Exception e)
+			{
+				Debug.LogError("GameManager: the saved game could not be read: " + e.Message);
+			}
+		}
+		if (PlayerData == null)
+			PlayerData = new PlayerDataObject();
+	}
+
+	/// <summary>Saves at the end of this frame, once however often it is asked.</summary>
+	public void SaveGame()
+	{
+		_saveRequested = true;
+	}
+
+	public void SaveGameNow()
+	{
+		_saveRequested = false;
+		using (FileStream stream = File.Create(SavePath))
+			new BinaryFormatter().Serialize(stream, PlayerData);
+	}
+
+	private void LateUpdate()
+	{
+		if (_saveRequested)
+			SaveGameNow();
+	}
+
+	private void OnApplicationPause(bool paused)
+	{
+		if (paused)
+			SaveGameNow();
+	}
+
+	private void OnApplicationQuit()
+	{
+		SaveGameNow();
+	}
+
+	#region Key-value store
+
+	public string GetString(string key)
+	{
+		return PlayerPrefs.GetString(key, "");
+	}
+
+	public string GetString(DatabaseVariables.VariableString key)
+	{
+		return GetString(key.ToString());
+	}
+
+	public void SetString(string key, string value)
+	{
+		PlayerPrefs.SetString(key, value);
+	}
+
+	public void SetString(DatabaseVariables.VariableString key, string value)
+	{
+		SetString(key.ToString(), value);
+	}
+
+	public int GetInt(string key)
+	{
+		return PlayerPrefs.GetInt(key, 0);
+	}
+
+	public int GetInt(DatabaseVariables.VariableInt key)
+	{
+		return GetInt(key.ToString());
+	}
+
+	public void SetInt(string key, int value)
+	{
+		PlayerPrefs.SetInt(key, value);
+	}
+
+	public void SetInt(DatabaseVariables.VariableInt key, int value)
+	{
+		SetInt(key.ToString(), value);
+	}
+
+	public bool GetFlag(string key)
+	{
+		return PlayerPrefs.GetInt(key, 0) == 1;
+	}
+
+	public bool GetFlag(DatabaseVariables.VariableFlag key)
+	{
+		return GetFlag(key.ToString());
+	}
+
+	public void SetFlag(string key, bool value)
+	{
+		PlayerPrefs.SetInt(key, value ? 1 : 0);
+	}
+
+	public void SetFlag(DatabaseVariables.VariableFlag key, bool value)
+	{
+		SetFlag(key.ToString(), value);
+	}
+
+	#endregion
+
+	#region Server time
+
+	/// <summary>Asks the time server on a worker thread; the answer makes the game online.</summary>
+	private void RequestServerTime()
+	{
+		string server = ntpServer;
+		new Thread(() =>
+		{
+			DateTime serverTime;
+			try
+			{
+				serverTime = Networking.NtpClient.GetNetworkTime(server);
+			}
+			catch (Exception)
+			{
+				return;
+			}
+			_serverTimeOffset = serverTime - DateTime.Now;
+			isOnline = true;
+		}) { IsBackground = true }.Start();
+	}
+
+	public bool TimeManagerAvailable()
+	{
+		return isOnline;
+	}
+
+	/// <summary>The server's time now, or DateTime.MinValue while it is not known.</summary>
+	public DateTime GetServerTime()
+	{
+		return isOnline ? DateTime.Now + _serverTimeOffset : DateTime.MinValue;
+	}
+
+	public DateTime GetServerOrDeviceTime()
+	{
+		return isOnline ? GetServerTime() : DateTime.Now;
+	}
+
+	#endregion
+
+	public void SkipOldOnboarding()
+	{
+		PlayerData.gamePhase = (int)Utils.Phases.Complete;
+	}
+
+	public void AddCoins(int amount)
+	{
+		PlayerData.coins += amount;
+		SaveGame();
+	}
+
+	public void GotIncomeFromSource(int amount, string source)
+	{
+		Debug.Log("Income of " + amount + " coins from " + source);
+	}
+
+	/// <summary>Slows the game down for the given real-time seconds.</summary>
+	public void StartSloMo(float duration)
+	{
+		if (_sloMoRoutine != null)
+			StopCoroutine(_sloMoRoutine);
+		_sloMoRoutine = StartCoroutine(SloMoRoutine(duration));
+	}
+
+	private IEnumerator SloMoRoutine(float duration)
+	{
+		Time.timeScale = 0.25f;
+		yield return new WaitForSecondsRealtime(duration);
+		Time.timeScale = 1f;
+		_sloMoRoutine = null;
+	}
+
+	/// <summary>Orders dotted versions: negative when a is older than b, 0 when equal.</summary>
+	public int CompareVersion(string a, string b)
+	{
+		string[] x = a.Split('.');
+		string[] y = b.Split('.');
+		for (int i = 0; i < Math.Max(x.Length, y.Length); i++)
+		{
+			int xi = i < x.Length ? int.Parse(x[i]) : 0;
+			int yi = i < y.Length ? int.Parse(y[i]) : 0;
+			if (xi != yi)
+				return xi < yi ? -1 : 1;
+		}
+		return 0;
+	}
+
+	/// <summary>4:3 and similar screens, as tablets have.</summary>
+	public bool IsTabletResolution()
+	{
+		return Mathf.Max(Screen.width, Screen.height) / (float)Mathf.Min(Screen.width, Screen.height) < 1.5f;
+	}
+
+	public static List<T> GetAllComponentRecursively<T>(Transform root)
+	{
+		return new List<T>(root.GetComponentsInChildren<T>(true));
+	}
+}

@@ -1,0 +1,38 @@
+// The start of the program: what the engine does with the game's first scene. That scene is not
+// in the tree; the code shows what it holds: the persistent GameManager and the loader that
+// starts the managers. The player loop then runs, a frame each 1/60 s, until the game quits or
+// the frame count given on the command line is reached.
+using System;
+using System.Diagnostics;
+using System.Threading;
+using UnityEngine;
+
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        int frames = args.Length > 0 ? int.Parse(args[0]) : -1;
+        OpenFirstScene();
+        var clock = Stopwatch.StartNew();
+        for (int frame = 1; frames < 0 || frame <= frames; frame++)
+        {
+            if (!PlayerLoop.RunFrame()) break;
+            int wait = (int)(frame * 1000 / 60 - clock.ElapsedMilliseconds);
+            if (wait > 0) Thread.Sleep(wait);
+        }
+        Console.WriteLine("Quit after " + Time.frameCount + " frames in scene '" + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + "'.");
+        PlayerLoop.Quit();
+        return 0;
+    }
+
+    /// <summary>Creates what the first scene holds. Its settings are set before the objects wake, as a scene load does.</summary>
+    public static void OpenFirstScene()
+    {
+        var gameManagerObject = new GameObject("GameManager");
+        gameManagerObject.SetActive(false);
+        GameManager gameManager = gameManagerObject.AddComponent<GameManager>();
+        gameManager.ntpServer = Environment.GetEnvironmentVariable("SERIALIZER_NTP_SERVER") ?? gameManager.ntpServer;
+        gameManagerObject.SetActive(true);
+        new GameObject("ManagerLoader", typeof(ManagerLoader));
+    }
+}
