@@ -49,6 +49,15 @@ public class GameManager : SingletonBase<GameManager>
 
 	private const string SaveFileName = "playerdata.dat";
 
+	/// <summary>The countries whose players the EU's privacy rules cover.</summary>
+	private static readonly string[] EUCountries =
+	{
+		"AT", "BE", "BG", "HR", "CY", "CZ", "DK", "EE", "FI", "FR", "DE", "GR", "HU", "IE", "IT", "LV", "LT", "LU",
+		"MT", "NL", "PL", "PT", "RO", "SK", "SI", "ES", "SE", "IS", "LI", "NO", "GB"
+	};
+
+	private static string _countryCode;
+
 	public PlayerDataObject PlayerData;
 	public bool FirstRun;
 	public MatchSettings matchSettings = new MatchSettings();
@@ -88,6 +97,8 @@ public class GameManager : SingletonBase<GameManager>
 		LoadGame();
 		PlayerData.sessionNumber++;
 		RequestServerTime();
+		_countryCode = null;
+		StartCoroutine(LookUpCountry());
 	}
 
 	private string SavePath
@@ -251,6 +262,31 @@ public class GameManager : SingletonBase<GameManager>
 	}
 
 	#endregion
+
+	/// <summary>
+	/// Whether the player's country, looked up at start, is one the EU's privacy rules cover.
+	/// Until a lookup answers, or when none can, the player counts as one.
+	/// </summary>
+	public static bool IsUserEUCitizen()
+	{
+		return string.IsNullOrEmpty(_countryCode) || Array.IndexOf(EUCountries, _countryCode.ToUpperInvariant()) >= 0;
+	}
+
+	/// <summary>Asks one geo-location service, and the other when the first fails.</summary>
+	private IEnumerator LookUpCountry()
+	{
+		foreach (GetGeoLocation job in new GetGeoLocation[] { new GetGeoLocationNekudo(), new GetGeoLocationPetabyet() })
+		{
+			job.Start();
+			yield return StartCoroutine(job.WaitFor());
+			if (job.Successful)
+			{
+				_countryCode = job.GetResult();
+				yield break;
+			}
+			Debug.Log("GameManager: geo-location failed: " + job.GetError());
+		}
+	}
 
 	public void SkipOldOnboarding()
 	{
