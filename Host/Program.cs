@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 
@@ -43,14 +44,41 @@ public static class Program
         return 0;
     }
 
-    /// <summary>Creates what the first scene holds. Its settings are set before the objects wake, as a scene load does.</summary>
+    /// <summary>
+    /// Creates what the first scene holds: the GameManager, the data the managers read (each data
+    /// asset in its plainest form, with its defaults) and the loader. Their settings are set before
+    /// the objects wake, as a scene load does.
+    /// </summary>
     public static void OpenFirstScene()
     {
-        var gameManagerObject = new GameObject("GameManager");
-        gameManagerObject.SetActive(false);
-        GameManager gameManager = gameManagerObject.AddComponent<GameManager>();
+        var scene = new List<GameObject>();
+        GameManager gameManager = Hold<GameManager>(scene);
         gameManager.ntpServer = Environment.GetEnvironmentVariable("SERIALIZER_NTP_SERVER") ?? gameManager.ntpServer;
-        gameManagerObject.SetActive(true);
-        new GameObject("ManagerLoader", typeof(ManagerLoader));
+        DDDatabase database = Hold<DDDatabase>(scene);
+        foreach (string suffix in new[] { "", "Debug" })
+        {
+            Set(database, "_tournamentData" + suffix, ScriptableObject.CreateInstance<TournamentData>());
+            Set(database, "_adData" + suffix, ScriptableObject.CreateInstance<AdData>());
+            Set(database, "_offerData" + suffix, ScriptableObject.CreateInstance<OfferData>());
+            Set(database, "_aiLeaderboardData" + suffix, ScriptableObject.CreateInstance<TournamentLeaderboardAIOpponents>());
+        }
+        var defaultTheme = ScriptableObject.CreateInstance<ThemeDataScriptableObject>();
+        Set(defaultTheme, "_id", "default");
+        Set(Hold<ThemeManager>(scene), "_defaultThemeData", defaultTheme);
+        Hold<ManagerLoader>(scene);
+        foreach (GameObject go in scene) go.SetActive(true);
+    }
+
+    static T Hold<T>(List<GameObject> scene) where T : Component
+    {
+        var go = new GameObject(typeof(T).Name);
+        go.SetActive(false);
+        scene.Add(go);
+        return go.AddComponent<T>();
+    }
+
+    static void Set(object target, string field, object value)
+    {
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
     }
 }

@@ -16,10 +16,12 @@ public class StartTests
     {
         World.NewRun();
         Program.OpenFirstScene();
-        World.Frames(5);
+        World.Frames(30);
 
         Assert.True(Game.FirstRun);
         Assert.Equal(1, Game.PlayerData.sessionNumber);
+        Assert.Equal(Game.PlayfabManager.playfabId, Game.PlayerData.playfabID);
+        Assert.NotNull(Game.PlayerData.playfabID);
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<InputManager>());
         Assert.Equal("TournamentMenuBase", SceneManager.GetActiveScene().name);
         Assert.Same(Game, UnityEngine.Object.FindObjectOfType<GameManager>());
@@ -30,7 +32,7 @@ public class StartTests
     {
         World.NewRun();
         Program.OpenFirstScene();
-        World.Frames(5);
+        World.Frames(30);
         Game.PlayerData.coins = 250;
         Game.SetFlag("show_new_ftue", true);
         Game.SaveGame();
@@ -38,7 +40,7 @@ public class StartTests
         PlayerLoop.Quit();
 
         Program.OpenFirstScene();
-        World.Frames(5);
+        World.Frames(30);
 
         Assert.False(Game.FirstRun);
         Assert.Equal(250, Game.PlayerData.coins);

@@ -5,6 +5,8 @@ using Utils;
 
 public partial class AIGolfController : ICarController
 {
+	Vector2 lastPosition;
+	Vector2 delta;
 	private GameObject myGameObject;
 	private Rigidbody2D myHead;
 	private CarBehavior myCarBehaviour;

@@ -54,4 +54,15 @@ public class AdData : ScriptableObject
     {
         get { return _energyBoosterCost; }
     }
+
+    [SerializeField]
+    private int _maxRematchCount = 1;
+
+    /// <summary>
+    /// How many rematches a rewarded ad may buy in one tournament.
+    /// </summary>
+    public int MaxRematchCount
+    {
+        get { return _maxRematchCount; }
+    }
 }

@@ -15,7 +15,7 @@ public class AdsManager : SingletonBase<AdsManager>
         // won and rematches used are under the cap.
         return SingletonBase<MatchSettingsManager>.Instance.MatchRecords
             [SingletonBase<MatchSettingsManager>.Instance.MatchRecords.Length - 1].WinningPlayer !=
-                MatchPlayerType.None &&
+                (int)MatchPlayerType.None &&
             SingletonBase<GameManager>.Instance.PlayerData.LastChanceUsed <
                 SingletonBase<DDDatabase>.Instance.AdData.MaxRematchCount;
     }

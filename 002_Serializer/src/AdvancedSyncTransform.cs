@@ -8,8 +8,10 @@ using UnityEngine.Networking;
 /// buffered snapshots.
 /// </summary>
 [NetworkSettings(channel = 2)]
-public class AdvancedSyncTransform : SyncTransform
+public partial class AdvancedSyncTransform : SyncTransform
 {
+    Queue<Snapshot> snapshots;
+    Snapshot previousSnapshot, currentSnapshot, nextSnapshot;
     float interpolationStep;
     bool extrapolate;
 
@@ -67,15 +69,13 @@ public class AdvancedSyncTransform : SyncTransform
             else
             {
                 extrapolationTime = timeForInterpolation - nextSnapshot.time;
-                // Because this check comes first, any gap above 0.1 s lands here, so the branch
-                // above 1 s below it is never reached.
-                if (extrapolationTime > 0.1f)
-                {
-                    drasticResync = true;
-                }
-                else if (extrapolationTime > 1)
+                if (extrapolationTime > 1)
                 {
                     networkManager.NetworkProblemsDetected = true;
+                }
+                else if (extrapolationTime > 0.1f)
+                {
+                    drasticResync = true;
                 }
                 else
                 {

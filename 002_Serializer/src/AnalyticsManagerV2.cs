@@ -15,7 +15,10 @@ public class AnalyticsManagerV2 : SingletonBase<AnalyticsManagerV2>
 		/// </summary>
 		Unknown,
 		Interstitial,
-		RewardedVideo
+		RewardedVideo,
+		MatchEndCards,
+		MatchEndSpinner,
+		Rematch
 	}
 
 	// Add different kind of products (entities) that can be payed through AppLovin
@@ -30,7 +33,10 @@ public class AnalyticsManagerV2 : SingletonBase<AnalyticsManagerV2>
 	// Add different kind of products (entities) that can be reward through AppLovin
 	public enum RewardType
 	{
-		Unknown
+		Unknown,
+		Coins,
+		Energy,
+		Skin
 	}
 
 	#endregion

@@ -38,6 +38,51 @@ public class AnimatedElement : MonoBehaviour
         return _animationRoutine;
     }
 
+    public float GetAnimationLengthIN
+    {
+        get { return _inAnimation != null ? _inAnimation.AnimationLength : 0f; }
+    }
+
+    /// <summary>
+    /// Plays the "in" animation; animationCompletedAction runs once it has finished, or at once
+    /// when there is none.
+    /// </summary>
+    public void PlayInAnimation(float delay = 0f, Action animationCompletedAction = null)
+    {
+        StartCoroutine(PlayAnimationRoutine(GetInAnimation(delay), animationCompletedAction));
+    }
+
+    public void PlayOutAnimation(float delay = 0f, Action animationCompletedAction = null)
+    {
+        StartCoroutine(PlayAnimationRoutine(GetOutAnimation(delay), animationCompletedAction));
+    }
+
+    private IEnumerator PlayAnimationRoutine(IEnumerator animationRoutine, Action animationCompletedAction)
+    {
+        if (animationRoutine != null)
+        {
+            yield return StartCoroutine(animationRoutine);
+        }
+        if (animationCompletedAction != null)
+        {
+            animationCompletedAction();
+        }
+    }
+
+    /// <summary>Stops what plays and puts the element at the given state of its "in" animation.</summary>
+    public void SetInAnimationState(float state = 0f)
+    {
+        if (_animationRoutine != null)
+        {
+            StopCoroutine(_animationRoutine);
+            _animationRoutine = null;
+        }
+        if (_inAnimation != null)
+        {
+            _inAnimation.SetAnimationState(transform, state);
+        }
+    }
+
     // Start playing the idle animation on repeat
     public void PlayIdleAnimation()
     {

@@ -78,6 +78,7 @@ public class Arena : MonoBehaviour
     /// <summary>
     /// Call once per arena. Dictionary.Add throws on a second call, or when two delay entries share
     /// a type. Only direct children are scanned, and their order sets the order of the spawn list.
+    /// Adds one hazard per entry of suddenDeathTypes.
     /// </summary>
     public void Init()
     {
@@ -111,6 +112,8 @@ public class Arena : MonoBehaviour
                 _lightSpawnPosition = t.position;
             }
         }
+
+        _suddenDeaths = suddenDeathTypes.Select(AddSuddenDeath).ToArray();
     }
 
     private void Awake()

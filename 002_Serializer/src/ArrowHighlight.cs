@@ -13,6 +13,7 @@ public partial class ArrowHighlight : MonoBehaviour
     private float AnimationAplifier;
 
     public Transform Target;
+    private Vector2 Direction;
     private float Angle;
     private float Offset;
 

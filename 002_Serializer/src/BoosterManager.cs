@@ -217,8 +217,6 @@ public class BoosterManager : SingletonBase<BoosterManager>, ILorvaRelObserver
 
     public string ObserverId()
     {
-        // This id is shared through ILorvaRelObserver; changing it may affect how the event manager
-        // tells observers apart.
         return "AdManager";
     }
 

@@ -90,17 +90,17 @@ public class BoosterUIManager : MonoBehaviour, ILorvaRelObserver
         StartCoroutine(UpdateTimer());
         // Observers are added on every Init and removed only in OnDisable, so Init should not run
         // twice while the object is enabled.
-        CalveViaEventManager.AddObserver(this, CalveViaAdEvents.BoosterActivated);
-        CalveViaEventManager.AddObserver(this, CalveViaAdEvents.BoosterEnded);
-        CalveViaEventManager.AddObserver(this, CalveViaAdEvents.BoosterAvailable);
+        DDSportsEventManager.AddObserver(this, DDSportsAdEvents.BoosterActivated);
+        DDSportsEventManager.AddObserver(this, DDSportsAdEvents.BoosterEnded);
+        DDSportsEventManager.AddObserver(this, DDSportsAdEvents.BoosterAvailable);
 
     }
 
     private void OnDisable()
     {
-        CalveViaEventManager.RemoveObserver(this, CalveViaAdEvents.BoosterActivated);
-        CalveViaEventManager.RemoveObserver(this, CalveViaAdEvents.BoosterEnded);
-        CalveViaEventManager.RemoveObserver(this, CalveViaAdEvents.BoosterAvailable);
+        DDSportsEventManager.RemoveObserver(this, DDSportsAdEvents.BoosterActivated);
+        DDSportsEventManager.RemoveObserver(this, DDSportsAdEvents.BoosterEnded);
+        DDSportsEventManager.RemoveObserver(this, DDSportsAdEvents.BoosterAvailable);
     }
 
     public void Show(Boosters booster, float delay)
@@ -311,7 +311,7 @@ public class BoosterUIManager : MonoBehaviour, ILorvaRelObserver
 
     public void EventHappened(LorvaRel se)
     {
-        if(se.EventName == CalveViaAdEvents.BoosterActivated.ToString())
+        if(se.EventName == DDSportsAdEvents.BoosterActivated.ToString())
         {
             Boosters activatedBooster = (Boosters)se.EventObject;
             if(CurrentBooster == activatedBooster)
@@ -323,13 +323,13 @@ public class BoosterUIManager : MonoBehaviour, ILorvaRelObserver
             BoosterAvailableEffect.SetActive(false);
             BoosterShowHide.interactable = true;
         }
-        else if(se.EventName == CalveViaAdEvents.BoosterEnded.ToString())
+        else if(se.EventName == DDSportsAdEvents.BoosterEnded.ToString())
         {
             Hide();
             BoosterAvailableEffect.SetActive(false);
             BoosterShowHide.interactable = false;
         }
-        else if (se.EventName == CalveViaAdEvents.BoosterAvailable.ToString())
+        else if (se.EventName == DDSportsAdEvents.BoosterAvailable.ToString())
         {
             Boosters possible = SingletonBase<BoosterManager>.Instance.GetNextPossibleBooster();
             // The panel is rebuilt only when the offered booster changes; otherwise only the

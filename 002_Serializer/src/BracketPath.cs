@@ -135,7 +135,7 @@ public class BracketPath : MonoBehaviour
             matchIcon.sprite = _activeIcon;
 
             // Matches with an AI player get an idle scaling animation on the icon.
-            if(homePlayer.PlayerType == TournamentPlayerType.AI || awayPlayer.PlayerType == TournamentPlayerType.AI)
+            if(homePlayer.PlayerType == TournamentPlayerType.CPU || awayPlayer.PlayerType == TournamentPlayerType.CPU)
             {
                 _matchIconGO.AddComponent<IdleScalingAnimation>();
             }

@@ -1,6 +1,7 @@
 using UnityEngine;
 
 public partial class CameraFlipper : MonoBehaviour {
+    private Vector3 flipVector;
     private Camera camera;
 
     private void Awake() {

@@ -21,6 +21,8 @@ public class Car : MonoBehaviour, ILorvaRelObserver
     [SerializeField] private TournamentPlayerType _playerType;
     [SerializeField] private bool _faceRight = true;
     public bool IsPlayer { get => _isPlayer; set => _isPlayer = value; }
+    public PlayerType Player => _player;
+    public Rigidbody2D Body => _body;
     
     [Header("Car Parts")] 
     [SerializeField] private List<PracticeTyreBehaviour> _rightTyres;
@@ -56,7 +58,7 @@ public class Car : MonoBehaviour, ILorvaRelObserver
     [SerializeField] private List<CarRotationalAngles> _rotationalAngleses;
 
     [Serializable]
-    private enum CarRotationalState
+    public enum CarRotationalState
     {
         Unknown,
         Upright,
@@ -104,6 +106,21 @@ public class Car : MonoBehaviour, ILorvaRelObserver
 
     private bool partlyOnGround { get => partlyInAir; set => partlyInAir = value; }
 
+    public CarRotationalState CarCurrentRotationalState => _carRotationalState;
+    public bool FullyInAir => fullyInAir;
+    public bool FullyOnGround => fullyOnGround;
+    public bool PartlyInAir => partlyInAir;
+    /// <summary>
+    /// 1 while the direction is held, -1 once released (0 before the first press).
+    /// </summary>
+    public float MovingRight => moveRight;
+    public float MovingLeft => moveLeft;
+
+    /// <summary>
+    /// The horizontal input last given to the car (-1 left, 0 none, 1 right), as the AI sets it.
+    /// </summary>
+    public float H { get; set; }
+
     private bool noPreviousMovement;
 
     private float flipCooldown = 0.005f;
@@ -111,6 +128,27 @@ public class Car : MonoBehaviour, ILorvaRelObserver
 
     private float currentSuperJumpCharge;
     private float currentSuperShotCharge;
+
+    [SerializeField] [Header("Skills")] private CarSkillBase _skill2;
+    private SkillStateData _skill2Data;
+
+    /// <summary>
+    /// Skill 2 is the power shot; its state carries this car's own super-shot charge.
+    /// </summary>
+    public ICarSkill Skill2 => _skill2;
+    public SkillStateData Skill2Data
+    {
+        get
+        {
+            if (_skill2Data == null)
+            {
+                _skill2Data = new SkillStateData { car = this };
+            }
+            _skill2Data.enabled = _gainSuperShotEnabled;
+            _skill2Data.charge = currentSuperShotCharge;
+            return _skill2Data;
+        }
+    }
 
     private List<KeyValuePair<Rigidbody2D, Vector2>> ObjectsToFlip = new List<KeyValuePair<Rigidbody2D, Vector2>>();
     private List<KeyValuePair<Rigidbody2D, Vector2>> ObjectsToShoot = new List<KeyValuePair<Rigidbody2D, Vector2>>();
@@ -234,28 +272,28 @@ public class Car : MonoBehaviour, ILorvaRelObserver
     {
         DDSportsGameplayEvents EnableCarJump =
             (_player == 0)
-            ? DDSportsGameplayEvents.EnableCarJump1
-            : DDSportsGameplayEvents.EnableCarJump2;
+            ? DDSportsGameplayEvents.EnableJumpP1
+            : DDSportsGameplayEvents.EnableJumpP2;
         DDSportsGameplayEvents DisableCarJump =
             (_player == 0)
-                ? DDSportsGameplayEvents.DisableCarJump1
-                : DDSportsGameplayEvents.DisableCarJump2;
+                ? DDSportsGameplayEvents.DisableJumpP1
+                : DDSportsGameplayEvents.DisableJumpP2;
         DDSportsGameplayEvents EnableSuperShot =
             (_player == 0)
-                ? DDSportsGameplayEvents.EnableSuperShot1
-                : DDSportsGameplayEvents.EnableSuperShot2;
+                ? DDSportsGameplayEvents.EnableSuperShotP1
+                : DDSportsGameplayEvents.EnableSuperShotP2;
         DDSportsGameplayEvents DisableSuperShot =
             (_player == 0)
-                ? DDSportsGameplayEvents.DisableSuperShot1
-                : DDSportsGameplayEvents.DisableSuperShot2;
+                ? DDSportsGameplayEvents.DisableSuperShotP1
+                : DDSportsGameplayEvents.DisableSuperShotP2;
         DDSportsGameplayEvents DoDoPowerShot =
             (_player == 0)
-                ? DDSportsGameplayEvents.DoPowerShot1
-                : DDSportsGameplayEvents.DoPowerShot2;
+                ? DDSportsGameplayEvents.ResetPowerShotP1
+                : DDSportsGameplayEvents.ResetPowerShotP2;
         DDSportsGameplayEvents DoCarJump =
             (_player == 0)
-                ? DDSportsGameplayEvents.DoCarJump1
-                : DDSportsGameplayEvents.DoCarJump2;
+                ? DDSportsGameplayEvents.ResetJumpP1
+                : DDSportsGameplayEvents.ResetJumpP2;
         
         if (subscribe)
         {
@@ -281,28 +319,28 @@ public class Car : MonoBehaviour, ILorvaRelObserver
     {
         DDSportsGameplayEvents EnableCarJump =
             (_player == 0)
-                ? DDSportsGameplayEvents.EnableCarJump1
-                : DDSportsGameplayEvents.EnableCarJump2;
+                ? DDSportsGameplayEvents.EnableJumpP1
+                : DDSportsGameplayEvents.EnableJumpP2;
         DDSportsGameplayEvents DisableCarJump =
             (_player == 0)
-                ? DDSportsGameplayEvents.DisableCarJump1
-                : DDSportsGameplayEvents.DisableCarJump2;
+                ? DDSportsGameplayEvents.DisableJumpP1
+                : DDSportsGameplayEvents.DisableJumpP2;
         DDSportsGameplayEvents EnableSuperShot =
             (_player == 0)
-                ? DDSportsGameplayEvents.EnableSuperShot1
-                : DDSportsGameplayEvents.EnableSuperShot2;
+                ? DDSportsGameplayEvents.EnableSuperShotP1
+                : DDSportsGameplayEvents.EnableSuperShotP2;
         DDSportsGameplayEvents DisableSuperShot =
             (_player == 0)
-                ? DDSportsGameplayEvents.DisableSuperShot1
-                : DDSportsGameplayEvents.DisableSuperShot2;
+                ? DDSportsGameplayEvents.DisableSuperShotP1
+                : DDSportsGameplayEvents.DisableSuperShotP2;
         DDSportsGameplayEvents DoPowerShot =
             (_player == 0)
-                ? DDSportsGameplayEvents.DoPowerShot1
-                : DDSportsGameplayEvents.DoPowerShot2;
+                ? DDSportsGameplayEvents.ResetPowerShotP1
+                : DDSportsGameplayEvents.ResetPowerShotP2;
         DDSportsGameplayEvents DoCarJump =
             (_player == 0)
-                ? DDSportsGameplayEvents.DoCarJump1
-                : DDSportsGameplayEvents.DoCarJump2;
+                ? DDSportsGameplayEvents.ResetJumpP1
+                : DDSportsGameplayEvents.ResetJumpP2;
 
         if (se.EventName == EnableCarJump.ToString())
         {
@@ -842,7 +880,7 @@ public class Car : MonoBehaviour, ILorvaRelObserver
         }
     }
 
-    private void ApplyForceToWholeCar(Vector2 force, bool multiplyWithOwnMass, bool resetActingForces, ForceMode2D mode)
+    public void ApplyForceToWholeCar(Vector2 force, bool multiplyWithOwnMass, bool resetActingForces, ForceMode2D mode)
     {
         foreach (var rb in listOfConnectedRigidbodies)
         {
@@ -871,6 +909,18 @@ public class Car : MonoBehaviour, ILorvaRelObserver
         }
     }
     
+    /// <summary>
+    /// Stops every part of the car, as after it is put back on the field.
+    /// </summary>
+    public void ResetActingForces()
+    {
+        foreach (var rb in listOfConnectedRigidbodies)
+        {
+            rb.velocity = Vector2.zero;
+            rb.angularVelocity = 0f;
+        }
+    }
+
     private void SetTyreCollidersOnOff(bool onOff)
     {
         _tyreCollidersOn = onOff;

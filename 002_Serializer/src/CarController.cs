@@ -222,7 +222,8 @@ public enum GameStateEvent
     RoundEnded,
     RoundStarted,
     GameEnded,
-    GameStarted
+    GameStarted,
+    MissionEnded
 }
 
 public enum MenuID
@@ -331,8 +332,12 @@ public enum LevelID
 
     soccerfield = 51, 
     gap = 52, 
+    gapNoCentral = 53,
     playfield = 95, 
+    rotators1 = 96,
+    rotators2 = 97,
     pinball = 98,
+    pinball2 = 99,
 
 	/// <summary>
 	/// Kept at 999, well outside every other range.
@@ -528,6 +533,8 @@ public enum SkinUnlockType
     PrizeMachine,
     Achievement,
     Tournament,
+    /// <summary>Shipped with the game: unlocked for everyone as soon as the skins are loaded.</summary>
+    INAPP_BUNDLE,
 }
 
 /// <summary>

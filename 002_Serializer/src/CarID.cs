@@ -1,11 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// Values start at 1, so default(CarID), which is 0, matches no car. The numbers are explicit, so
-/// renumbering changes what stored values mean.
+/// Cars start at 1; default(CarID), which is 0, is invalid and matches no car. The numbers are
+/// explicit, so renumbering changes what stored values mean.
 /// </summary>
 public enum CarID
 {
+    invalid = 0,
     motocross2 = 1,
     sportscar = 2,
     monster = 3,

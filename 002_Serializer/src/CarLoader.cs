@@ -21,6 +21,7 @@ public class CarLoader : MonoBehaviour {
         // off-screen at x = -250.
         GameObject g = (GameObject)Instantiate(Resources.Load("NewCars/" + outfit.character + "_" + player), new Vector3(-250, 0, 0), Quaternion.identity);
         g.GetComponent<Car>().LoadOutfit(outfit);
+        g.GetComponent<Car>().IsPlayer = !isAI;
         return g.GetComponent<Car>();
     }
 }

@@ -273,9 +273,9 @@ public class CarSelectionScrollView : ScrollViewBehavior, ScrollViewBehavior.Lis
             currentItemName.transform.GetChild(0).GetComponent<EmergeButtonScript>().Show();
             // A locked car shows its price button instead of its name.
             currentItemName.text = string.Empty;
-            if (DriveAheadStoreAssets.CHARACTERPRIZES.ContainsKey(sItem.objectId))
+            if (StoreAssets.CHARACTERPRIZES.ContainsKey(sItem.objectId))
             {
-                currentItemName.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = DriveAheadStoreAssets.CHARACTERPRIZES[sItem.objectId].ToString();
+                currentItemName.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = StoreAssets.CHARACTERPRIZES[sItem.objectId].ToString();
             }
             else
             {
@@ -311,12 +311,12 @@ public class CarSelectionScrollView : ScrollViewBehavior, ScrollViewBehavior.Lis
                         }
                         // Coins equal to the price are enough. Otherwise the out-of-coins popup
                         // offers the shop.
-                        if (SingletonBase<GameManager>.Instance.PlayerData.coins >= DriveAheadStoreAssets.CHARACTERPRIZES[sItem.objectId])
+                        if (SingletonBase<GameManager>.Instance.PlayerData.coins >= StoreAssets.CHARACTERPRIZES[sItem.objectId])
                         {
                             pop.Init(
-                                SingletonBase<LocalizationManager>.Instance.GetFormattedString("use_x_coins_to_buy_y", new string[] { DriveAheadStoreAssets.CHARACTERPRIZES[sItem.objectId].ToString(), sItem.name }),
+                                SingletonBase<LocalizationManager>.Instance.GetFormattedString("use_x_coins_to_buy_y", new string[] { StoreAssets.CHARACTERPRIZES[sItem.objectId].ToString(), sItem.name }),
                                 string.Empty,
-                                DriveAheadStoreAssets.CHARACTERPRIZES[sItem.objectId].ToString(), sItem.name, string.Empty, sprite, new Vector2(120f, 120f),
+                                StoreAssets.CHARACTERPRIZES[sItem.objectId].ToString(), sItem.name, string.Empty, sprite, new Vector2(120f, 120f),
                                 () =>
                                 {
                                     touchEnabled = true;

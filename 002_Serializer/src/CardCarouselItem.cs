@@ -266,15 +266,15 @@ public class CardCarouselItem : ScrollViewItem {
         QuareNex.StopAnimation(textAnimationId);
         if (time > 0) {
             textAnimationId = QuareNex.SimpleTransformScaling(Name.transform, time, scalingCurve, delegate (DDAnimator.AnimationEventType type) {
-                // The label object is only deactivated when a shrink to zero ends with FINSHED, so
+                // The label object is only deactivated when a shrink to zero ends with AnimationFinished, so
                 // a stopped or replaced animation leaves it active.
-                if (target < 0.1f && type == DDAnimator.AnimationEventType.FINSHED) {
+                if (target < 0.1f && type == DDAnimator.AnimationEventType.AnimationFinished) {
                     Name.gameObject.SetActive( false );
                 }
             });
         } else {
             textAnimationId = QuareNex.SimpleTransformScaling(Name.transform, 0.2f, scalingCurve, delegate (DDAnimator.AnimationEventType type) {
-                if (target < 0.1f && type == DDAnimator.AnimationEventType.FINSHED) {
+                if (target < 0.1f && type == DDAnimator.AnimationEventType.AnimationFinished) {
                     Name.gameObject.SetActive( false );
                 }
             });

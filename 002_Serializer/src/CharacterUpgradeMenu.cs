@@ -46,7 +46,7 @@ public class CharacterUpgradeMenu : MenuScreenBase {
 
     public override void Show() {
         base.Show();
-        scrollViewPortrait.GetComponent<PortraitScrollView>().Refresh();
+        scrollViewPortrait.GetComponent<ScrollViewBehavior>().Refresh();
     }
 
     protected override void OnEnable() {
@@ -102,13 +102,13 @@ public class CharacterUpgradeMenu : MenuScreenBase {
         // Finds the scroll index of startingCharacterId. If no item matches, counter ends equal to
         // ItemCount, and that value is passed to GoToItem.
         int counter = 0;
-        for (int i = 0; i < scrollViewPortrait.GetComponent<PortraitScrollView>().ItemCount; i++) {
-            if (scrollViewPortrait.GetComponent<PortraitScrollView>().ObjectAtIndex(i).GetComponent<CarSelectionScrollViewItem>().objectId == startingCharacterId) {
+        for (int i = 0; i < scrollViewPortrait.GetComponent<ScrollViewBehavior>().ItemCount; i++) {
+            if (scrollViewPortrait.GetComponent<ScrollViewBehavior>().ObjectAtIndex(i, true).GetComponent<CarSelectionScrollViewItem>().objectId == startingCharacterId) {
                 break;
             }
             counter++;
         }
-        scrollViewPortrait.GetComponent<PortraitScrollView>().GoToItem(counter);
+        scrollViewPortrait.GetComponent<ScrollViewBehavior>().GoToItem(counter);
         CharacterData.GetComponent<ShowHideUpgrade>().Show();
 
         // The preview buttons are pulsed one after another, 0.2 s apart, only for players past
@@ -455,10 +455,10 @@ public class CharacterUpgradeMenu : MenuScreenBase {
             if (SingletonBase<GameManager>.Instance.PlayerData.gamePhase > (int)GameManager.GamePhase.OutOfUpgradePopup) {
                 Popup pop = MenuHandlerScript.GetPopup(Popups.OutOfCoins);
                 pop.Init(
-                    headline: SingletonBase<LocalizationManager>.Instance.GetString("out_of_upgrade"),
-                    copy: SingletonBase<LocalizationManager>.Instance.GetString("get_more_coins_to_buy_new_content"),
-                    mainButtonCallback: delegate { pop.Hide(); },
-                    secondaryButtonCallback: delegate { pop.Hide(); MenuHandlerScript.TransitionToNextScreen(Menus.IAPShop); }
+                    title: SingletonBase<LocalizationManager>.Instance.GetString("out_of_upgrade"),
+                    description: SingletonBase<LocalizationManager>.Instance.GetString("get_more_coins_to_buy_new_content"),
+                    btn1Del: delegate { pop.Hide(); },
+                    btn2Del: delegate { pop.Hide(); MenuHandlerScript.TransitionToNextScreen(Menus.IAPShop); }
                 );
 
                 MenuHandlerScript.ShowPopup(pop);

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 public class ClaimPrizeButton : MonoBehaviour
 {
     [SerializeField]
-    private DDSportsClaimPrizeEvents _claimPrizeEvent;
+    private CalveViaClaimPrizeEvents _claimPrizeEvent;
 
     private UnityAction _unityAction;
 

@@ -3,6 +3,8 @@ using UnityEngine.UI;
 
 public partial class CoinAnimation : MonoBehaviour
 {
+    private Vector3 _defaultPosition, _animationPosition;
+    private Vector2 _origSize;
     private RectTransform _transform;
     private Image _image;
 

@@ -2,6 +2,7 @@ using UnityEngine;
 
 public partial class CoinSize : MonoBehaviour
 {
+    private Vector2 _origSize;
     private RectTransform _transform;
     public float minSize = 1f;
     public float maxSize = 2f;

@@ -2,6 +2,7 @@ using UnityEngine;
 
 public partial class CurveMovement : MonoBehaviour 
 {
+	private Vector3 origPos;
 	public bool useUnscaledTime;
 	public float horizontalSpeed = 1.0f;
 	public float verticalSpeed = 1.0f;
@@ -16,7 +17,6 @@ public partial class CurveMovement : MonoBehaviour
 	void Awake()
 	{
 		_transform = GetComponent<Transform>();
-		// origPos is declared in another part of this partial class.
 		origPos = _transform.position;
 	}
 

@@ -2,6 +2,7 @@ using UnityEngine;
 
 public partial class CustomSkinPreviewWindow : MonoBehaviour
 {
+    private Vector3 _previewGOPosition;
 
 
     private CarID _character;

@@ -83,7 +83,7 @@ public class CustomizeSkinDialog : Dialog<CustomizeSkinDialog> {
         for (int i = 0; i < animatedElements.Length; i++)
         {
             // Entries are staggered by 0.05 s each; with 10 elements the last starts at 0.45 s.
-            StartCoroutine(animatedElements[i].GetInAnimation(i * delay, onComplete: () =>
+            StartCoroutine(animatedElements[i].GetInAnimation(i * delay, OnAnimationComplete: () =>
             {
                 completedAnimations++;
 

@@ -21,6 +21,12 @@ public class DDDatabase : SingletonBase<DDDatabase>, ILorvaRelObserver
     private AdData _adDataDebug = null;
 
     [SerializeField]
+    private OfferData _offerData = null;
+
+    [SerializeField]
+    private OfferData _offerDataDebug = null;
+
+    [SerializeField]
     private TournamentLeaderboardAIOpponents _aiLeaderboardData = null;
 
     [SerializeField]
@@ -56,6 +62,21 @@ public class DDDatabase : SingletonBase<DDDatabase>, ILorvaRelObserver
             else
             {
                 return _adData;
+            }
+        }
+    }
+
+    public OfferData OfferData
+    {
+        get
+        {
+            if (Debug.isDebugBuild)
+            {
+                return _offerDataDebug;
+            }
+            else
+            {
+                return _offerData;
             }
         }
     }

@@ -5,4 +5,5 @@ public enum  DDGameEvents
     /// </summary>
     PauseGame,
     UnpauseGame,
+    ExitGame,
 }

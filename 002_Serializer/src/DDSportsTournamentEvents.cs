@@ -13,5 +13,7 @@ public enum DDSportsTournamentEvents
     RoundStarted,
     RoundLost,
     SeasonUpdated,
-    PointPopupClosed
+    PointPopupClosed,
+    TryToStartRound,
+    SkinCustomizationClosed
 }

@@ -98,7 +98,7 @@ public class DailyRewardPopup : PopupBase
         }
 
         _day = day;
-        _nextRewardTime = nextRewardTime.Copy();
+        _nextRewardTime = nextRewardTime;
 
         closeButton.SetActive(false);
         timeUntilRewardObj.SetActive(false);

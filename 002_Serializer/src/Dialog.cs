@@ -50,6 +50,10 @@ public abstract class Dialog : MonoBehaviour
 	{
 		Destroy(gameObject);
 	}
+	/// <summary>Shows the dialog with sample content, for trying it out.</summary>
+	public virtual void TestDialog()
+	{
+	}
 	public virtual void CloseDialogWithBackButton()
 	{
 		// Closing goes through DialogManager rather than this instance directly.

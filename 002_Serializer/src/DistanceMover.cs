@@ -1,6 +1,9 @@
 using UnityEngine;
 
 public partial class DistanceMover : MonoBehaviour {
+    public Vector2 anchor;
+    public Vector2 targetAnchor;
+    private Vector2 _anchorLocalPosition, _targetAnchorLocalPosition, _unit;
 
     public GameObject target;
 

@@ -96,7 +96,7 @@ public class DorvarixRecorder : IVideoRecorder
         // path is the file name and location of the video recording file
         // error indicates if there were a problem with the export operation
 
-        if (errorCode == Recorder.ErrorCode.NORMAL)
+        if (errorCode == Recorder.ErrorCode.NoError)
         {
             // Video exoport succeeded
 

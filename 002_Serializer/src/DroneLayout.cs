@@ -6,5 +6,6 @@ using UnityEngine;
 public class DroneLayout
 {
     public int positionAmount;
+    public Vector2[] positions;
     public DroneMenuItem[] items;
 }

@@ -2,6 +2,7 @@ using UnityEngine;
 
 public partial class FollowMouse : MonoBehaviour
 {
+	private Vector3 target;
 	public Rigidbody2D body;
 
 	void Update()

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using Serializer;
@@ -61,9 +62,9 @@ public class GameManager : SingletonBase<GameManager>
 	public PlayerDataObject PlayerData;
 	public bool FirstRun;
 	public MatchSettings matchSettings = new MatchSettings();
+	public TestGroup TestGroup;
 
 	public int activeCharacter = 1;
-	public int numberOfCharacters;
 	public Utils.SportsType lastActiveSports;
 	public Utils.SpecialEventType lastActiveEvent;
 	public Utils.Scenes activeScene;
@@ -81,6 +82,14 @@ public class GameManager : SingletonBase<GameManager>
 	public bool playfabDisabledInDebug;
 	public float resolutionRatio = 1f;
 
+	public PlayfabManager PlayfabManager = new PlayfabManager();
+	public SportsAchievementManager SAM = new SportsAchievementManager();
+	public KothChallengeManager kothChallengeManager = new KothChallengeManager();
+	public Utils.PromotionManager PromotionManager = new Utils.PromotionManager();
+	/// <summary>The mission the player went to play from a progression tree, until the tree resolves it.</summary>
+	public Serializer.Mission missionThatWasPlayed;
+	private SportsLeaderboardManager _leaderBoard;
+	public Dictionary<string, HashSet<string>> activeCampaigns = new Dictionary<string, HashSet<string>>();
 	public Dictionary<string, string> CrossPromoLinks = new Dictionary<string, string>();
 	public string CrosspromoTitle;
 	public string CrosspromoARTitle;
@@ -96,6 +105,7 @@ public class GameManager : SingletonBase<GameManager>
 		resolutionRatio = (float)Screen.width / Screen.height;
 		LoadGame();
 		PlayerData.sessionNumber++;
+		PlayfabManager.Initialize();
 		RequestServerTime();
 		_countryCode = null;
 		StartCoroutine(LookUpCountry());
@@ -286,6 +296,149 @@ public class GameManager : SingletonBase<GameManager>
 			}
 			Debug.Log("GameManager: geo-location failed: " + job.GetError());
 		}
+	}
+
+	/// <summary>
+	/// Without an order of the sports cards yet (none saved, none from the server), the cards
+	/// come in the order of the sports.
+	/// </summary>
+	public void SetDefaultFTFCardOrder()
+	{
+		if (PlayerData.FirstTimeFlowTimes != null && PlayerData.FirstTimeFlowTimes.Count > 0)
+			return;
+		PlayerData.FirstTimeFlowTimes = new Utils.SerializableDictionary<string, int>();
+		foreach (Utils.SportsType sport in Enum.GetValues(typeof(Utils.SportsType)))
+			PlayerData.FirstTimeFlowTimes.Add(sport.ToString(), (int)sport);
+	}
+
+	/// <summary>The platform leaderboards, on the GameManager's object.</summary>
+	public SportsLeaderboardManager GetLeaderBoard
+	{
+		get
+		{
+			if (_leaderBoard == null)
+				_leaderBoard = gameObject.AddComponent<SportsLeaderboardManager>();
+			return _leaderBoard;
+		}
+	}
+
+	public CarBehavior GetCar(int id)
+	{
+		if (StaticDataObjects.Cars == null)
+			StaticDataObjects.LoadCarData();
+		return StaticDataObjects.Cars.FirstOrDefault(c => c != null && c.id == id);
+	}
+
+	public Arena GetLevel(int id)
+	{
+		if (StaticDataObjects.Levels == null)
+			StaticDataObjects.LoadLevelData();
+		return StaticDataObjects.Levels.FirstOrDefault(a => a != null && a.id == id);
+	}
+
+	public int numberOfCharacters
+	{
+		get
+		{
+			if (StaticDataObjects.Cars == null)
+				StaticDataObjects.LoadCarData();
+			return StaticDataObjects.Cars.Length;
+		}
+	}
+
+	/// <summary>Ids of the cars or arenas unlocked the given way that the player lacks. Helmets have no catalogue: none.</summary>
+	public HashSet<int> GetLockedItems(Utils.ItemType itemType, Utils.UnlockedBy unlockedBy)
+	{
+		var locked = new HashSet<int>();
+		if (itemType == Utils.ItemType.Car)
+		{
+			if (StaticDataObjects.Cars == null)
+				StaticDataObjects.LoadCarData();
+			foreach (CarBehavior car in StaticDataObjects.Cars)
+				if (car != null && car.unlockedBy == unlockedBy && !PlayerData.openCarIds.Contains(car.id))
+					locked.Add(car.id);
+		}
+		else if (itemType == Utils.ItemType.Level)
+		{
+			if (StaticDataObjects.Levels == null)
+				StaticDataObjects.LoadLevelData();
+			foreach (Arena arena in StaticDataObjects.Levels)
+				if (arena != null && arena.unlockedBy == unlockedBy && !PlayerData.openLevelIds.Contains(arena.id))
+					locked.Add(arena.id);
+		}
+		return locked;
+	}
+
+	public void AddItemToPlayersCollection(Utils.ItemType itemType, int id, bool save)
+	{
+		if (itemType == Utils.ItemType.Car)
+			PlayerData.openCarIds.Add(id);
+		else if (itemType == Utils.ItemType.Level)
+			PlayerData.openLevelIds.Add(id);
+		if (save)
+			SaveGame();
+	}
+
+	/// <summary>False when the car is not sold for coins, is owned already, or the coins are short.</summary>
+	public bool BuyCharacter(int carId)
+	{
+		int price;
+		if (!StoreAssets.CHARACTERPRIZES.TryGetValue(carId, out price) || PlayerData.openCarIds.Contains(carId) || PlayerData.coins < price)
+			return false;
+		PlayerData.coins -= price;
+		AddItemToPlayersCollection(Utils.ItemType.Car, carId, true);
+		return true;
+	}
+
+	/// <summary>
+	/// A still copy of the car for menus: blue or red (mirrored), the outfit applied, the listed skin
+	/// groups hidden, black while locked.
+	/// </summary>
+	public GameObject GetThumbnail(int carId, bool isBlue, int helmetId, List<SkinGroups> hiddenSkinGroups, bool locked, SportsCustomOutfit outfit = null, string skinSetId = "", bool playerOutfit = false, string layerName = "UI", int sortingOrder = 0)
+	{
+		CarBehavior prefab = GetCar(carId);
+		if (prefab == null)
+			return null;
+		GameObject thumb = Instantiate(prefab.gameObject);
+		thumb.GetComponent<CarBehavior>().enabled = false;
+		foreach (Rigidbody2D body in thumb.GetComponentsInChildren<Rigidbody2D>())
+			body.constraints = RigidbodyConstraints2D.FreezeAll;
+		if (!isBlue)
+		{
+			Vector3 scale = thumb.transform.localScale;
+			scale.x = -Mathf.Abs(scale.x);
+			thumb.transform.localScale = scale;
+		}
+		CarSkinAnchors anchors = thumb.GetComponent<CarSkinAnchors>();
+		if (anchors != null)
+		{
+			if (!string.IsNullOrEmpty(skinSetId))
+				SingletonBase<SkinManager>.Instance.LoadSkinSet(anchors, skinSetId, carId);
+			else if (outfit != null)
+				SingletonBase<SkinManager>.Instance.LoadOutfit(outfit, anchors);
+			else if (playerOutfit)
+				SingletonBase<SkinManager>.Instance.LoadCustomOutfit(anchors, carId, isBlue);
+			if (hiddenSkinGroups != null)
+				foreach (SkinGroups group in hiddenSkinGroups)
+					foreach (SpriteRenderer sr in SingletonBase<SkinManager>.Instance.GetRenderersForGroup(anchors, group, (CarID)carId))
+						sr.enabled = false;
+		}
+		int layer = LayerMask.NameToLayer(layerName);
+		foreach (Transform t in thumb.GetComponentsInChildren<Transform>())
+			t.gameObject.layer = layer;
+		foreach (SpriteRenderer sr in thumb.GetComponentsInChildren<SpriteRenderer>())
+		{
+			sr.sortingOrder += sortingOrder;
+			if (locked)
+				sr.color = Color.black;
+		}
+		return thumb;
+	}
+
+	/// <summary>Full-screen blur only where the device is not an older Android one.</summary>
+	public bool DeviceCanHandleFullScreenBlur()
+	{
+		return Application.platform != RuntimePlatform.Android || AndroidYearClass.GetAndroidYearClass() >= 2013;
 	}
 
 	public void SkipOldOnboarding()

@@ -47,7 +47,7 @@ public class GameObjectNode : MonoBehaviour {
 
     private List<GameObjectNode> previousNodes = new List<GameObjectNode>();
 
-    [ReadOnlyInInspectorAttribute]
+    [ReadOnlyInInspector]
     private int id = -1;
     #endregion
     #region Unity Methods

@@ -31,8 +31,8 @@ public class Goal : MonoBehaviour, ILorvaRelObserver
     {
         // The event names are crossed: this goal listens for the other player's "goal enabled" and
         // "goal disabled" events.
-        DDSportsGameplayEvents enableGoal = _player == PlayerType.Player1 ? DDSportsGameplayEvents.SportsGoalEnabledFor2 : DDSportsGameplayEvents.SportsGoalEnabledFor1;
-        DDSportsGameplayEvents disableGoal = _player == PlayerType.Player1 ? DDSportsGameplayEvents.SportsGoalDisabledFor2 : DDSportsGameplayEvents.SportsGoalDisabledFor1;
+        DDSportsGameplayEvents enableGoal = _player == PlayerType.Player1 ? DDSportsGameplayEvents.EnableGoalForPlayer2 : DDSportsGameplayEvents.EnableGoalForPlayer1;
+        DDSportsGameplayEvents disableGoal = _player == PlayerType.Player1 ? DDSportsGameplayEvents.DisableGoalForPlayer2 : DDSportsGameplayEvents.DisableGoalForPlayer1;
         if (subscribe)
         {
             DDSportsEventManager.AddObserver(this, enableGoal);
@@ -58,8 +58,8 @@ public class Goal : MonoBehaviour, ILorvaRelObserver
 
     public void EventHappened(LorvaRel se)
     {
-        DDSportsGameplayEvents enableGoal = _player == PlayerType.Player1 ? DDSportsGameplayEvents.SportsGoalEnabledFor2 : DDSportsGameplayEvents.SportsGoalEnabledFor1;
-        DDSportsGameplayEvents disableGoal = _player == PlayerType.Player1 ? DDSportsGameplayEvents.SportsGoalDisabledFor2 : DDSportsGameplayEvents.SportsGoalDisabledFor1;
+        DDSportsGameplayEvents enableGoal = _player == PlayerType.Player1 ? DDSportsGameplayEvents.EnableGoalForPlayer2 : DDSportsGameplayEvents.EnableGoalForPlayer1;
+        DDSportsGameplayEvents disableGoal = _player == PlayerType.Player1 ? DDSportsGameplayEvents.DisableGoalForPlayer2 : DDSportsGameplayEvents.DisableGoalForPlayer1;
 
         // Events are matched by name string, so the enum names must match the names the manager
         // sends.

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 public partial class GoalEffects : MonoBehaviour {
+	private Vector3 position1, position2;
 
 	public GameObject Effect1;
 	public GameObject Effect2;

@@ -4,6 +4,8 @@ using UnityEngine;
 
 public partial class GoalResizer : MonoBehaviour
 {
+    private Vector3 position;
+    private Vector2 vsize;
 	public float CurrentSize;
 	public float NewSize;
 	public bool ContinuousResize;

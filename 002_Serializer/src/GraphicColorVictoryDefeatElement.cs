@@ -12,6 +12,6 @@ public class GraphicColorVictoryDefeatElement : VictoryDefeatElement
     protected override void UpdateElement()
     {
         // Any result other than VICTORY uses the defeat colour.
-        GetComponent<Graphic>().color = _matchResult == MATCH_RESULT.VICTORY ? _victoryColor : _defeatColor;
+        GetComponent<Graphic>().color = _matchResult == MatchResult.Victory ? _victoryColor : _defeatColor;
     }
 }

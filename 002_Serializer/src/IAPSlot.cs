@@ -6,6 +6,7 @@ using CalbeDex;
 
 public partial class IAPSlot : MonoBehaviour
 {
+    private Vector2 anchorMin, anchorMax, offsetMin, offsetMax;
     [SerializeField] private IAPPackID _iapPackID;
     [SerializeField] private int _slotID;
     [SerializeField] private bool _playInAnimationsParallel = true;

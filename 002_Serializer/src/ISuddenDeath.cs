@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 
@@ -27,6 +28,10 @@ public interface ISuddenDeath
     /// </summary>
     /// <returns></returns>
     Utils.SuddenDeathType GetSuddenDeathType();
+    /// <summary>
+    /// The spawn points of the given ones that this hazard leaves safe.
+    /// </summary>
+    List<Vector3> GetFreeSpawnPositions(List<Vector3> positions);
 }
 
 /// <summary>

@@ -12,6 +12,6 @@ public class ImageSpriteSwapVictoryDefeatElement : VictoryDefeatElement
     protected override void UpdateElement()
     {
         // Any result other than VICTORY gets the defeat sprite.
-        GetComponent<Image>().sprite = _matchResult == MATCH_RESULT.VICTORY ? _victorySprite : _defeatSprite;
+        GetComponent<Image>().sprite = _matchResult == MatchResult.Victory ? _victorySprite : _defeatSprite;
     }
 }

@@ -53,5 +53,15 @@ public class InputSettings : ScriptableObject
         }
     }
 
+    [SerializeField]
+    string _pauseButtonName = "PauseButton";
+    public string PauseButtonName
+    {
+        get
+        {
+            return _pauseButtonName;
+        }
+    }
+
 
 }

@@ -48,7 +48,7 @@ public class KothChallengeManager
             forced = true;
         }
         else if (!forced && GameManager.Instance.isOnline &&
-                 (GameManager.Instance.PlayerData.currentKothTime - GameManager.Instance.GetServerTime() > TimeSpan.FromDays(1) ||
+                 (GameManager.Instance.GetServerTime() - GameManager.Instance.PlayerData.currentKothTime > TimeSpan.FromDays(1) ||
                   GameManager.Instance.PlayerData.currentKothTime.DayOfWeek != GameManager.Instance.GetServerTime().DayOfWeek))
         {
             GetNextKoth();

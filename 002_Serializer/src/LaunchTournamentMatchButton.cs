@@ -1,4 +1,5 @@
 using UnityEngine;
+using Utils;
 using System.Collections.Generic;
 using UnityEngine.UI;
 

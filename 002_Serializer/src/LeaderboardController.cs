@@ -5,7 +5,7 @@ using UnityEngine;
 /// Builds a leaderboard of simulated AI opponents at start, and again on every LeaderboardUpdated
 /// event received while enabled.
 /// </summary>
-public class LeaderboardController : MonoBehaviour, ILorvaRelObserver
+public class LeaderboardController : MonoBehaviour, ILorvaRelObserver, IMenuScreenElementBehaviour
 {
     [SerializeField]
     private LeaderboardUI DummyLeaderboard;
@@ -118,5 +118,13 @@ public class LeaderboardController : MonoBehaviour, ILorvaRelObserver
     public string ObserverId()
     {
         return "LeaderboardManager";
+    }
+
+    public void OnShowMenuScreenElement()
+    {
+    }
+
+    public void OnCloseMenuScreenElement()
+    {
     }
 }

@@ -6,6 +6,26 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
 public class LeagueManager : MonoBehaviour, ILorvaRelObserver {
+    /// <summary>
+    /// The league ranks, lowest first. Each rank has StarsPerRank stars, and a star takes
+    /// RankPointsPerStar of the season's rank points; Superstar is the top and keeps no limit.
+    /// </summary>
+    public enum Ranks {
+        Bronze,
+        Silver,
+        Gold,
+        Platinum,
+        Diamond,
+        Star,
+        Superstar
+    }
+
+    public const int StarsPerRank = 3;
+    public const int RankPointsPerStar = 100;
+
+    /// <summary>The league screen's manager, once it has woken.</summary>
+    public static LeagueManager Instance { get; private set; }
+
     [SerializeField]
     private WinStreakUIManager streakUiManager;
     [SerializeField]
@@ -14,6 +34,57 @@ public class LeagueManager : MonoBehaviour, ILorvaRelObserver {
     private SkinPreview p2PreviewWindow;
     private bool tournamentWon;
     private bool listenToPlayButton;
+
+    private void Awake() {
+        Instance = this;
+    }
+
+    /// <summary>
+    /// The player's rank this season, as its number (Bronze is 0).
+    /// </summary>
+    public int GetRank() {
+        return (int)RankOf(SingletonBase<TournamentRankManager>.Instance.GetSeasonRankPoints());
+    }
+
+    /// <summary>
+    /// The ranks, stars and season numbers before and after the last season change. The season
+    /// number is the number the season's name ends with (Season2 is 2).
+    /// </summary>
+    public void GetSeasonEndData(out Ranks oldRank, out Ranks newRank, out int oldSeasonNumber, out int newSeasonNumber, out int oldStars, out int newStars) {
+        Utils.SerializableDictionary<string, int> seasonRank = SingletonBase<GameManager>.Instance.PlayerData.SportsStatistics.seasonRank;
+        string oldSeason = TournamentSeasonManager.PreviousSeasonName;
+        string newSeason = TournamentSeasonManager.CurrentSeasonName;
+        int oldPoints = seasonRank.ContainsKey(oldSeason) ? seasonRank[oldSeason] : 0;
+        int newPoints = seasonRank.ContainsKey(newSeason) ? seasonRank[newSeason] : 0;
+
+        oldRank = RankOf(oldPoints);
+        newRank = RankOf(newPoints);
+        oldStars = StarsOf(oldPoints);
+        newStars = StarsOf(newPoints);
+        oldSeasonNumber = SeasonNumber(oldSeason);
+        newSeasonNumber = SeasonNumber(newSeason);
+    }
+
+    public static Ranks RankOf(int rankPoints) {
+        int rank = rankPoints / (RankPointsPerStar * StarsPerRank);
+        return (Ranks)Mathf.Clamp(rank, 0, (int)Ranks.Superstar);
+    }
+
+    /// <summary>
+    /// The stars won within the rank the points reach.
+    /// </summary>
+    public static int StarsOf(int rankPoints) {
+        int stars = rankPoints / RankPointsPerStar - (int)RankOf(rankPoints) * StarsPerRank;
+        return Mathf.Clamp(stars, 0, StarsPerRank);
+    }
+
+    private static int SeasonNumber(string seasonName) {
+        int start = seasonName.Length;
+        while (start > 0 && char.IsDigit(seasonName[start - 1])) {
+            start--;
+        }
+        return start < seasonName.Length ? int.Parse(seasonName.Substring(start)) : 0;
+    }
 
     public void Initialize() {
         // If this is new or after a reset, populate a random name and store for continuity 

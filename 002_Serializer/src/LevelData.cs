@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Asset holding a level id; LevelLoader turns that id into a prefab name.
+/// Asset holding a level id and its background; LevelLoader turns the id into a prefab name.
 /// </summary>
 [System.Serializable]
 [CreateAssetMenu(fileName = "LevelData", menuName = "GameData/Gameplay/LevelData")]
@@ -15,10 +15,24 @@ public class LevelData : ScriptableObject
             return _levelId;
         }
     }
+
+    /// <summary>
+    /// Name of the background prefab under Resources/Scene that is shown behind the level.
+    /// </summary>
+    public string BackgroundName
+    {
+        get
+        {
+            return _backgroundName;
+        }
+    }
     #endregion
 
     #region Private Serialized Fields
     [SerializeField]
     private LevelID _levelId;
+
+    [SerializeField]
+    private string _backgroundName;
     #endregion
 }

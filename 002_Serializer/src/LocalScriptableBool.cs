@@ -1,4 +1,4 @@
-using DatabaseVariables;
+using static DatabaseVariables;
 using UnityEngine;
 
 [CreateAssetMenu(fileName = "LocalBool", menuName = "ScriptableVariables/LocalVariables/Bool")]

@@ -181,7 +181,7 @@ public class LocalizationManager : SingletonBase<LocalizationManager>
         return key;
     }
 
-    public string GetFormattedString(string key, string[] replaceStrings)
+    public string GetFormattedString(string key, params string[] replaceStrings)
     {
         string baseString = GetString(key);
         List<string> replaceWithStrings = new List<string>();

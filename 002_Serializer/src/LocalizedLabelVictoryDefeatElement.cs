@@ -13,6 +13,6 @@ public class LocalizedLabelVictoryDefeatElement : VictoryDefeatElement
     {
         // Any result other than VICTORY shows the defeat key, and the key is looked up again on
         // each update.
-        GetComponent<Text>().text = SingletonBase<LocalizationManager>.Instance.GetString(_matchResult == MATCH_RESULT.VICTORY ? _victoryLabelKey : _defeatLabelKey);
+        GetComponent<Text>().text = SingletonBase<LocalizationManager>.Instance.GetString(_matchResult == MatchResult.Victory ? _victoryLabelKey : _defeatLabelKey);
     }
 }

@@ -3,6 +3,7 @@ using UnityEngine.UI;
 
 public partial class LogoAnimation : MonoBehaviour 
 {
+	private Vector2 _origSize;
 	public float maxScale = 1.0f;
 	public float minScale = 0.3f;
 	public float scaleSpeed = 0.5f;
@@ -20,8 +21,7 @@ public partial class LogoAnimation : MonoBehaviour
 	{
 		_transform = GetComponent<RectTransform>();
 		_image = GetComponent<Image>();
-		// _origSize is declared in another part of this partial class; it is the size the logo has
-		// at Awake, the base for scaling.
+		// The size the logo has at Awake, the base for scaling.
 		_origSize = _transform.rect.size;
 	}
 

@@ -96,7 +96,7 @@ public class MatchScene : BasicScene
 		}
 		for (int j = 0; j < BasicScene.loadedCars.Count; j++)
 		{
-			if (BasicScene.loadedCars[j].IsHumanPlayer)
+			if (BasicScene.loadedCars[j].IsPlayer)
 			{
 				if (BasicScene.loadedCars[j].Player == PlayerType.Player1)
 				{
@@ -209,14 +209,14 @@ public class MatchScene : BasicScene
 	{
 		if (se.EventName == DDSportsPracticeEvents.GoalP1.ToString())
 		{
-			DDSportsEventManager.AddSportsEvent(DDSportsGameplayEvents.ResetSkill2P2, null);
+			DDSportsEventManager.AddSportsEvent(DDSportsGameplayEvents.ResetPowerShotP2, null);
 			// The score was already raised in OnGoalEvent; here it is only checked against the
 			// limit.
 			this.CheckMatchConditions();
 		}
 		else if (se.EventName == DDSportsPracticeEvents.GoalP2.ToString())
 		{
-			DDSportsEventManager.AddSportsEvent(DDSportsGameplayEvents.ResetSkill2P1, null);
+			DDSportsEventManager.AddSportsEvent(DDSportsGameplayEvents.ResetPowerShotP1, null);
 			this.CheckMatchConditions();
 		}
 		else if (se.EventName != DDSportsPracticeEvents.LoadCar.ToString())
@@ -344,14 +344,14 @@ public class MatchScene : BasicScene
 			{
 				if (car.Player == PlayerType.Player1)
 				{
-					DDSportsEventManager.AddSportsEvent(DDSportsGameplayEvents.ResetSkill2P1, null);
+					DDSportsEventManager.AddSportsEvent(DDSportsGameplayEvents.ResetPowerShotP1, null);
 					// Player1 returns to the left spawn point (-250, 50) and every other car to
 					// the right one (250, 50); both also reset skill 2.
 					car.transform.position = new Vector3(-250f, 50f, 0f);
 				}
 				else
 				{
-					DDSportsEventManager.AddSportsEvent(DDSportsGameplayEvents.ResetSkill2P2, null);
+					DDSportsEventManager.AddSportsEvent(DDSportsGameplayEvents.ResetPowerShotP2, null);
 					car.transform.position = new Vector3(250f, 50f, 0f);
 				}
 				car.ResetActingForces();

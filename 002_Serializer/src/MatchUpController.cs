@@ -95,9 +95,9 @@ public class MatchUpController : MonoBehaviour, IMenuScreenElementBehaviour {
         _playableDirector.Play();
 
         if(_offer != null)
-            _offer.SetInAnimationState();
+            _offer.SetInAnimationState(0);
         
-        _tapToContinue.SetInAnimationState();
+        _tapToContinue.SetInAnimationState(0);
 
         if(_offer != null)
             StartCoroutine(_offer.GetInAnimation(1));

@@ -3,6 +3,8 @@ using UnityEngine;
 
 public partial class MoveOnEnable : MonoBehaviour
 {
+    public Vector3 moveVector;
+    private Vector3 startPosition;
     private bool _movedAlready;
     public AnimationCurve curve;
     public bool moveOnlyOnce = true;

@@ -111,6 +111,7 @@ public partial class MultiImageButton : SoundButton
     [Serializable]
     public partial class OffsettableObject
     {
+        public Vector2 normalPos, highlightedPos, pressedPos;
         public GameObject obj;
     }
 

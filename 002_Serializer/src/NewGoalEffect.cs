@@ -1,6 +1,7 @@
 using UnityEngine;
 
 public partial class NewGoalEffect : MonoBehaviour {
+    private Vector3 origPos;
 
 	/// <summary>
 	/// The particle child is looked up lazily on the first ShowFireworks call and kept afterwards.

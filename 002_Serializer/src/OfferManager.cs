@@ -16,8 +16,8 @@ public class OfferManager : SingletonBase<OfferManager>, ILorvaRelObserver
     /// </summary>
     public IEnumerator Init()
     {
-        CalveViaEventManager.AddObserver(this, CalveViaOfferEvents.OfferOpened);
-        CalveViaEventManager.AddObserver(this, CalveViaOfferEvents.OfferClosed);
+        DDSportsEventManager.AddObserver(this, CalveViaOfferEvents.OfferOpened);
+        DDSportsEventManager.AddObserver(this, CalveViaOfferEvents.OfferClosed);
         StartCoroutine(UpdateOfferStateConstantly());
         yield return null;
     }
@@ -117,7 +117,7 @@ public class OfferManager : SingletonBase<OfferManager>, ILorvaRelObserver
 
             // Raised on every check, even when the offer did not change, so every rotator rebuilds
             // its display.
-            CalveViaEventManager.AcalveViaEvent(CalveViaOfferEvents.OfferChanged);
+            DDSportsEventManager.AddGenericEvent(CalveViaOfferEvents.OfferChanged);
         }
     }
 

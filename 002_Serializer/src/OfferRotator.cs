@@ -21,12 +21,12 @@ public class OfferRotator : MonoBehaviour, IMenuScreenElementBehaviour, ILorvaRe
 
     private void OnEnable()
     {
-        CalveViaEventManager.AddObserver(this, CalveViaOfferEvents.OfferChanged);
+        DDSportsEventManager.AddObserver(this, CalveViaOfferEvents.OfferChanged);
     }
 
     private void OnDisable()
     {
-        CalveViaEventManager.RemoveObserver(this, CalveViaOfferEvents.OfferChanged);
+        DDSportsEventManager.RemoveObserver(this, CalveViaOfferEvents.OfferChanged);
     }
 
     IEnumerator SetOffer(OfferBase offer)

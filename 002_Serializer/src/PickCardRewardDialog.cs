@@ -71,21 +71,21 @@ public class PickCardRewardDialog : Dialog<PickCardRewardDialog>, ILorvaRelObser
     {
         if (subscribe)
         {
-            LorvaRelManager<DDSportsEventManager>.AddObserver(this, DDSportsClaimPrizeEvents.ClaimPrize1.ToString());
-            LorvaRelManager<DDSportsEventManager>.AddObserver(this, DDSportsClaimPrizeEvents.ClaimPrize2.ToString());
-            LorvaRelManager<DDSportsEventManager>.AddObserver(this, DDSportsClaimPrizeEvents.ClaimAll.ToString());
+            LorvaRelManager<DDSportsEventManager>.AddObserver(this, CalveViaClaimPrizeEvents.ClaimPrize1.ToString());
+            LorvaRelManager<DDSportsEventManager>.AddObserver(this, CalveViaClaimPrizeEvents.ClaimPrize2.ToString());
+            LorvaRelManager<DDSportsEventManager>.AddObserver(this, CalveViaClaimPrizeEvents.ClaimAll.ToString());
         }
         else
         {
-            LorvaRelManager<DDSportsEventManager>.RemoveObserver(this, DDSportsClaimPrizeEvents.ClaimPrize1.ToString());
-            LorvaRelManager<DDSportsEventManager>.RemoveObserver(this, DDSportsClaimPrizeEvents.ClaimPrize2.ToString());
-            LorvaRelManager<DDSportsEventManager>.RemoveObserver(this, DDSportsClaimPrizeEvents.ClaimAll.ToString());
+            LorvaRelManager<DDSportsEventManager>.RemoveObserver(this, CalveViaClaimPrizeEvents.ClaimPrize1.ToString());
+            LorvaRelManager<DDSportsEventManager>.RemoveObserver(this, CalveViaClaimPrizeEvents.ClaimPrize2.ToString());
+            LorvaRelManager<DDSportsEventManager>.RemoveObserver(this, CalveViaClaimPrizeEvents.ClaimAll.ToString());
         }
     }
 
     public void EventHappened(LorvaRel se)
     {
-        if (se.EventName == DDSportsClaimPrizeEvents.ClaimPrize1.ToString())
+        if (se.EventName == CalveViaClaimPrizeEvents.ClaimPrize1.ToString())
         {
             // Unsubscribes first, so a second click or a ClaimAll cannot pay out twice.
             SubscribeToPrizeEvents(false);
@@ -101,7 +101,7 @@ public class PickCardRewardDialog : Dialog<PickCardRewardDialog>, ILorvaRelObser
             _closeCardsRoutine = CloseCardsRoutine();
             StartCoroutine(_closeCardsRoutine);
         }
-        else if (se.EventName == DDSportsClaimPrizeEvents.ClaimPrize2.ToString())
+        else if (se.EventName == CalveViaClaimPrizeEvents.ClaimPrize2.ToString())
         {
             SubscribeToPrizeEvents(false);
 
@@ -115,7 +115,7 @@ public class PickCardRewardDialog : Dialog<PickCardRewardDialog>, ILorvaRelObser
             _closeCardsRoutine = CloseCardsRoutine();
             StartCoroutine(_closeCardsRoutine);
         }
-        else if (se.EventName == DDSportsClaimPrizeEvents.ClaimAll.ToString())
+        else if (se.EventName == CalveViaClaimPrizeEvents.ClaimAll.ToString())
         {
             // Unsubscribing before the ad means clicks while it plays are ignored. Whatever the
             // ad's outcome, exactly one handler below pays out.

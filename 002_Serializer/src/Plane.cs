@@ -5,6 +5,11 @@ using UnityEngine;
 
 public partial class Plane : MonoBehaviour
 {
+    private Vector2 gravity, minSpeed, push, currentVelocity;
+    private Vector3 direction, target;
+    public Vector3 StartingPoint;
+    public Vector3 IdleSize = Vector3.one;
+    public Vector3 SelectedSize = Vector3.one;
     [Header("Required components")]
     public Rigidbody2D PlaneBody;
     public GameObject FlightPointContainer;

@@ -31,6 +31,7 @@ public partial class Popup : PopupBase
     private Sprite _sprite;
     private float _timeToShow;
     private bool _timedPopup;
+    private Vector2 _imageScale;
 
     private BtnDelegate _btn1Delegate;
     private BtnDelegate _btn2Delegate;

@@ -25,7 +25,7 @@ public class PracticeScene : MatchScene
 		}
 		for (int j = 0; j < BasicScene.loadedCars.Count; j++)
 		{
-			if (BasicScene.loadedCars[j].IsHumanPlayer)
+			if (BasicScene.loadedCars[j].IsPlayer)
 			{
 				if (BasicScene.loadedCars[j].Player == PlayerType.Player1)
 				{
@@ -67,7 +67,7 @@ public class PracticeScene : MatchScene
 			SingletonBase<GameManager>.Instance.StartSloMo(0.8f);
 			// Only a Player2 goal resets skill 2 and triggers slow motion. Because GoalP2 still
 			// reaches EventHappened, ResetSkill2P1 is also sent there.
-			DDSportsEventManager.AddSportsEvent(DDSportsGameplayEvents.ResetSkill2P1, null);
+			DDSportsEventManager.AddSportsEvent(DDSportsGameplayEvents.ResetPowerShotP1, null);
 			DDSportsEventManager.AddSportsEvent(DDSportsPracticeEvents.GoalP2, null);
 		}
 		else

@@ -27,7 +27,7 @@ public class RecordingPlayer : MonoBehaviour
     [SerializeField] GameObject _playButton;
     [SerializeField] GameObject _pauseButton;
     [SerializeField] Text _speedText;
-    [SerializeField] private Slider _slider;
+    [SerializeField] private UnityEngine.UI.Slider _slider;
     private bool _isSliderDragged = false;
     
     /// <summary>

@@ -1,4 +1,4 @@
-using DatabaseVariables;
+using static DatabaseVariables;
 using UnityEngine;
 
 [CreateAssetMenu(fileName = "RemoteBool", menuName = "ScriptableVariables/RemoteVariables/Bool")]

@@ -254,7 +254,7 @@ public class RewardSpinnerBehaviour : MonoBehaviour
         yield return new WaitForSecondsRealtime(1.2f);
         this._isRolling = false;
 
-        LorvaRelManager<DDSportsEventManager>.AddGenericEvent(DDSportsSpinnerEvents.Ignore.ToString(), null);
+        LorvaRelManager<DDSportsEventManager>.AddGenericEvent(CalveViaSpinnerEvents.Ignore.ToString(), null);
 
         if (isJackpot)
         {

@@ -17,6 +17,8 @@ public abstract class RingViewBehavior : TouchArea
 
     public enum NonLinearType { None, Exponential, Split };
     public NonLinearType nonlinear = NonLinearType.None;
+    /// <summary>The bend of the Split curve: items scroll along a line to here, then along another.</summary>
+    public Vector2 splitPosition;
 
     private enum ScrollState { None, Sliding, CameraWaiting, CameraMoving, EnteringSpring, ReturningSpring };
 

@@ -3,6 +3,7 @@ using UnityEngine.Networking;
 
 public partial class RotateAroundMovement : MonoBehaviour 
 {
+	public Vector3 point;
 	public float speed = 5f;
 	public bool randomizeDirection = false;
 	public float startingRotation = 0.0f;
@@ -24,8 +25,7 @@ public partial class RotateAroundMovement : MonoBehaviour
 
 		_transform = GetComponent<Transform>();
 
-		// point is declared in another part of this partial class; the starting angle is applied
-		// once around it.
+		// The starting angle is applied once around point.
 		_transform.RotateAround(point, Vector3.forward, startingRotation);
 	}
 

@@ -4,6 +4,7 @@ using UnityEngine.EventSystems;
 
 public partial class ScrollRectDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
 {
+    private Vector2 _positionStart;
     [SerializeField] private ScrollRect RectToScroll;
     [SerializeField] private float Sensitivity;
 

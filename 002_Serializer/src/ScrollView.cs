@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public partial class ScrollView : ScrollRect {
+    private Vector3 contentPosAfterLoop;
     /// <summary>
     /// Raised with -1 or 1 whenever a looping scroll moves an item from one end to the other.
     /// </summary>

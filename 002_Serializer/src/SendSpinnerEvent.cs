@@ -3,7 +3,7 @@ using UnityEngine;
 public class SendSpinnerEvent : MonoBehaviour
 {
     [SerializeField]
-    DDSportsSpinnerEvents _eventString;
+    CalveViaSpinnerEvents _eventString;
     
     public void OnSend(string genericEvent, object data)
     {

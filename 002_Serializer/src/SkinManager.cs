@@ -694,6 +694,22 @@ public class SkinManager : SingletonBase<SkinManager>
         return renderers;
     }
 
+    /// <summary>
+    /// The id of one of the character's skin sets, picked at random (an AI opponent's look).
+    /// </summary>
+    public string GetRandomSkin(CarID character)
+    {
+        foreach (var skinset in AllSkinsets)
+        {
+            if (skinset.Character == character)
+            {
+                return skinset.Skinsets[UnityEngine.Random.Range(0, skinset.Skinsets.Count)].Id;
+            }
+        }
+
+        return null;
+    }
+
     public bool HasSkinPart(string id, SkinGroups skinGroup)
     {
         return GameManager.instance.PlayerData.UnlockedParts.Contains(id + skinGroup.ToString());

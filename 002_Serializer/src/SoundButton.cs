@@ -10,6 +10,9 @@ public partial class SoundButton : Button,
 	IEndDragHandler,
 	IDragHandler
 {
+	public Vector2 contentOffset;
+	public Vector2 onBtnDownHighlightOffset;
+	private Vector2 _currentOffset, _originalContentPosition;
 	/// <summary>
 	/// Empty strings mean no sound; a null value would throw in DoStateTransition, because Equals
 	/// is called on the field itself.
@@ -33,8 +36,7 @@ public partial class SoundButton : Button,
 	private const bool DISABLE_HIGHLIGHTS = true;
 
 	/// <summary>
-	/// Defaults are set in the constructor because the class is partial, and the offset fields are
-	/// declared in another part of it.
+	/// Defaults of the offset fields are set in the constructor.
 	/// </summary>
 	public SoundButton()
 	{
@@ -295,17 +297,5 @@ public partial class SoundButton : Button,
 	public void OnBeginDrag(PointerEventData eventData)
 	{
 
-	}
-}
-
-public class LorvaRel
-{
-	public string EventName;
-	public object EventObject;
-
-	public LorvaRel(string eName, object eData)
-	{
-		EventName = eName;
-		EventObject = eData;
 	}
 }

@@ -22,24 +22,24 @@ public class SpinnerRewardDialog : Dialog<SpinnerRewardDialog>, ILorvaRelObserve
 
     public void EventHappened(LorvaRel se)
     {
-        if (se.EventName == DDSportsSpinnerEvents.Spin.ToString())
+        if (se.EventName == CalveViaSpinnerEvents.Spin.ToString())
         {
             // Spinning, unlocking and skipping the ad are left to the spinner behaviour; the
             // dialog only routes the events.
             _spinnerBehaviour.RollWheel();
         }
-        else if (se.EventName == DDSportsSpinnerEvents.Ignore.ToString())
+        else if (se.EventName == CalveViaSpinnerEvents.Ignore.ToString())
         {
             CloseThis();
         }
-        else if (se.EventName == DDSportsSpinnerEvents.UnlockByAd.ToString())
+        else if (se.EventName == CalveViaSpinnerEvents.UnlockByAd.ToString())
         {
             // Success unlocks the wheel. Both failure paths close the dialog without a spin.
             SingletonBase<AdsHelper>.Instance.ShowRewardedAd(AdRewardType.Spin, 0, 
                 "NewSuperSoccer", AnalyticsManagerV2.AdType.MatchEndSpinner, 
                 _spinnerBehaviour.UnLockWheel, CloseThis, CloseThis);
         }
-        else if (se.EventName == DDSportsSpinnerEvents.Unlock.ToString())
+        else if (se.EventName == CalveViaSpinnerEvents.Unlock.ToString())
         {
             _spinnerBehaviour.SkipAd();
         }
@@ -55,18 +55,18 @@ public class SpinnerRewardDialog : Dialog<SpinnerRewardDialog>, ILorvaRelObserve
     /// </summary>
     private void OnEnable()
     {
-        LorvaRelManager<DDSportsEventManager>.AddObserver(this, DDSportsSpinnerEvents.Spin.ToString());
-        LorvaRelManager<DDSportsEventManager>.AddObserver(this, DDSportsSpinnerEvents.Ignore.ToString());
-        LorvaRelManager<DDSportsEventManager>.AddObserver(this, DDSportsSpinnerEvents.UnlockByAd.ToString());
-        LorvaRelManager<DDSportsEventManager>.AddObserver(this, DDSportsSpinnerEvents.Unlock.ToString());
+        LorvaRelManager<DDSportsEventManager>.AddObserver(this, CalveViaSpinnerEvents.Spin.ToString());
+        LorvaRelManager<DDSportsEventManager>.AddObserver(this, CalveViaSpinnerEvents.Ignore.ToString());
+        LorvaRelManager<DDSportsEventManager>.AddObserver(this, CalveViaSpinnerEvents.UnlockByAd.ToString());
+        LorvaRelManager<DDSportsEventManager>.AddObserver(this, CalveViaSpinnerEvents.Unlock.ToString());
     }
 
     private void OnDisable()
     {
-        LorvaRelManager<DDSportsEventManager>.RemoveObserver(this, DDSportsSpinnerEvents.Spin.ToString());
-        LorvaRelManager<DDSportsEventManager>.RemoveObserver(this, DDSportsSpinnerEvents.Ignore.ToString());
-        LorvaRelManager<DDSportsEventManager>.RemoveObserver(this, DDSportsSpinnerEvents.UnlockByAd.ToString());
-        LorvaRelManager<DDSportsEventManager>.RemoveObserver(this, DDSportsSpinnerEvents.Unlock.ToString());
+        LorvaRelManager<DDSportsEventManager>.RemoveObserver(this, CalveViaSpinnerEvents.Spin.ToString());
+        LorvaRelManager<DDSportsEventManager>.RemoveObserver(this, CalveViaSpinnerEvents.Ignore.ToString());
+        LorvaRelManager<DDSportsEventManager>.RemoveObserver(this, CalveViaSpinnerEvents.UnlockByAd.ToString());
+        LorvaRelManager<DDSportsEventManager>.RemoveObserver(this, CalveViaSpinnerEvents.Unlock.ToString());
     }
 
     public override void TestDialog()

@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public partial class SportsBobbleHeadBubble : MonoBehaviour {
+	private Vector3 buttonScale;
 
 	public GameObject MissionBubble, NormalBubble, RewardBubble, RewardBubbleIpad, CrossPromoBubble, CrossPromoBubbleAR, OnboardBubble;
 

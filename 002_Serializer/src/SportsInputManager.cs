@@ -32,6 +32,9 @@ public class SportsInputManager : SingletonBase<SportsInputManager> {
     public static event DoOnInputButtonEvent OnP2JumpButtonDown = () => { };
     public static event DoOnInputButtonEvent OnP2JumpButtonUp = () => { };
 
+    public static event DoOnInputButtonEvent OnPauseButtonDown = () => { };
+    public static event DoOnInputButtonEvent OnPauseButtonUp = () => { };
+
     private void OnEnable() {
         SubscribeToUpdateEvents(true);
     }
@@ -51,7 +54,7 @@ public class SportsInputManager : SingletonBase<SportsInputManager> {
     
     /// <summary>
     /// Each frame all player 1 events are raised before any player 2 event, and Down and Up come
-    /// before the pressed-state calls.
+    /// before the pressed-state calls; the pause button comes last.
     /// </summary>
     private void OnUpdate() {
         
@@ -112,6 +115,14 @@ public class SportsInputManager : SingletonBase<SportsInputManager> {
 
         if (OnP2JumpButtonPressed != null && CrossPlatformInputManager.GetButtonUp(_inputSettings.P2JumpButtonName)) {
             OnP2JumpButtonPressed.Invoke(false);
+        }
+
+        if (OnPauseButtonDown != null && CrossPlatformInputManager.GetButtonDown(_inputSettings.PauseButtonName)) {
+            OnPauseButtonDown.Invoke();
+        }
+
+        if (OnPauseButtonUp != null && CrossPlatformInputManager.GetButtonUp(_inputSettings.PauseButtonName)) {
+            OnPauseButtonUp.Invoke();
         }
     }
 }

@@ -142,14 +142,14 @@ public class SportsNode : GameObjectNode
 
 	/// <summary>
 	/// Plays only for the Unlocked to Done transition; animDone is called on every animation
-	/// callback, not just Done.
+	/// callback, not just AnimationFinished.
 	/// </summary>
 	public void NowFinished( NodeAnimationDone animDone = null)
 	{
 		if (Status == TreeNodeDataObject.NodeStateEnum.Done && uiState == TreeNodeDataObject.NodeStateEnum.Unlocked)
 		{
 			QuareNex.SimpleTransformScaling(this.transform, 1.0f, NowUnlockableAnimationCurve, (type) => {
-				if (type == DDAnimator.AnimationEventType.Done)
+				if (type == DDAnimator.AnimationEventType.AnimationFinished)
 				{
 					Debug.Log("Animation Finished Yay!");
 				}
@@ -175,7 +175,7 @@ public class SportsNode : GameObjectNode
 		if (Status == TreeNodeDataObject.NodeStateEnum.Unlocked && uiState == TreeNodeDataObject.NodeStateEnum.Unlockable)
 		{
 			QuareNex.SimpleTransformScaling(this.transform, 1.0f, NowUnlockableAnimationCurve, (type) => {
-				if (type == DDAnimator.AnimationEventType.Done)
+				if (type == DDAnimator.AnimationEventType.AnimationFinished)
 				{
 					Debug.Log("Animation Finished Yay!");
 				}
@@ -193,7 +193,7 @@ public class SportsNode : GameObjectNode
 		if (Status == TreeNodeDataObject.NodeStateEnum.Unlockable && uiState == TreeNodeDataObject.NodeStateEnum.Locked)
 		{
 			QuareNex.SimpleTransformScaling(this.transform, 1.0f, NowUnlockableAnimationCurve, (type) => {
-				if (type == DDAnimator.AnimationEventType.Done)
+				if (type == DDAnimator.AnimationEventType.AnimationFinished)
 				{
 					Debug.Log("Animation Finished Yay!");
 				}
@@ -204,7 +204,7 @@ public class SportsNode : GameObjectNode
 		else
         {
 			QuareNex.SimpleTransformScaling(this.transform, 1.0f, DidNotUnlockAnimationCurve, (type) => {
-				if (type == DDAnimator.AnimationEventType.Done)
+				if (type == DDAnimator.AnimationEventType.AnimationFinished)
 				{
 					Debug.Log("Animation Finished Yay!");
 				}
@@ -232,7 +232,7 @@ public class SportsNode : GameObjectNode
 		Unlocked.SetActive(false);
 		Finished.SetActive(false);
 		Unlockable.SetActive(false);
-		if (nodeType == TreeNodeDataObject.NodeType.NormalNode )
+		if (nodeType == TreeNodeDataObject.NodeType.MissionNode)
         {
 			SetupColors(givenStatus);
 		}

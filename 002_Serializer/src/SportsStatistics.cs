@@ -11,38 +11,38 @@ public class SportsStatistics
 	#region Persistent
 
 	[System.Runtime.Serialization.OptionalField]
-	public Utils.SerializableDictionary<string,int> seasonRank;
+	public Utils.SerializableDictionary<string,int> seasonRank = new Utils.SerializableDictionary<string, int>();
 
 	[System.Runtime.Serialization.OptionalField]
-	public Utils.SerializableDictionary<string,int> seasonWins;
+	public Utils.SerializableDictionary<string,int> seasonWins = new Utils.SerializableDictionary<string, int>();
 
 	[System.Runtime.Serialization.OptionalField]
-	public Utils.SerializableDictionary<string,int> seasonTrophies;
+	public Utils.SerializableDictionary<string,int> seasonTrophies = new Utils.SerializableDictionary<string, int>();
 
 	#endregion
 
 	#region Properties
 
 	[System.Runtime.Serialization.OptionalField]
-	public Utils.SerializableDictionary<int,int> TotalTournamentRoundsWon;
+	public Utils.SerializableDictionary<int,int> TotalTournamentRoundsWon = new Utils.SerializableDictionary<int, int>();
 	[System.Runtime.Serialization.OptionalField]
-	public Utils.SerializableDictionary<int,int> TotalTournamentRoundsStarted;
+	public Utils.SerializableDictionary<int,int> TotalTournamentRoundsStarted = new Utils.SerializableDictionary<int, int>();
 	[System.Runtime.Serialization.OptionalField]
-	public Utils.SerializableDictionary<int,int> TotalTournamentRoundsLost;
+	public Utils.SerializableDictionary<int,int> TotalTournamentRoundsLost = new Utils.SerializableDictionary<int, int>();
 	[System.Runtime.Serialization.OptionalField]
 	public int TotalTournamentsWon;
 
 	[System.Runtime.Serialization.OptionalField]
-	public Utils.SerializableDictionary<int,int> CurrentTournamentRoundsWon;
+	public Utils.SerializableDictionary<int,int> CurrentTournamentRoundsWon = new Utils.SerializableDictionary<int, int>();
 	[System.Runtime.Serialization.OptionalField]
-	public Utils.SerializableDictionary<int,int> CurrentTournamentRoundsStarted;
+	public Utils.SerializableDictionary<int,int> CurrentTournamentRoundsStarted = new Utils.SerializableDictionary<int, int>();
 	[System.Runtime.Serialization.OptionalField]
-	public Utils.SerializableDictionary<int,int> CurrentTournamentRoundsLost;
+	public Utils.SerializableDictionary<int,int> CurrentTournamentRoundsLost = new Utils.SerializableDictionary<int, int>();
 	[System.Runtime.Serialization.OptionalField]
 	public int CurrentTournamentsWon;
 
 	[System.Runtime.Serialization.OptionalField]
-	public Utils.SerializableDictionary<string, int> BoostersGained;
+	public Utils.SerializableDictionary<string, int> BoostersGained = new Utils.SerializableDictionary<string, int>();
 
 	#endregion
 }

@@ -48,7 +48,7 @@ public class StarterPackSpecialOfferDialog : Dialog<StarterPackSpecialOfferDialo
     {
         ((UnityEvent)_closeButton.onClick).AddListener(() =>
         {
-            CalveViaEventManager.AcalveViaEvent(CalveViaEvents.Navigate, Utils.Menus.IAPShop);
+            DDSportsEventManager.AddSportsEvent(DDSportsEvents.Navigate, Utils.Menus.IAPShop);
             // Moves to phase 32 only from phase 31, then logs and saves the new phase.
             if (SingletonBase<GameManager>.Instance.PlayerData.gamePhase == 31)
             {

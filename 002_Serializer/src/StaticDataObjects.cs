@@ -19,6 +19,11 @@ public class StaticDataObjects
 
     public static HashSet<int> ShootingCarIds = new HashSet<int>();
 
+    /// <summary>
+    /// The daily challenge templates SportsMissionPool draws from; the game's data fills it.
+    /// </summary>
+    public static List<DailySportsChallenge> DailySportsChallenges = new List<DailySportsChallenge>();
+
 
     public static void LoadCarThumbnails()
     {

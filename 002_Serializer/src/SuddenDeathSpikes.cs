@@ -5,6 +5,7 @@ using System;
 
 public partial class SuddenDeathSpikes : MonoBehaviour, ISuddenDeath
 {
+    protected Vector3 _downStep, _upStep, _fastRetractStep, _highestPosition, _lowestPosition;
     private SuddenDeathState _state;
 
     private Transform _spikes;

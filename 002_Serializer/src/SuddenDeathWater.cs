@@ -5,6 +5,7 @@ using Utils;
 
 public partial class SuddenDeathWater : MonoBehaviour, ISuddenDeath
 {
+    protected Vector3 _downStep, _upStep, _fastRetractStep, _highestPosition, _lowestPosition;
     public enum WaterType { Water, Acid, PumpkinJuice, Lava }
     public WaterType waterType = WaterType.Water;
     public bool isStatic = false;

@@ -127,13 +127,13 @@ public class SuperSoccer1PTournamentMenu : MenuScreenBase, ILorvaRelObserver
 			// stay visible so the player can keep spinning.
 			if (SingletonBase<GameManager>.Instance.PlayerData.freeSpins <= 0)
 			{
-				if (type == DDAnimator.AnimationEventType.ON_COMPLETE)
+				if (type == DDAnimator.AnimationEventType.AnimationFinished)
 				{
 					QuareNex.SimpleTransformScaling(PrizeMachine.transform, 0.25f, null, delegate(DDAnimator.AnimationEventType t)
 					{
-						// Any event other than ON_COMPLETE from the machine scaling hides both
+						// Any event other than AnimationFinished from the machine scaling hides both
 						// objects; a completed scale leaves them shown.
-						if (t != DDAnimator.AnimationEventType.ON_COMPLETE)
+						if (t != DDAnimator.AnimationEventType.AnimationFinished)
 						{
 							PrizeMachine.SetActive(false);
 							FadeScreen.SetActive(false);

@@ -131,7 +131,7 @@ public class SuperSoccerAIController
     void OnJump()
     {
         if (_carToControl == null) return;
-        _carToControl.DoSkill1();
+        _carToControl.Jump();
     }
 
     void OnHorizontal(float h)

@@ -4,6 +4,10 @@ using UnityEngine;
 [CreateAssetMenu(fileName = "SuperSoccerCarData", menuName = "GameData/Gameplay/SuperSoccerCarData")]
 public partial class SuperSoccerCarData : ScriptableObject
 {
+    [SerializeField]
+    private Vector2 _ballFlipForceDirection;
+
+    public Vector2 DEBUG_JumpDirection;
     /// <summary>
     /// Super shot force ranges from this minimum to the maximum.
     /// </summary>

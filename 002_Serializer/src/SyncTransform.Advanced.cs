@@ -1,8 +1,7 @@
 using UnityEngine;
 using UnityEngine.Networking;
 
-[NetworkSettings (channel = 2)]
-public class AdvancedSyncTransform : SyncTransform
+public partial class AdvancedSyncTransform
 {
     public struct Snapshot
     {

@@ -43,7 +43,8 @@ public class ThemeDataScriptableObject : ScriptableObject
 		BobbleheadMessage,
 		BobbleheadPortrait,
 		NoticeMessage,
-		TournamentButtonFrontLayer
+		TournamentButtonFrontLayer,
+		BgImageSprite1
 	}
 
 	[System.Serializable]
@@ -62,6 +63,16 @@ public class ThemeDataScriptableObject : ScriptableObject
 	public enum ThemedObjects
 	{
 		Effects1
+	}
+
+	[System.Serializable]
+	public enum ThemedColors
+	{
+	}
+
+	[System.Serializable]
+	public enum ThemedButtons
+	{
 	}
 
     public string Id

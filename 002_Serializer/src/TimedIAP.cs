@@ -20,7 +20,7 @@ public class TimedIAP : MonoBehaviour
         // Fires once, on the frame the time crosses from positive to negative.
         if ((lastTime > TimeSpan.Zero) != (currentTime > TimeSpan.Zero) && currentTime < TimeSpan.Zero)
         {
-            CalveViaEventManager.AcalveViaEvent(CalveViaEvents.IAPTimeEnded, SKUtoCheck.ToString());
+            DDSportsEventManager.AddSportsEvent(DDSportsEvents.IAPTimeEnded, SKUtoCheck.ToString());
         }
 
         lastTime = currentTime;

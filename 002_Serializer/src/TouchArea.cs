@@ -93,5 +93,11 @@ public abstract partial class TouchArea : MonoBehaviour
 	
 	abstract public void ScrollUpdate();
 
+    abstract public void TouchBegan(int id, Vector2 position);
+
+    abstract public void TouchMoved(int id, Vector2 position);
+
+    abstract public void TouchEnded(int id, Vector2 position);
+
     abstract public void TouchCanceled(int id);
 }

@@ -288,7 +288,7 @@ public class TournamentBracket : MonoBehaviour
         iconRenderer.sortingLayerName = "UIEffects";
         iconRenderer.sortingOrder = 2;
         // Human players get a blue background, AI players a red one.
-        iconRenderer.color = player.PlayerType == TournamentPlayer.eType.HUMAN ? new Color(34f/255f, 172f/255f, 1, 1f) : new Color(1, 73f / 255f, 45f / 255f , 1);
+        iconRenderer.color = player.PlayerType == TournamentPlayerType.Human ? new Color(34f/255f, 172f/255f, 1, 1f) : new Color(1, 73f / 255f, 45f / 255f , 1);
 
         // Non-tablet screens stretch the icon vertically by 1.3.
         if (!SingletonBase<GameManager>.Instance.IsTabletResolution())
@@ -298,7 +298,7 @@ public class TournamentBracket : MonoBehaviour
 
         // Only human players get the two particle effects, which must be set through
         // SetPlayerEffects first.
-        if (player.PlayerType == TournamentPlayer.eType.HUMAN)
+        if (player.PlayerType == TournamentPlayerType.Human)
         {
             var effect = Instantiate(particleEffect1);
             effect.transform.SetParent(border.transform);

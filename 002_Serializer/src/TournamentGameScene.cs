@@ -41,7 +41,7 @@ public class TournamentGameScene : MatchScene
 		}
 		for (int j = 0; j < BasicScene.loadedCars.Count; j++)
 		{
-			if (BasicScene.loadedCars[j].IsHumanPlayer)
+			if (BasicScene.loadedCars[j].IsPlayer)
 			{
 				if (BasicScene.loadedCars[j].Player == PlayerType.Player1)
 				{
@@ -133,12 +133,12 @@ public class TournamentGameScene : MatchScene
 	{
 		if (se.EventName == DDSportsPracticeEvents.GoalP1.ToString())
 		{
-			DDSportsEventManager.AddSportsEvent(DDSportsGameplayEvents.ResetSkill2P2, null);
+			DDSportsEventManager.AddSportsEvent(DDSportsGameplayEvents.ResetPowerShotP2, null);
 			this.CheckMatchConditions();
 		}
 		else if (se.EventName == DDSportsPracticeEvents.GoalP2.ToString())
 		{
-			DDSportsEventManager.AddSportsEvent(DDSportsGameplayEvents.ResetSkill2P1, null);
+			DDSportsEventManager.AddSportsEvent(DDSportsGameplayEvents.ResetPowerShotP1, null);
 			this.CheckMatchConditions();
 		}
 		else if (se.EventName != DDSportsPracticeEvents.LoadCar.ToString())

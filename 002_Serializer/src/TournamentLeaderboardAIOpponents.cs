@@ -30,4 +30,12 @@ public class TournamentLeaderboardAIOpponents : ScriptableObject
     public int MaxRounds => _maxRounds;
     public int AIUpdatesEveryThisRound => _updateEveryThisRound;
     public List<LeaderboardAIOpponent> Opponents => _opponents;
+
+    /// <summary>
+    /// The name of one of the opponents, picked at random (the league's next opponent).
+    /// </summary>
+    public string GetRandomAIOpponentName()
+    {
+        return _opponents[Random.Range(0, _opponents.Count)].name;
+    }
 }

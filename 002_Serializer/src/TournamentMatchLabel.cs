@@ -58,8 +58,9 @@ public class TournamentMatchLabel : MonoBehaviour
 
     void SetPlayerNames(TournamentMatch match)
     {
-        SetHomePlayer(match.HomePlayer.PlayerName);
-        SetAwayPlayer(match.AwayPlayer.PlayerName);
+        TournamentController controller = GetComponentInParent<TournamentController>();
+        SetHomePlayer(controller.GetTournamentPlayer(match.HomePlayer).PlayerName);
+        SetAwayPlayer(controller.GetTournamentPlayer(match.AwayPlayer).PlayerName);
     }
 
     void SetHomePlayer(string playerName)

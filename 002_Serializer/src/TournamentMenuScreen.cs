@@ -58,7 +58,7 @@ public class TournamentMenuScreen : MenuScreen, ILorvaRelObserver
         // Runs before any widget animates, so the league data the widgets read is ready first.
         _leagueManager.Initialize();
 
-        SetAnimationElementsInAnimationState();
+        SetAnimationElementsInAnimationState(0);
 
         // Waits one frame so the elements placed in their start state are drawn before any
         // in-animation runs.

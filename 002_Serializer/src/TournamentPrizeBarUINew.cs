@@ -323,18 +323,18 @@ public class TournamentPrizeBarUINew : MonoBehaviour, IMenuScreenElementBehaviou
 
     private void OnEnable()
     {
-        CalveViaEventManager.AddObserver(this, CalveViaTournamentEvents.PrizePointsUpdated);
-        CalveViaEventManager.AddObserver(this, CalveViaEvents.HoldCounters);
-        CalveViaEventManager.AddObserver(this, CalveViaEvents.ResumeCounters);
-        CalveViaEventManager.AddObserver(this, CalveViaTournamentEvents.TiersUnopened);
+        DDSportsEventManager.AddObserver(this, DDSportsTournamentEvents.PrizePointsUpdated);
+        DDSportsEventManager.AddObserver(this, DDSportsEvents.HoldCounters);
+        DDSportsEventManager.AddObserver(this, DDSportsEvents.ResumeCounters);
+        DDSportsEventManager.AddObserver(this, DDSportsTournamentEvents.TiersUnopened);
     }
 
     private void OnDisable()
     {
-        CalveViaEventManager.RemoveObserver(this, CalveViaTournamentEvents.PrizePointsUpdated);
-        CalveViaEventManager.RemoveObserver(this, CalveViaEvents.HoldCounters);
-        CalveViaEventManager.RemoveObserver(this, CalveViaEvents.ResumeCounters);
-        CalveViaEventManager.RemoveObserver(this, CalveViaTournamentEvents.TiersUnopened);
+        DDSportsEventManager.RemoveObserver(this, DDSportsTournamentEvents.PrizePointsUpdated);
+        DDSportsEventManager.RemoveObserver(this, DDSportsEvents.HoldCounters);
+        DDSportsEventManager.RemoveObserver(this, DDSportsEvents.ResumeCounters);
+        DDSportsEventManager.RemoveObserver(this, DDSportsTournamentEvents.TiersUnopened);
     }
 
     /// <summary>
@@ -343,12 +343,12 @@ public class TournamentPrizeBarUINew : MonoBehaviour, IMenuScreenElementBehaviou
     /// </summary>
     public void EventHappened(LorvaRel se)
     {
-        if (se.EventName == CalveViaEvents.HoldCounters.ToString())
+        if (se.EventName == DDSportsEvents.HoldCounters.ToString())
         {
             holdCounters = true;
         }
 
-        if (se.EventName == CalveViaEvents.ResumeCounters.ToString())
+        if (se.EventName == DDSportsEvents.ResumeCounters.ToString())
         {
             holdCounters = false;
         }

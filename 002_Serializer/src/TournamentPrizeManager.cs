@@ -31,9 +31,7 @@ public class TournamentPrizeManager : SingletonBase<TournamentPrizeManager>, ILo
             UpdateCurrentSeasonPrizes();
         } else if (se.EventName == DDSportsTournamentEvents.SeasonUpdated.ToString())
         {
-            // The check is on seasonPrizePoints but the add goes to seasonRank, so a rank entry
-            // that already exists for this season makes Add throw.
-            if (!GameManager.instance.PlayerData.seasonPrizePoints.ContainsKey(TournamentSeasonManager.CurrentSeasonName))
+            if (!GameManager.instance.PlayerData.SportsStatistics.seasonRank.ContainsKey(TournamentSeasonManager.CurrentSeasonName))
             {
                 GameManager.instance.PlayerData.SportsStatistics.seasonRank.Add(TournamentSeasonManager.CurrentSeasonName, 0);
                 GameManager.instance.SaveGame();
@@ -57,7 +55,7 @@ public class TournamentPrizeManager : SingletonBase<TournamentPrizeManager>, ILo
     /// </summary>
     public IEnumerator Init()
     {
-        if (!GameManager.instance.PlayerData.seasonPrizePoints.ContainsKey(TournamentSeasonManager.CurrentSeasonName))
+        if (!GameManager.instance.PlayerData.SportsStatistics.seasonRank.ContainsKey(TournamentSeasonManager.CurrentSeasonName))
         {
             GameManager.instance.PlayerData.SportsStatistics.seasonRank.Add(TournamentSeasonManager.CurrentSeasonName, 0);
             GameManager.instance.SaveGame();
@@ -315,6 +313,62 @@ public class TournamentPrizeManager : SingletonBase<TournamentPrizeManager>, ILo
         }
 
         return -1;
+    }
+
+    /// <summary>
+    /// The highest tier threshold the points have reached (the base of the prize bar), or 0 when
+    /// no tier is reached. Without an argument, the current season's points.
+    /// </summary>
+    public int GetLastPrizePoints()
+    {
+        return GetLastPrizePoints(GetPrizePoints());
+    }
+
+    public int GetLastPrizePoints(int points)
+    {
+        int lastPoints = 0;
+        List<TournamentPrizeTier> tiers = GetPrizeTiers();
+        if (tiers != null)
+        {
+            foreach (TournamentPrizeTier tier in tiers)
+            {
+                if (tier.RequiredPoints <= points && tier.RequiredPoints > lastPoints)
+                {
+                    lastPoints = tier.RequiredPoints;
+                }
+            }
+        }
+
+        return lastPoints;
+    }
+
+    /// <summary>
+    /// How many of the current season's tiers the points have reached.
+    /// </summary>
+    public int GetCurrentTierNumber(int points)
+    {
+        int reached = 0;
+        List<TournamentPrizeTier> tiers = GetPrizeTiers();
+        if (tiers != null)
+        {
+            foreach (TournamentPrizeTier tier in tiers)
+            {
+                if (tier.RequiredPoints <= points)
+                {
+                    reached++;
+                }
+            }
+        }
+
+        return reached;
+    }
+
+    /// <summary>
+    /// The number of the tier the points are heading for.
+    /// </summary>
+    public int GetNextTierNumber(int points)
+    {
+        return GetCurrentTierNumber(points) + 1;
     }
 
     public List<TournamentPrizeTier> GetPrizeTiers()

@@ -52,7 +52,7 @@ public class TournamentPrizeUIManager : MonoBehaviour
             foreach (var prize in prizes)
             {
                 var state = TournamentPrizeManager.Instance.GetTierState(prize.Points);
-                if (state == TournamentPrizeManager.TierState.Open)
+                if (state == TournamentPrizeManager.TierState.Opened)
                 {
                     prize.Gained();
                 }

@@ -93,7 +93,7 @@ public class Tutorial : MonoBehaviour
 
 		// Kept when the tutorial or the player has no test group, or when both match. Otherwise
 		// the object is destroyed.
-		if (_testGroup == TestGroup.None || SingletonBase<GameManager>.Instance.TestGroup == TestGroup.None ||
+		if (_testGroup == TestGroup.ALL || SingletonBase<GameManager>.Instance.TestGroup == TestGroup.ALL ||
             SingletonBase<GameManager>.Instance.TestGroup == _testGroup)
         {
             OnTutorialAvailable(this);

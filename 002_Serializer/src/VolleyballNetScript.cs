@@ -1,6 +1,7 @@
 using UnityEngine;
 
 public partial class VolleyballNetScript : MonoBehaviour {
+    private Vector2[] points;
 
     public GameObject PolePoint1;
     public GameObject PolePoint2;

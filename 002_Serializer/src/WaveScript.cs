@@ -4,6 +4,8 @@ using UnityEngine;
 
 public partial class WaveScript : MonoBehaviour
 {
+    private Vector3 zeroPosition;
+    private Vector3[] linePositions;
     /// <summary>
     /// Vertical amplitude of the sine; DrawWater resets it to 20, so the value set before Start is
     /// overwritten.

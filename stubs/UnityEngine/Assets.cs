@@ -16,7 +16,7 @@ namespace UnityEngine
         // As the engine: the new instance gets Awake, then OnEnable.
         public static T CreateInstance<T>() where T : ScriptableObject
         {
-            T instance = (T)Activator.CreateInstance(typeof(T), true);
+            T instance = (T)SerializedFields.WithDefaults(Activator.CreateInstance(typeof(T), true));
             foreach (string message in new[] { "Awake", "OnEnable" })
                 PlayerLoop.FindMessage(typeof(T), message, 0)?.Invoke(instance, null);
             return instance;

@@ -98,7 +98,7 @@ namespace UnityEngine
         {
             if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)
                 throw new ArgumentException("AddComponent asking for invalid type " + type.Name);
-            return (Component)Activator.CreateInstance(type, true);
+            return (Component)SerializedFields.WithDefaults(Activator.CreateInstance(type, true));
         }
 
         void Attach(Component c)

@@ -117,6 +117,17 @@ namespace UnityEngine
 
     public class AudioListener : Behaviour { }
 
+    // Plays nothing: it keeps what is set.
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip { get; set; }
+        public float pitch { get; set; } = 1f;
+        public bool mute { get; set; }
+        public bool loop { get; set; }
+        public void Play() { }
+        public void PlayOneShot(AudioClip clip, float volumeScale) { }
+    }
+
     public struct AudioConfiguration
     {
         public int sampleRate;

@@ -32,6 +32,18 @@ namespace UnityEngine
                 || !t.IsAbstract && !t.IsGenericType && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t);
         }
 
+        // As the engine's serializer leaves them: no serialized string, array, list or serializable class is null.
+        internal static object WithDefaults(object obj, int depth = 0)
+        {
+            if (depth > 7) return obj;
+            foreach (FieldInfo f in Of(obj.GetType()))
+            {
+                if (f.GetValue(obj) != null || typeof(Object).IsAssignableFrom(f.FieldType) || f.FieldType.IsValueType) continue;
+                f.SetValue(obj, f.FieldType == typeof(string) ? "" : f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : WithDefaults(Activator.CreateInstance(f.FieldType, true), depth + 1));
+            }
+            return obj;
+        }
+
         // Engine components keep all their state; the game's keep what the engine would serialize.
         internal static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
         {

@@ -45,8 +45,14 @@ namespace Serializer
         [OptionalField()]
         public bool shootingCarRequired;
 
+        /// <summary>
+        /// The delegates are left out of the binary copy (this runtime cannot serialize delegates);
+        /// instantiatedChallenge hands them to the copy itself.
+        /// </summary>
+        [NonSerialized]
         public System.Action<DailyChallenge> instantiationAction;
 
+        [NonSerialized]
         public Func<bool> allowed;
 
         /// <summary>
@@ -84,9 +90,10 @@ namespace Serializer
                 return null;
             }
 
-            if (instance.instantiationAction != null)
+            instance.allowed = allowed;
+            if (instantiationAction != null)
             {
-                instance.instantiationAction(instance);
+                instantiationAction(instance);
             }
 
             instance.instantiationAction = null;

@@ -38,6 +38,7 @@ namespace Serializer
 		public int LastChanceUsed;
 
 		public SerializableSet<int> openCarIds = new SerializableSet<int>();
+		public SerializableSet<int> openLevelIds = new SerializableSet<int>();
 		public SerializableDictionary<int, int> characterUpgradePoints = new SerializableDictionary<int, int>();
 		public SerializableDictionary<int, int> accelerationLevels = new SerializableDictionary<int, int>();
 		public SerializableDictionary<int, int> handlingLevels = new SerializableDictionary<int, int>();
@@ -45,6 +46,7 @@ namespace Serializer
 		public SerializableSet<string> UnlockedParts = new SerializableSet<string>();
 		public string CarouselTarget;
 
+		public SerializableDictionary<string, SportsCustomOutfit> CustomOutfits = new SerializableDictionary<string, SportsCustomOutfit>();
 		public SerializableDictionary<string, int> ActiveBoosters = new SerializableDictionary<string, int>();
 		public SerializableDictionary<string, DateTime> BoosterTimes = new SerializableDictionary<string, DateTime>();
 
@@ -60,9 +62,11 @@ namespace Serializer
 		public SerializableDictionary<int, string> tiersOpened = new SerializableDictionary<int, string>();
 		public SerializableDictionary<string, string> prizesGiven = new SerializableDictionary<string, string>();
 		public SportsStatistics SportsStatistics = new SportsStatistics();
+		public Statistics statistics = new Statistics();
+		public SerializableDictionary<string, List<TreeNodeDataObject>> SportsTreeNodes = new SerializableDictionary<string, List<TreeNodeDataObject>>();
 
-		public int currentKoth;
-		public int currentKothScore;
+		public int currentKoth = -1;
+		public int currentKothScore = -1;
 		public DateTime currentKothTime;
 		public bool kothCoins;
 		public bool kothTickets;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using UnityEngine;
 using Utils;
-using Debug = UnityEngine.Debug;
 
 /// <summary>
 /// Picks in-game messages in rotation, limits how many show in a burst and how often each one

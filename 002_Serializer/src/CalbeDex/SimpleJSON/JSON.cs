@@ -1,3 +1,5 @@
+using SimpleJSON;
+
 namespace CalbeDex.SimpleJSON
 {
     public static class JSON

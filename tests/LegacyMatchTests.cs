@@ -1,0 +1,184 @@
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.Networking;
+using Xunit;
+
+// The older match stack (scene "Game"): rounds, goals, sudden death and the LAN sync of transforms.
+public class LegacyMatchTests
+{
+    static void Call(object component, string method, params object[] args)
+    {
+        component.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(component, args);
+    }
+
+    // What the "Game" scene holds: an arena with its two spawn points, as the level prefab has it.
+    static Arena NewArena(int id, params Utils.SuddenDeathType[] suddenDeaths)
+    {
+        var arena = new GameObject("Arena").AddComponent<Arena>();
+        arena.id = id;
+        arena.suddenDeathTypes = suddenDeaths;
+        arena.suddenDeathDelays = new Arena.SuddenDeathDelay[0];
+        new GameObject("Spawn1").transform.SetParent(arena.transform);
+        new GameObject("Spawn2").transform.SetParent(arena.transform);
+        return arena;
+    }
+
+    static GameManager.MatchSettings Settings(int level, int matchLength)
+    {
+        GameManager gman = SingletonBase<GameManager>.Instance;
+        gman.matchLength = matchLength;
+        gman.footballScore1 = 0;
+        gman.footballScore2 = 0;
+        gman.matchSettings.level = level;
+        gman.matchSettings.demoMode = true;
+        gman.matchSettings.timer = 0f;
+        return gman.matchSettings;
+    }
+
+    [Fact]
+    public void AGoalCountsOnceARoundAndTheMatchIsWonAtMatchLength()
+    {
+        World.NewRun();
+        Settings(7, 2).suddenDeathTime = 0f;
+        NewArena(7);
+        var ball = new GameObject("Ball") { tag = "Football" };
+        ball.AddComponent<Rigidbody2D>();
+        var counter = new GameObject("ScoreCounter").AddComponent<ScoreCounter>();
+        counter.ball = ball;
+        var goalParent = new GameObject("Goals");
+        goalParent.AddComponent<Animator>();
+        var goal = new GameObject("RedGoal").AddComponent<FootballGoal>();
+        goal.transform.SetParent(goalParent.transform);
+        new GameObject(Loader.SCENE_MANAGER_NAME).AddComponent<FootballScene>();
+        var scored = new List<string>();
+        var states = new List<GameStateEvent>();
+        BaseScene.DoOnPlayerScored onScored = (p, s, won) => scored.Add(p + ":" + s + ":" + won);
+        BaseScene.DoOnGameStateChanged onState = e => states.Add(e);
+        BaseScene.PlayerScored += onScored;
+        BaseScene.GameStateChanged += onState;
+        try
+        {
+            World.Frames(2);
+            Call(goal, "OnTriggerEnter2D", ball.AddComponent<CircleCollider2D>());
+            Call(goal, "OnTriggerEnter2D", ball.GetComponent<CircleCollider2D>());
+            World.Frames(2);
+            Assert.Equal(new[] { "1:1:False" }, scored);
+            Assert.Equal(1, SingletonBase<GameManager>.Instance.footballScore1);
+
+            World.Frames(150);
+            Call(goal, "OnTriggerEnter2D", ball.GetComponent<CircleCollider2D>());
+            World.Frames(2);
+            Assert.Equal(new[] { "1:1:False", "1:2:True" }, scored);
+            Assert.Equal(GameStateEvent.GameEnded, states[states.Count - 1]);
+        }
+        finally
+        {
+            BaseScene.PlayerScored -= onScored;
+            BaseScene.GameStateChanged -= onState;
+        }
+    }
+
+    [Fact]
+    public void AHelmetHitLosesTheRoundForItsPlayerAndTwoHitsAtOnceAreADraw()
+    {
+        World.NewRun();
+        Settings(3, 5).suddenDeathTime = 0f;
+        NewArena(3);
+        var scene = new GameObject(Loader.SCENE_MANAGER_NAME).AddComponent<BaseScene>();
+        var helmets = new GameObject[2];
+        for (int player = 1; player <= 2; player++)
+        {
+            var car = new GameObject("Car" + player).AddComponent<CarBehavior>();
+            car.SetPlayer(player);
+            helmets[player - 1] = new GameObject("Helmet") { tag = "Helmet" };
+            helmets[player - 1].transform.SetParent(car.transform);
+        }
+        var scored = new List<string>();
+        BaseScene.DoOnPlayerScored onScored = (p, s, won) => scored.Add(p + ":" + s + ":" + won);
+        BaseScene.PlayerScored += onScored;
+        try
+        {
+            World.Frames(2);
+            scene.HelmetHit(helmets[0]);
+            scene.HelmetHit(helmets[1]);
+            World.Frames(2);
+            Assert.Empty(scored);
+
+            World.Frames(150);
+            scene.HelmetHit(helmets[0]);
+            World.Frames(2);
+            Assert.Equal(new[] { "2:1:False" }, scored);
+        }
+        finally
+        {
+            BaseScene.PlayerScored -= onScored;
+        }
+    }
+
+    [Fact]
+    public void TheArenasHazardComesOnWhenTheSuddenDeathCountdownRunsOutAfterItsDelay()
+    {
+        World.NewRun();
+        Settings(4, 5).suddenDeathTime = 3f;
+        new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+        Arena arena = NewArena(4, Utils.SuddenDeathType.Cows);
+        arena.suddenDeathDelays = new[] { new Arena.SuddenDeathDelay { suddenDeathType = Utils.SuddenDeathType.Cows, delay = 1f } };
+        new GameObject(Loader.SCENE_MANAGER_NAME).AddComponent<BaseScene>();
+        var ticks = new List<int>();
+        BaseScene.DoOnTimerTick onTick = t => ticks.Add(t);
+        BaseScene.SuddenDeathTimerTick += onTick;
+        try
+        {
+            World.Frames(182);
+            var cows = arena.GetComponent<SuddenDeathCows>();
+            FieldInfo active = typeof(SuddenDeathCows).GetField("active", BindingFlags.Instance | BindingFlags.NonPublic);
+            Assert.Equal(new[] { 3, 2, 1, -1 }, ticks);
+            Assert.False((bool)active.GetValue(cows));
+
+            World.Frames(60);
+            Assert.True((bool)active.GetValue(cows));
+        }
+        finally
+        {
+            BaseScene.SuddenDeathTimerTick -= onTick;
+        }
+    }
+
+    [Fact]
+    public void ASyncedTransformsSpawnStateWrittenOnTheHostReadsBackOnAClient()
+    {
+        World.NewRun();
+        var manager = new GameObject("Network").AddComponent<NetworkManager>();
+        manager.StartHost();
+        try
+        {
+            var host = new GameObject("Ball");
+            host.AddComponent<NetworkIdentity>();
+            Rigidbody2D body = host.AddComponent<Rigidbody2D>();
+            host.transform.position = new Vector3(10f, 20f, 0f);
+            body.velocity = new Vector2(1f, -2f);
+            body.angularVelocity = 90f;
+            var sync = host.AddComponent<SyncTransform>();
+            sync.playerNumber = 2;
+            sync.NetworkoriginalRotation = 45f;
+            World.Frames(1);
+
+            var writer = new NetworkWriter();
+            Assert.True(sync.OnSerialize(writer, true));
+
+            var client = new GameObject("Ball").AddComponent<SyncTransform>();
+            client.OnDeserialize(new NetworkReader(writer.ToArray()), true);
+            Assert.Equal(2, client.playerNumber);
+            Assert.Equal(45f, client.originalRotation);
+            TransformInfo info = Assert.Single(client.startTransformList);
+            Assert.Equal(new Vector2(10f, 20f), info.position);
+            Assert.Equal(new Vector3(1f, -2f, 0f), info.velocity);
+            Assert.Equal(90f, info.angularVelocity);
+        }
+        finally
+        {
+            manager.StopHost();
+        }
+    }
+}
