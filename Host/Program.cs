@@ -65,6 +65,7 @@ public static class Program
         var defaultTheme = ScriptableObject.CreateInstance<ThemeDataScriptableObject>();
         Set(defaultTheme, "_id", "default");
         Set(Hold<ThemeManager>(scene), "_defaultThemeData", defaultTheme);
+        Hold<UpdateManager>(scene);
         Hold<ManagerLoader>(scene);
         foreach (GameObject go in scene) go.SetActive(true);
     }

@@ -25,7 +25,7 @@ public class EconomyTests
             while (!Game.TimeManagerAvailable() && clock.ElapsedMilliseconds < 3000) Thread.Sleep(20);
         }
         Assert.True(Game.TimeManagerAvailable());
-        World.Frames(5);
+        World.Frames(30); // the loader has initialised the managers
     }
 
     static void Run(IEnumerator routine)
@@ -117,7 +117,6 @@ public class EconomyTests
     public void ClaimingBothCardsNeedsAWatchedAdAndOtherwisePaysOnlyTheLeftCard()
     {
         OpenOnline();
-        Run(AnalyticsManagerV2.Instance.Init());
         try
         {
             foreach (ShowResult ad in new[] { ShowResult.Skipped, ShowResult.Finished })
@@ -152,8 +151,6 @@ public class EconomyTests
         var adData = ScriptableObject.CreateInstance<AdData>();
         SetField(DDDatabase.Instance, "_adDataDebug", adData);
         SetField(DDDatabase.Instance, "_adData", adData);
-        Run(AnalyticsManagerV2.Instance.Init());
-        Run(BoosterManager.Instance.Init());
         World.Frames(1);
 
         DDSportsEventManager.AddSportsEvent(DDSportsAdEvents.BoosterTryToActivate, Boosters.Energy);
@@ -172,5 +169,36 @@ public class EconomyTests
         DDSportsEventManager.AddSportsEvent(DDSportsAdEvents.BoosterTryToActivate, Boosters.Points);
         World.Frames(1);
         Assert.Equal(Boosters.None, BoosterManager.Instance.GetActiveBooster());
+    }
+
+    [Fact]
+    public void TheDailyRewardStreakGrowsOnConsecutiveDaysAndStartsAgainAfterAMissedDay()
+    {
+        World.NewRun();
+        Program.OpenFirstScene();
+        World.Frames(2);
+        PlayerLoop.Quit();
+        Program.OpenFirstScene(); // not the first run any more
+        World.Frames(2);
+        var popupObject = new GameObject("DailyRewardPopup");
+        popupObject.SetActive(false);
+        var popup = popupObject.AddComponent<DailyRewardPopup>();
+        SetField(popup, "_state", 1); // in the middle of giving a reward: Init leaves it as it is
+        var reward = new Serializer.DailyReward();
+        DateTime today = Game.GetServerOrDeviceTime().Date;
+
+        Assert.Same(popup, reward.TryGetDailyRewardPopup(popup));
+        Assert.Equal(1, reward.consecutiveDays);
+        Assert.Equal(today.AddDays(1), reward.nextRewardTime);
+        Assert.Null(reward.TryGetDailyRewardPopup(popup));
+
+        reward.previousRewardDate = today.AddDays(-1);
+        reward.nextRewardTime = today;
+        reward.TryGetDailyRewardPopup(popup);
+        Assert.Equal(2, reward.consecutiveDays);
+        reward.previousRewardDate = today.AddDays(-2);
+        reward.nextRewardTime = today;
+        reward.TryGetDailyRewardPopup(popup);
+        Assert.Equal(1, reward.consecutiveDays);
     }
 }

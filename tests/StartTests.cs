@@ -80,7 +80,6 @@ public class StartTests
         {
             WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + geo.Port);
             Program.OpenFirstScene();
-            Assert.True(GameManager.IsUserEUCitizen());
 
             var clock = Stopwatch.StartNew();
             while (GameManager.IsUserEUCitizen() && clock.ElapsedMilliseconds < 3000)

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -11,12 +10,8 @@ public class StatisticsTests
     {
         World.NewRun();
         Program.OpenFirstScene();
-        World.Frames(3);
-        // The tournament data asset the database holds names the season ("Season2").
-        typeof(DDDatabase).GetField("_tournamentDataDebug", BindingFlags.Instance | BindingFlags.NonPublic)
-            .SetValue(DDDatabase.Instance, ScriptableObject.CreateInstance<TournamentData>());
-        var init = StatisticsManager.Instance.Init();
-        while (init.MoveNext()) { }
+        // The loader initialises the statistics; the database's tournament data names the season ("Season2").
+        World.Frames(30);
 
         TextWriter console = Console.Out;
         var log = new StringWriter();
