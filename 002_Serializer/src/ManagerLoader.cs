@@ -24,6 +24,7 @@ public class ManagerLoader : SingletonBase<ManagerLoader>
 		yield return AnalyticsManagerV2.Instance.Init();
 		yield return LocalizationManager.Instance.Init();
 		yield return DDDatabase.Instance.Init();
+		yield return NewIAPSetup.IAPManager.Instance.Init();
 		yield return TournamentSeasonManager.Init();
 		yield return SkinManager.Instance.Init();
 		yield return ThemeManager.Instance.Init();

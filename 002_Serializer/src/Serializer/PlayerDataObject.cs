@@ -31,8 +31,8 @@ namespace Serializer
 		public int tickets;
 		public int MaxTickets = 5;
 		public int UnclaimedTickets;
-		public int energy = 5;
-		public int maxEnergy = 5;
+		public int energy = 30;
+		public int maxEnergy = 30;
 		public DateTime lastEnergyGiven;
 		public int freeSpins;
 		public int LastChanceUsed;
