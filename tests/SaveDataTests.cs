@@ -65,7 +65,7 @@ public class SaveDataTests
     }
 
     [Fact]
-    public void ALegacySaveArchiveIsReadWithItsObjectsClassesAndValues()
+    public void ALegacySaveArchiveIsReadIntoPlayerData()
     {
         // A keyed archive as the old game wrote it: the root dictionary holds "pd", an array whose
         // first item is the PlayerDataObject.
@@ -89,18 +89,11 @@ public class SaveDataTests
             },
         });
 
-        var plist = (Hashtable)new NSCodingDeserializer().Deserialize(archive);
+        PlayerDataObject playerData = new PlayerDataDeserializer().DeserializeBytes(archive);
 
-        Assert.Equal("NSKeyedArchiver", plist["$archiver"]);
-        var objects = (ArrayList)plist["$objects"];
-        var root = (Hashtable)objects[(int)(ulong)((Hashtable)plist["$top"])["root"]];
-        Assert.Equal("pd", objects[(int)(ulong)((ArrayList)root["NS.keys"])[0]]);
-        var array = (Hashtable)objects[(int)(ulong)((ArrayList)root["NS.objects"])[0]];
-        var playerData = (Hashtable)objects[(int)(ulong)((ArrayList)array["NS.objects"])[0]];
-        Assert.Equal("PlayerDataObject", ((Hashtable)objects[(int)(ulong)playerData["$class"]])["$classname"]);
-        Assert.Equal(250L, playerData["coins"]);
-        Assert.Equal(3.0, playerData["tickets"]);
-        Assert.Equal(false, playerData["firstTimeInStore"]);
-        Assert.Equal("Rocket", objects[(int)(ulong)playerData["CarouselTarget"]]);
+        Assert.Equal(250, playerData.coins);
+        Assert.Equal(3, playerData.tickets);
+        Assert.False(playerData.firstTimeInStore);
+        Assert.Equal("Rocket", playerData.CarouselTarget);
     }
 }
