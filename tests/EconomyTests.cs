@@ -28,17 +28,6 @@ public class EconomyTests
         World.Frames(30); // the loader has initialised the managers
     }
 
-    static void Run(IEnumerator routine)
-    {
-        while (routine.MoveNext()) { }
-    }
-
-    /// <summary>Sets a serialized field, as the scene or asset would.</summary>
-    static void SetField(object target, string name, object value)
-    {
-        target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-    }
-
     [Fact]
     public void ARoundSpendsEnergyOnlyWhenThereIsEnoughAndEnergyComesBackWithServerTime()
     {
@@ -81,8 +70,8 @@ public class EconomyTests
         var pack = ScriptableObject.CreateInstance<IAPInfo>();
         JsonUtility.FromJsonOverwrite("{\"_sku\":\"coins_recruit\",\"_skuEnum\":0,\"_contentPackage\":[{\"_coins\":500,\"_energy\":3}]}", pack);
         var store = NewIAPSetup.IAPManager.Instance;
-        SetField(store, "_iapInfos", new List<IAPInfo> { pack });
-        Run(store.Init());
+        World.Set(store, "_iapInfos", new List<IAPInfo> { pack });
+        World.Run(store.Init());
         int coins = Game.PlayerData.coins, energy = Game.PlayerData.energy;
 
         store.BuyProduct(SKUEnum.sku_coin_pack_recruit, "Test");
@@ -124,8 +113,8 @@ public class EconomyTests
                 var dialogObject = new GameObject("PickCardRewardDialog");
                 var dialog = dialogObject.AddComponent<PickCardRewardDialog>();
                 Text left, right;
-                SetField(dialog, "_leftCard", Card(dialogObject, out left));
-                SetField(dialog, "_rightCard", Card(dialogObject, out right));
+                World.Set(dialog, "_leftCard", Card(dialogObject, out left));
+                World.Set(dialog, "_rightCard", Card(dialogObject, out right));
                 int before = Game.PlayerData.coins + Game.PlayerData.energy;
                 dialog.Show(null);
 
@@ -149,8 +138,8 @@ public class EconomyTests
     {
         OpenOnline();
         var adData = ScriptableObject.CreateInstance<AdData>();
-        SetField(DDDatabase.Instance, "_adDataDebug", adData);
-        SetField(DDDatabase.Instance, "_adData", adData);
+        World.Set(DDDatabase.Instance, "_adDataDebug", adData);
+        World.Set(DDDatabase.Instance, "_adData", adData);
         World.Frames(1);
 
         DDSportsEventManager.AddSportsEvent(DDSportsAdEvents.BoosterTryToActivate, Boosters.Energy);
@@ -183,7 +172,7 @@ public class EconomyTests
         var popupObject = new GameObject("DailyRewardPopup");
         popupObject.SetActive(false);
         var popup = popupObject.AddComponent<DailyRewardPopup>();
-        SetField(popup, "_state", 1); // in the middle of giving a reward: Init leaves it as it is
+        World.Set(popup, "_state", 1); // in the middle of giving a reward: Init leaves it as it is
         var reward = new Serializer.DailyReward();
         DateTime today = Game.GetServerOrDeviceTime().Date;
 

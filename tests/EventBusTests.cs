@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
 using Xunit;
@@ -7,11 +6,6 @@ using Xunit;
 public class EventBusTests
 {
     // What the scene would hold in a component's serialized field.
-    static void SetField(object component, string name, object value)
-    {
-        component.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(component, value);
-    }
-
     class Observer : ILorvaRelObserver
     {
         public readonly List<object> Received = new List<object>();
@@ -52,7 +46,7 @@ public class EventBusTests
         var sender = new GameObject("Button").AddComponent<SendLorvaRel>();
         World.Frames(1);
 
-        SetField(sender, "_eventString", "BringTopBarOnFront");
+        World.Set(sender, "_eventString", "BringTopBarOnFront");
         sender.OnSend();
         Assert.Equal(99, topBar.GetComponent<Canvas>().sortingOrder);
 
@@ -72,8 +66,8 @@ public class EventBusTests
         int heard = 0;
         var onEvent = new UnityEvent();
         onEvent.AddListener(() => heard++);
-        SetField(listener, "_eventName", "BoosterActivated");
-        SetField(listener, "_OnEventHappened", onEvent);
+        World.Set(listener, "_eventName", "BoosterActivated");
+        World.Set(listener, "_OnEventHappened", onEvent);
         listenerObject.SetActive(true);
 
         new GameObject("Sender").AddComponent<SendDDSportsEvent>().OnSend(DDSportsAdEvents.BoosterActivated, Boosters.Points);

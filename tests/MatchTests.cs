@@ -9,16 +9,6 @@ public class MatchTests
     static GameManager Game { get { return GameManager.Instance; } }
 
     // What the scene or the prefab would hold in a component's serialized field.
-    static void SetField(object target, string name, object value)
-    {
-        for (System.Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo field = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            if (field != null) { field.SetValue(target, value); return; }
-        }
-        throw new System.MissingFieldException(name);
-    }
-
     // The match scene of the tournament without its cars, level and camera, which are prefabs.
     class MatchWithoutAssets : TournamentGameScene
     {
@@ -44,7 +34,7 @@ public class MatchTests
         new GameObject("UpdateManager").AddComponent<UpdateManager>();
         var input = new GameObject("SportsInputManager");
         input.SetActive(false);
-        SetField(input.AddComponent<SportsInputManager>(), "_inputSettings", settings);
+        World.Set(input.AddComponent<SportsInputManager>(), "_inputSettings", settings);
         input.SetActive(true);
         return settings;
     }
@@ -57,14 +47,14 @@ public class MatchTests
         Car car = carObject.AddComponent<Car>();
         var data = ScriptableObject.CreateInstance<SuperSoccerCarData>();
         data.DEBUG_JumpDirection = Vector2.up;
-        SetField(data, "_superJumpForce", 10f);
-        SetField(car, "_player", player);
-        SetField(car, "_body", carObject.AddComponent<Rigidbody2D>());
-        SetField(car, "_groundHelper", carObject.AddComponent<GroundHelper>());
-        SetField(car, "_leftTyres", new List<PracticeTyreBehaviour>());
-        SetField(car, "_rightTyres", new List<PracticeTyreBehaviour>());
-        SetField(car, "_carData", ScriptableObject.CreateInstance<CarData>());
-        SetField(car, "_superSoccerCarData", data);
+        World.Set(data, "_superJumpForce", 10f);
+        World.Set(car, "_player", player);
+        World.Set(car, "_body", carObject.AddComponent<Rigidbody2D>());
+        World.Set(car, "_groundHelper", carObject.AddComponent<GroundHelper>());
+        World.Set(car, "_leftTyres", new List<PracticeTyreBehaviour>());
+        World.Set(car, "_rightTyres", new List<PracticeTyreBehaviour>());
+        World.Set(car, "_carData", ScriptableObject.CreateInstance<CarData>());
+        World.Set(car, "_superSoccerCarData", data);
         typeof(Car).GetField("_triggerAreas", BindingFlags.Instance | BindingFlags.NonPublic)
             .SetValue(car, System.Activator.CreateInstance(typeof(Car).GetField("_triggerAreas", BindingFlags.Instance | BindingFlags.NonPublic).FieldType));
         car.Init();
@@ -74,7 +64,7 @@ public class MatchTests
     static Goal NewGoal(PlayerType owner)
     {
         Goal goal = new GameObject("Goal" + owner).AddComponent<Goal>();
-        SetField(goal, "_player", owner);
+        World.Set(goal, "_player", owner);
         return goal;
     }
 
@@ -145,7 +135,7 @@ public class MatchTests
         Assert.Equal(MatchScene.MatchState.OnGoing, match.CurrentMatchState);
         Assert.Equal(1f, Time.timeScale);
 
-        SetField(match, "_matchState", MatchScene.MatchState.End);
+        World.Set(match, "_matchState", MatchScene.MatchState.End);
         CrossPlatformInputManager.SetButtonUp(input.PauseButtonName);
         CrossPlatformInputManager.SetButtonDown(input.PauseButtonName);
         World.Frames(1);
@@ -201,12 +191,12 @@ public class MatchTests
         var hud = new GameObject("Controls");
         hud.SetActive(false);
         ControlButtonsController p1Buttons = hud.AddComponent<ControlButtonsController>();
-        SetField(p1Buttons, "_inputSettings", input);
+        World.Set(p1Buttons, "_inputSettings", input);
         ControlButtonsController p2Buttons = hud.AddComponent<ControlButtonsController>();
-        SetField(p2Buttons, "_inputSettings", input);
-        SetField(p2Buttons, "_player", PlayerType.Player2);
+        World.Set(p2Buttons, "_inputSettings", input);
+        World.Set(p2Buttons, "_player", PlayerType.Player2);
         ActionButton p1Jump = hud.AddComponent<ActionButton>();
-        SetField(p1Jump, "_inputSettings", input);
+        World.Set(p1Jump, "_inputSettings", input);
         PlayerController p1 = hud.AddComponent<PlayerController>();
         p1.Player = PlayerType.Player1;
         p1.CarToControl = p1Car;

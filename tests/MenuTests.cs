@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -8,16 +7,6 @@ using Xunit;
 // the editor sets them, before the objects wake.
 public class MenuTests
 {
-    static void Set(object target, string field, object value)
-    {
-        for (System.Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null) { f.SetValue(target, value); return; }
-        }
-        throw new System.MissingFieldException(target.GetType().Name, field);
-    }
-
     static T Inactive<T>(string name, params System.Type[] components) where T : Component
     {
         var go = new GameObject(name);
@@ -32,7 +21,7 @@ public class MenuTests
         new GameObject("Message", typeof(Text)).transform.SetParent(prefab.transform);
         prefab.gameObject.SetActive(true);
         DialogManager manager = Inactive<DialogManager>("DialogManager");
-        Set(manager, "_dialogs", new Dialog[] { prefab });
+        World.Set(manager, "_dialogs", new Dialog[] { prefab });
         manager.gameObject.SetActive(true);
         return manager;
     }
@@ -84,7 +73,7 @@ public class MenuTests
         menus[(int)Utils.Menus.Main] = Screen(handlerObject.transform, "Main").gameObject;
         menus[(int)Utils.Menus.Settings] = Screen(handlerObject.transform, "Settings").gameObject;
         menus[(int)Utils.Menus.IAPShop] = Screen(handlerObject.transform, "Shop").gameObject;
-        Set(handler, "_menus", menus);
+        World.Set(handler, "_menus", menus);
         return handler;
     }
 
@@ -132,7 +121,7 @@ public class MenuTests
             popups[i] = Inactive<Popup>("Popup" + i, typeof(RectTransform));
             popups[i].transform.SetParent(handler.transform);
         }
-        Set(handler, "_popups", popups);
+        World.Set(handler, "_popups", popups);
         handler.gameObject.SetActive(true);
         World.Frames(1);
 
@@ -159,7 +148,7 @@ public class MenuTests
         MenuScreen screen = screenObject.AddComponent<MenuScreen>();
         var element = new GameObject("Element", typeof(MenuScreenElement));
         element.transform.SetParent(screenObject.transform);
-        Set(screen, "_menuScreenElements", new[] { element.GetComponent<MenuScreenElement>() });
+        World.Set(screen, "_menuScreenElements", new[] { element.GetComponent<MenuScreenElement>() });
         screenObject.SetActive(true);
         return element;
     }
@@ -171,9 +160,9 @@ public class MenuTests
         var controllerObject = new GameObject("MenuController");
         controllerObject.SetActive(false);
         MenuController controller = controllerObject.AddComponent<MenuController>();
-        Set(controller, "_menuScreens", new string[0]);
-        Set(controller, "_menuComponents", new string[0]);
-        Set(controller, "_defaultMenu", "MainMenu");
+        World.Set(controller, "_menuScreens", new string[0]);
+        World.Set(controller, "_menuComponents", new string[0]);
+        World.Set(controller, "_defaultMenu", "MainMenu");
         controllerObject.SetActive(true);
         SceneManager.LoadScene("MainMenu", LoadSceneMode.Additive);
         SceneManager.LoadScene("TournamentMenu", LoadSceneMode.Additive);

@@ -41,6 +41,7 @@ public class PrivacyTests
         GameObject otherButton = PrivacyButton("Other");
         World.Frames(2);
 
+        Assert.False(GameManager.IsUserEUCitizen());
         Assert.True(euButton == null);
         Assert.False(otherButton == null);
     }

@@ -95,12 +95,12 @@ public partial class ProgressionTests
             World.Frames(2);
 
             Game.PlayerData.askLogin = false;
-            Run(Game.GetLeaderBoard.Init());
+            World.Run(Game.GetLeaderBoard.Init());
             Assert.False(Social.localUser.authenticated);
             Assert.False(Game.loadingSocial);
 
             Game.PlayerData.askLogin = true;
-            Run(Game.GetLeaderBoard.Init());
+            World.Run(Game.GetLeaderBoard.Init());
             Assert.True(Social.localUser.authenticated);
             Assert.True(GooglePlayGames.PlayGamesPlatform.Instance.Activated);
             Assert.False(Game.loadingSocial);

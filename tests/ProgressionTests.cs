@@ -1,5 +1,4 @@
 using System.Collections;
-using System.Reflection;
 using Serializer;
 using UnityEngine;
 using Xunit;
@@ -8,22 +7,12 @@ public partial class ProgressionTests
 {
     static GameManager Game { get { return GameManager.Instance; } }
 
-    static void Run(IEnumerator routine)
-    {
-        while (routine.MoveNext()) { }
-    }
-
-    static void SetField(object target, string name, object value)
-    {
-        target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-    }
-
     // What the first scene's database object holds: the tournament data asset of the season.
     static TournamentData SeasonData(string season)
     {
         TournamentData data = ScriptableObject.CreateInstance<TournamentData>();
-        SetField(data, "_id", season);
-        SetField(DDDatabase.Instance, "_tournamentDataDebug", data);
+        World.Set(data, "_id", season);
+        World.Set(DDDatabase.Instance, "_tournamentDataDebug", data);
         return data;
     }
 
@@ -34,8 +23,8 @@ public partial class ProgressionTests
         Program.OpenFirstScene();
         World.Frames(2);
         SeasonData("Season2");
-        Run(TournamentSeasonManager.Init());
-        Run(TournamentRankManager.Instance.Init());
+        World.Run(TournamentSeasonManager.Init());
+        World.Run(TournamentRankManager.Instance.Init());
 
         TournamentRankManager ranks = TournamentRankManager.Instance;
         ranks.UpdateRankPoints(40);

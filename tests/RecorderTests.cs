@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using renrilix.NextGenRecorder;
 using UnityEngine;
 using Xunit;
@@ -10,15 +9,9 @@ public class RecorderTests
     readonly List<string> m_Events = new List<string>();
     readonly List<KeyValuePair<string, Recorder.ErrorCode>> m_Exports = new List<KeyValuePair<string, Recorder.ErrorCode>>();
 
-    // The plug-in keeps its state in statics, as it would for one run of the player.
     void NewRun(string platform = "OSXPlayer")
     {
         World.NewRun(platform);
-        foreach (string field in new[] { "s_Supported", "s_NativeBridge", "s_Initialized", "m_GameObject", "s_VideoRecordingBase", "s_AudioRecordingBase" })
-            typeof(Recorder).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-        typeof(Recorder).GetField("s_RecordAudio", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);
-        foreach (string field in new[] { "s_RenderTexture", "s_OldRenderTexture", "s_ScreenBlitCamera" })
-            typeof(Recorder.VirtualScreenBase).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         Recorder.RecordingStarted += id => m_Events.Add("started " + id);
         Recorder.RecordingStopped += id => m_Events.Add("stopped " + id);
         Recorder.RecordingPaused += id => m_Events.Add("paused " + id);

@@ -1,5 +1,4 @@
 using System.IO;
-using System.Reflection;
 using renrilix.NextGenRecorder;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -8,11 +7,6 @@ using Xunit;
 
 public class ReplayTests
 {
-    static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-    }
-
     // What ReplayScene holds: the replay canvas with its player and the recorder's virtual screen.
     static void BuildReplayScene(Scene scene, LoadSceneMode mode)
     {
@@ -20,10 +14,10 @@ public class ReplayTests
         var canvas = new GameObject("ReplayCanvas");
         canvas.SetActive(false);
         RecordingPlayer player = canvas.AddComponent<RecordingPlayer>();
-        Set(player, "_videoPlayer", canvas.AddComponent<VideoPlayer>());
-        Set(player, "_slider", canvas.AddComponent<UnityEngine.UI.Slider>());
-        Set(player, "_playButton", new GameObject("Play"));
-        Set(player, "_pauseButton", new GameObject("Pause"));
+        World.Set(player, "_videoPlayer", canvas.AddComponent<VideoPlayer>());
+        World.Set(player, "_slider", canvas.AddComponent<UnityEngine.UI.Slider>());
+        World.Set(player, "_playButton", new GameObject("Play"));
+        World.Set(player, "_pauseButton", new GameObject("Pause"));
         canvas.AddComponent<ReplayVirtualScreenCreator>();
         canvas.SetActive(true);
     }
@@ -32,9 +26,6 @@ public class ReplayTests
     public void AnExportedRecordingIsPlayedInTheReplaySceneFromItsPath()
     {
         World.NewRun();
-        // The plug-in keeps its state in statics, as it would for one run of the player.
-        foreach (string field in new[] { "s_Supported", "s_NativeBridge", "s_Initialized", "m_GameObject" })
-            typeof(Recorder).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
         SceneManager.sceneLoaded += BuildReplayScene;
         Recorder.MinDiskSpaceRequired = 1;

@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Net;
 using System.Diagnostics;
 using System.Threading;
 using UnityEngine;
@@ -70,25 +68,5 @@ public class StartTests
 
         Assert.True(Game.TimeManagerAvailable());
         Assert.InRange(Game.GetServerTime(), DateTime.Now.AddSeconds(-2), DateTime.Now.AddSeconds(2));
-    }
-
-    [Fact]
-    public void TheEUCheckGoesByTheCountryTheGeoLocationServiceAnswers()
-    {
-        World.NewRun();
-        using (var geo = new GeoLocationServer(0, new Dictionary<string, string> { { "127.0.0.1", "US" } }))
-        {
-            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + geo.Port);
-            Program.OpenFirstScene();
-
-            var clock = Stopwatch.StartNew();
-            while (GameManager.IsUserEUCitizen() && clock.ElapsedMilliseconds < 3000)
-            {
-                World.Frames(1);
-                Thread.Sleep(10);
-            }
-        }
-
-        Assert.False(GameManager.IsUserEUCitizen());
     }
 }

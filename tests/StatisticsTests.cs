@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -13,25 +12,18 @@ public class StatisticsTests
         // The loader initialises the statistics; the database's tournament data names the season ("Season2").
         World.Frames(30);
 
-        TextWriter console = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try
+        string log = World.Log(() =>
         {
             DDSportsEventManager.AddSportsEvent(DDSportsTournamentEvents.RoundStarted, 1);
             DDSportsEventManager.AddSportsEvent(DDSportsTournamentEvents.RoundWon, 1);
             DDSportsEventManager.AddSportsEvent(DDSportsTournamentEvents.RoundStarted, 2);
             DDSportsEventManager.AddSportsEvent(DDSportsTournamentEvents.RoundStarted, 1);
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
+        });
 
         SportsStatistics statistics = GameManager.Instance.PlayerData.SportsStatistics;
         Assert.Equal(3, StatisticsManager.Instance.GetCurrentSeasonRoundsStarted());
         Assert.Equal(1, StatisticsManager.Instance.GetCurrentSeasonRoundsWon());
         Assert.Equal(2, statistics.TotalTournamentRoundsStarted[1]);
-        Assert.Contains("Tournament:StartedRound:Season2", log.ToString());
+        Assert.Contains("Tournament:StartedRound:Season2", log);
     }
 }

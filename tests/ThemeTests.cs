@@ -1,24 +1,18 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 public class ThemeTests
 {
-    static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-    }
-
     [Fact]
     public void WithoutARemoteThemeOrItsBundleTheDefaultThemeIsLoaded()
     {
         World.NewRun();
         // What the scene holds: the theme manager with its default theme asset.
         var defaultTheme = ScriptableObject.CreateInstance<ThemeDataScriptableObject>();
-        Set(defaultTheme, "_id", "default");
+        World.Set(defaultTheme, "_id", "default");
         var managerObject = new GameObject("ThemeManager");
         managerObject.SetActive(false);
-        Set(managerObject.AddComponent<ThemeManager>(), "_defaultThemeData", defaultTheme);
+        World.Set(managerObject.AddComponent<ThemeManager>(), "_defaultThemeData", defaultTheme);
         managerObject.SetActive(true);
 
         var init = ThemeManager.Instance.Init();

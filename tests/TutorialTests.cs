@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -7,31 +6,21 @@ using Xunit;
 // TutorialManager when its triggering event fires.
 public class TutorialTests
 {
-    static void Set(object target, string field, object value)
-    {
-        for (System.Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null) { f.SetValue(target, value); return; }
-        }
-        throw new System.MissingFieldException(target.GetType().Name, field);
-    }
-
     // A "FirstMatch" tutorial triggered by "MatchStart" that says one line in the bubble.
     static Text TutorialWithBubble()
     {
         var bubble = new GameObject("Bubble", typeof(Text)).AddComponent<TutorialBubbleController>();
-        Set(bubble, "_text", bubble.GetComponent<Text>());
+        World.Set(bubble, "_text", bubble.GetComponent<Text>());
 
         var tutorialObject = new GameObject("Tutorial");
         tutorialObject.SetActive(false);
         Tutorial tutorial = tutorialObject.AddComponent<Tutorial>();
-        Set(tutorial, "_tutorialName", "FirstMatch");
-        Set(tutorial, "_triggeringEvent", "MatchStart");
+        World.Set(tutorial, "_tutorialName", "FirstMatch");
+        World.Set(tutorial, "_triggeringEvent", "MatchStart");
         var part = new GameObject("Part").AddComponent<TutorialBubbleTutorialComponent>();
         part.transform.SetParent(tutorialObject.transform);
-        Set(part, "_messages", new[] { "Score a goal!" });
-        Set(part, "_tutorialBubbleController", bubble);
+        World.Set(part, "_messages", new[] { "Score a goal!" });
+        World.Set(part, "_tutorialBubbleController", bubble);
         tutorialObject.SetActive(true);
         return bubble.GetComponent<Text>();
     }
