@@ -367,6 +367,12 @@ public class BaseScene : MonoBehaviour
     protected virtual void RestartRound()
     {
         RestartRoundWithoutSpawning();
+        SpawnCars();
+    }
+
+    /// <summary>Both players' cars at their spawn positions, unless in a backdrop demo.</summary>
+    protected void SpawnCars()
+    {
         if (!_gman.matchSettings.demoMode)
         {
             GameManager.MatchSettings settings = _gman.matchSettings;

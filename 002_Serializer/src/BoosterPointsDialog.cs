@@ -1,50 +1,9 @@
-using UnityEngine;
-using UnityEngine.UI;
-
 /// <summary>
-/// Offers the points booster: for the given minutes tournament points count more. Yes asks to activate it (a rewarded ad first); either answer closes the dialog.
+/// Offers the points booster: for its minutes tournament points count more.
 /// </summary>
-public class BoosterPointsDialog : Dialog<BoosterPointsDialog>
+public class BoosterPointsDialog : BoosterDialog<BoosterPointsDialog>
 {
-	[SerializeField]
-	private Text _durationText;
+	protected override Boosters Booster { get { return Boosters.Points; } }
 
-	public void Show(int minutes)
-	{
-		_durationText.text = SingletonBase<LocalizationManager>.Instance.GetFormattedString("booster_points_x_minutes", minutes.ToString());
-		SubscribeToButtons(true);
-		SingletonBase<DialogManager>.Instance.QueueDialog(this);
-	}
-
-	private void SubscribeToButtons(bool subscribe)
-	{
-		foreach (BooleanDialogButton button in GetComponentsInChildren<BooleanDialogButton>())
-		{
-			button.OnBooleanDialogButtonOnClick -= OnBooleanButtonOnClick;
-			if (subscribe)
-			{
-				button.OnBooleanDialogButtonOnClick += OnBooleanButtonOnClick;
-			}
-		}
-	}
-
-	private void OnBooleanButtonOnClick(bool buttonValue)
-	{
-		if (buttonValue)
-		{
-			DDSportsEventManager.AddSportsEvent(DDSportsAdEvents.BoosterTryToActivate, Boosters.Points);
-		}
-		SingletonBase<DialogManager>.Instance.CloseDialog();
-	}
-
-	protected override void DestroyDialog()
-	{
-		SubscribeToButtons(false);
-		base.DestroyDialog();
-	}
-
-	public override void CloseDialogWithBackButton()
-	{
-		OnBooleanButtonOnClick(false);
-	}
+	protected override string DurationKey { get { return "booster_points_x_minutes"; } }
 }

@@ -56,12 +56,7 @@ public class FootballScene : BaseScene
     {
         RestartRoundWithoutSpawning();
         HandleFootballSoundReset();
-        if (!_gman.matchSettings.demoMode)
-        {
-            GameManager.MatchSettings settings = _gman.matchSettings;
-            LoadCar(settings.p1Car, settings.p1Helmet, 1, settings.p1AIOn, mapScript.SpawnPositionP1);
-            LoadCar(settings.p2Car, settings.p2Helmet, 2, settings.p2AIOn, mapScript.SpawnPositionP2);
-        }
+        SpawnCars();
     }
 
     /// <summary>Besides the base reset: no goal pending, the sudden-death balls gone, the ball to the launcher.</summary>

@@ -322,28 +322,41 @@ public class GameManager : SingletonBase<GameManager>
 		}
 	}
 
-	public CarBehavior GetCar(int id)
-	{
-		if (StaticDataObjects.Cars == null)
-			StaticDataObjects.LoadCarData();
-		return StaticDataObjects.Cars.FirstOrDefault(c => c != null && c.id == id);
-	}
-
-	public Arena GetLevel(int id)
-	{
-		if (StaticDataObjects.Levels == null)
-			StaticDataObjects.LoadLevelData();
-		return StaticDataObjects.Levels.FirstOrDefault(a => a != null && a.id == id);
-	}
-
-	public int numberOfCharacters
+	/// <summary>The cars' data, loaded on first use.</summary>
+	private static CarBehavior[] Cars
 	{
 		get
 		{
 			if (StaticDataObjects.Cars == null)
 				StaticDataObjects.LoadCarData();
-			return StaticDataObjects.Cars.Length;
+			return StaticDataObjects.Cars;
 		}
+	}
+
+	/// <summary>The arenas' data, loaded on first use.</summary>
+	private static Arena[] Levels
+	{
+		get
+		{
+			if (StaticDataObjects.Levels == null)
+				StaticDataObjects.LoadLevelData();
+			return StaticDataObjects.Levels;
+		}
+	}
+
+	public CarBehavior GetCar(int id)
+	{
+		return Cars.FirstOrDefault(c => c != null && c.id == id);
+	}
+
+	public Arena GetLevel(int id)
+	{
+		return Levels.FirstOrDefault(a => a != null && a.id == id);
+	}
+
+	public int numberOfCharacters
+	{
+		get { return Cars.Length; }
 	}
 
 	/// <summary>Ids of the cars or arenas unlocked the given way that the player lacks. Helmets have no catalogue: none.</summary>
@@ -352,17 +365,13 @@ public class GameManager : SingletonBase<GameManager>
 		var locked = new HashSet<int>();
 		if (itemType == Utils.ItemType.Car)
 		{
-			if (StaticDataObjects.Cars == null)
-				StaticDataObjects.LoadCarData();
-			foreach (CarBehavior car in StaticDataObjects.Cars)
+			foreach (CarBehavior car in Cars)
 				if (car != null && car.unlockedBy == unlockedBy && !PlayerData.openCarIds.Contains(car.id))
 					locked.Add(car.id);
 		}
 		else if (itemType == Utils.ItemType.Level)
 		{
-			if (StaticDataObjects.Levels == null)
-				StaticDataObjects.LoadLevelData();
-			foreach (Arena arena in StaticDataObjects.Levels)
+			foreach (Arena arena in Levels)
 				if (arena != null && arena.unlockedBy == unlockedBy && !PlayerData.openLevelIds.Contains(arena.id))
 					locked.Add(arena.id);
 		}
