@@ -87,7 +87,7 @@ public class LorvaRelManager<T>
     public static void AddObserver(ILorvaRelObserver observer, string eventName)
     {
         List<ILorvaRelObserver> observers;
-        if (observer == null || eventName == null)
+        if (observer == null)
         {
             return;
         }
@@ -117,7 +117,7 @@ public class LorvaRelManager<T>
     public static void RemoveObserver(ILorvaRelObserver observer, string eventName)
     {
         List<ILorvaRelObserver> observers;
-        if (eventName != null && _observers.TryGetValue(eventName, out observers))
+        if (_observers.TryGetValue(eventName, out observers))
         {
             observers.RemoveAll(o => ReferenceEquals(o, observer));
         }
@@ -135,7 +135,7 @@ public class LorvaRelManager<T>
     public static void AddGenericEvent(LorvaRel genericEvent)
     {
         List<ILorvaRelObserver> observers;
-        if (genericEvent.EventName == null || !_observers.TryGetValue(genericEvent.EventName, out observers))
+        if (!_observers.TryGetValue(genericEvent.EventName, out observers))
         {
             return;
         }
