@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.Advertisements;
+using UnityEngine.iOS;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
@@ -158,6 +159,47 @@ public class EconomyTests
         DDSportsEventManager.AddSportsEvent(DDSportsAdEvents.BoosterTryToActivate, Boosters.Points);
         World.Frames(1);
         Assert.Equal(Boosters.None, BoosterManager.Instance.GetActiveBooster());
+    }
+
+    [Fact]
+    public void TheBracketScreenAsksOnceForNotificationsOnLowEnergyAndAYesSchedulesTheFullEnergyTime()
+    {
+        OpenOnline();
+        var prefab = new GameObject("NotificationDialog");
+        prefab.SetActive(false);
+        new GameObject("Message", typeof(Text)).transform.SetParent(prefab.transform);
+        foreach (bool answer in new[] { true, false })
+        {
+            var button = new GameObject(answer ? "Yes" : "No", typeof(BooleanDialogButton));
+            World.Set(button.GetComponent<BooleanDialogButton>(), "_buttonValue", answer);
+            button.transform.SetParent(prefab.transform);
+        }
+        World.Set(DialogManager.Instance, "_dialogs", new Dialog[] { prefab.AddComponent<NotificationDialog>() });
+        prefab.SetActive(true);
+        var screen = new GameObject("SuperSoccer1PTournamentMenu").AddComponent<SuperSoccer1PTournamentMenu>();
+        Game.PlayerData.maxEnergy = 30;
+
+        Game.PlayerData.energy = 30;
+        screen.DidEnterMenu();
+        World.Frames(2);
+        Assert.False(DialogManager.Instance.IsShowingDialog);
+        Assert.Empty(NotificationServices.scheduledLocalNotifications);
+
+        Game.PlayerData.energy = 0;
+        Game.PlayerData.lastEnergyGiven = Game.GetServerTime();
+        screen.DidEnterMenu();
+        World.Frames(2);
+        NotificationDialog dialog = DialogManager.Instance.GetComponentInChildren<NotificationDialog>();
+        Assert.Equal("Shall we tell you when your energy is full again?", dialog.GetComponentInChildren<Text>().text);
+        dialog.transform.Find("Yes").GetComponent<Button>().onClick.Invoke();
+        World.Frames(2);
+
+        Assert.Equal(1, PlayerPrefs.GetInt("UseNotifications"));
+        LocalNotification energyFull = Assert.Single(NotificationServices.scheduledLocalNotifications);
+        Assert.InRange(energyFull.fireDate, DateTime.Now.AddMinutes(89), DateTime.Now.AddMinutes(91)); // 30 points, 3 minutes each
+        screen.DidEnterMenu();
+        World.Frames(2);
+        Assert.False(DialogManager.Instance.IsShowingDialog);
     }
 
     [Fact]

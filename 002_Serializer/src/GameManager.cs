@@ -45,6 +45,12 @@ public class GameManager : SingletonBase<GameManager>
 		public string aiSkinTyre;
 	}
 
+	/// <summary>The store's info on this app; nothing fills it yet, so its version stays empty.</summary>
+	public class StoreInfo
+	{
+		public string currentStoreVersion;
+	}
+
 	/// <summary>The time server asked at start; a setting, as the scene would give it.</summary>
 	public string ntpServer = "pool.ntp.org";
 
@@ -62,6 +68,7 @@ public class GameManager : SingletonBase<GameManager>
 	public PlayerDataObject PlayerData;
 	public bool FirstRun;
 	public MatchSettings matchSettings = new MatchSettings();
+	public StoreInfo daStoreInfo = new StoreInfo();
 	public TestGroup TestGroup;
 
 	public int activeCharacter = 1;

@@ -40,6 +40,16 @@ public class ResourceManager : SingletonBase<ResourceManager>
 		get { return EnergyRefills() ? (int)Math.Ceiling(TimeToNextEnergy().TotalMinutes) : 0; }
 	}
 
+	/// <summary>Time until the energy is full again; zero while it is full or the time is unknown.</summary>
+	public TimeSpan TimeToFullEnergy
+	{
+		get
+		{
+			Serializer.PlayerDataObject playerData = SingletonBase<GameManager>.Instance.PlayerData;
+			return EnergyRefills() ? TimeToNextEnergy() + TimeSpan.FromTicks(EnergyRefillTime.Ticks * (playerData.maxEnergy - playerData.energy - 1)) : TimeSpan.Zero;
+		}
+	}
+
 	private int CurrentTournamentCost
 	{
 		get
