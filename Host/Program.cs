@@ -4,8 +4,10 @@
 // the frame count given on the command line is reached. The servers the game talks to are stood
 // in for on this machine, so a run does not leave it.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -54,20 +56,91 @@ public static class Program
         var scene = new List<GameObject>();
         GameManager gameManager = Hold<GameManager>(scene);
         gameManager.ntpServer = Environment.GetEnvironmentVariable("SERIALIZER_NTP_SERVER") ?? gameManager.ntpServer;
+        gameManager.gameObject.AddComponent<NetworkConnector>();
         DDDatabase database = Hold<DDDatabase>(scene);
+        var tournament = ScriptableObject.CreateInstance<TournamentData>();
+        var opponents = ScriptableObject.CreateInstance<TournamentLeaderboardAIOpponents>();
+        Set(opponents, "_opponents", new List<TournamentLeaderboardAIOpponents.LeaderboardAIOpponent>
+        {
+            new TournamentLeaderboardAIOpponents.LeaderboardAIOpponent { name = "Opponent", scoreOverLifetime = AnimationCurve.Linear(0f, 0f, 1f, 1000f) }
+        });
         foreach (string suffix in new[] { "", "Debug" })
         {
-            Set(database, "_tournamentData" + suffix, ScriptableObject.CreateInstance<TournamentData>());
+            Set(database, "_tournamentData" + suffix, tournament);
             Set(database, "_adData" + suffix, ScriptableObject.CreateInstance<AdData>());
             Set(database, "_offerData" + suffix, ScriptableObject.CreateInstance<OfferData>());
-            Set(database, "_aiLeaderboardData" + suffix, ScriptableObject.CreateInstance<TournamentLeaderboardAIOpponents>());
+            Set(database, "_aiLeaderboardData" + suffix, opponents);
         }
+        HoldSkins(Hold<SkinManager>(scene));
+        // The rounds' levels, in the order the older league start plays them.
+        Set(Hold<MatchSettingsManager>(scene), "_tournamentLevels", new[] { LevelID.soccerfield, LevelID.rotators1, LevelID.rotators2, LevelID.pinball, LevelID.pinball2, LevelID.gapNoCentral }
+            .Select(id => Asset<LevelData>(new Dictionary<string, object> { { "_levelId", id }, { "_backgroundName", "ArenaBackgroundPractice" } })).ToArray());
+        var prize = Asset<TournamentPrize>(new Dictionary<string, object> { { "_id", tournament.Id + "_1000" }, { "_contentPackage", new List<IAPContent> { Content(500, 0, 0) } } });
+        var tier = new TournamentPrizeTier();
+        Set(tier, "_requiredPoints", 1000);
+        Set(tier, "_prizes", new List<TournamentPrize> { prize });
+        Set(Hold<TournamentPrizeManager>(scene), "SeasonPrizes", new List<SeasonTournamentPrizes>
+        {
+            Asset<SeasonTournamentPrizes>(new Dictionary<string, object> { { "_id", tournament.Id }, { "_maxmimumPrizePoints", 1000 }, { "_tiers", new List<TournamentPrizeTier> { tier } } })
+        });
+        Set(Hold<NewSportsMissionManager>(scene), "SportsMissions", new List<SportsMissionTemplate>
+        {
+            Asset<SportsMissionTemplate>(new Dictionary<string, object> { { "_missionID", 1 }, { "level", ((int)LevelID.soccerfield).ToString() } })
+        });
+        Set(Hold<NewIAPSetup.IAPManager>(scene), "_iapInfos", Catalog());
         var defaultTheme = ScriptableObject.CreateInstance<ThemeDataScriptableObject>();
         Set(defaultTheme, "_id", "default");
         Set(Hold<ThemeManager>(scene), "_defaultThemeData", defaultTheme);
         Hold<UpdateManager>(scene);
         Hold<ManagerLoader>(scene);
         foreach (GameObject go in scene) go.SetActive(true);
+    }
+
+    // One skin set for the formula car, the car the league plays: its parts in every group are empty.
+    static void HoldSkins(SkinManager skins)
+    {
+        var formula = Asset<SkinGroup>(new Dictionary<string, object> { { "character", CarID.formula } });
+        var parts = formula.SkinGroupTypes.SelectMany(t => t.partKeys).Select(key => new SkinSet.SkinPartGroup { PartName = key, Parts = new List<SkinPart>() }).ToList();
+        var set = Asset<SkinSet>(new Dictionary<string, object> { { "id", "DefaultformulaSkin" }, { "character", CarID.formula }, { "skinParts", parts } });
+        Set(skins, "CharacterSkinGroups", new List<SkinGroup> { formula });
+        foreach (object entry in (IEnumerable)Get(skins, "AllSkinsets"))
+            if ((CarID)Get(entry, "Character") == CarID.formula) ((List<SkinSet>)Get(entry, "Skinsets")).Add(set);
+    }
+
+    // One pack for each product of the store: coins, tickets or energy as its name says; the
+    // character and skin packs unlock the skin set of their name.
+    static List<IAPInfo> Catalog()
+    {
+        var catalog = new List<IAPInfo>();
+        foreach (SKUEnum sku in Enum.GetValues(typeof(SKUEnum)))
+        {
+            if (sku == SKUEnum.sku_custom) continue;
+            string name = sku.ToString();
+            IAPContent content = name.StartsWith("sku_coin_pack") ? Content(500 << (int)sku, 0, 0)
+                : name.Contains("tickets") ? Content(0, 0, sku == SKUEnum.sku_20_max_tickets ? 20 : 5)
+                : name.Contains("energy") ? Content(0, 30, 0)
+                : name.Contains("starter") ? Content(500, 30, 0) : Content(0, 0, 0);
+            bool unlocks = name.Contains("character") || name.Contains("skin");
+            if (unlocks) Set(content, "_skinIDs", new List<string> { name });
+            catalog.Add(Asset<IAPInfo>(new Dictionary<string, object> { { "_sku", name }, { "_skuEnum", sku }, { "_nonConsumable", unlocks }, { "_contentPackage", new[] { content } } }));
+        }
+        return catalog;
+    }
+
+    static IAPContent Content(int coins, int energy, int tickets)
+    {
+        var content = new IAPContent();
+        Set(content, "_coins", coins);
+        Set(content, "_energy", energy);
+        Set(content, "_tickets", tickets);
+        return content;
+    }
+
+    static T Asset<T>(Dictionary<string, object> fields) where T : ScriptableObject
+    {
+        T asset = ScriptableObject.CreateInstance<T>();
+        foreach (var field in fields) Set(asset, field.Key, field.Value);
+        return asset;
     }
 
     static T Hold<T>(List<GameObject> scene) where T : Component
@@ -81,5 +154,10 @@ public static class Program
     static void Set(object target, string field, object value)
     {
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+    }
+
+    static object Get(object target, string field)
+    {
+        return target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
     }
 }

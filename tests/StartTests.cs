@@ -2,7 +2,9 @@ using System;
 using System.Diagnostics;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 public class StartTests
@@ -68,5 +70,29 @@ public class StartTests
 
         Assert.True(Game.TimeManagerAvailable());
         Assert.InRange(Game.GetServerTime(), DateTime.Now.AddSeconds(-2), DateTime.Now.AddSeconds(2));
+    }
+
+    [Fact]
+    public void TheLanScreenSearchesForAGameThroughTheFirstScenesConnectorAndBackStopsTheSearch()
+    {
+        World.NewRun();
+        Program.OpenFirstScene();
+        World.Frames(30);
+        var screenObject = new GameObject("MultiplayerInfoScreen");
+        screenObject.SetActive(false);
+        MultiplayerInfoScreen screen = screenObject.AddComponent<MultiplayerInfoScreen>();
+        screen.mainText = new GameObject("Main").AddComponent<Text>();
+        screen.subText = new GameObject("Sub").AddComponent<Text>();
+        screenObject.SetActive(true);
+
+        screen.ShowDisconnectedScreen();
+        World.Frames(310); // the 5 s countdown, then the search
+        Assert.True(Game.GetComponent<NetworkConnector>().networkTransportStarted);
+        Assert.True(NetworkTransport.IsStarted);
+
+        screen.OnBackClicked();
+        World.Frames(2);
+        Assert.False(NetworkTransport.IsStarted);
+        Assert.False(screenObject.activeSelf);
     }
 }

@@ -234,7 +234,7 @@ public class MatchScene : BasicScene
 				{
 					// A transition only starts play when no ball is active, so a ball already in
 					// play is not respawned.
-					if (BasicScene.activeBalls.Count <= 0)
+					if (BasicScene.ActiveBalls.Count <= 0)
 					{
 						base.StartCoroutine(this.RespawnBall());
 						base.StartAI();

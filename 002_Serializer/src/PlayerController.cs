@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Routes one player's input events to a car; Player must be set before the component is enabled.
+/// Routes one player's input events to a car; setting Player on an enabled controller moves its
+/// subscription to that player's input.
 /// </summary>
 public class PlayerController : MonoBehaviour {
     #region Public Properties
@@ -14,7 +15,13 @@ public class PlayerController : MonoBehaviour {
     public PlayerType Player
     {
         get { return _player; }
-        set { _player = value; }
+        set
+        {
+            bool subscribed = isActiveAndEnabled;
+            if (subscribed) SubscribeToInput(false);
+            _player = value;
+            if (subscribed) SubscribeToInput(true);
+        }
     }
     #endregion
 
@@ -30,8 +37,7 @@ public class PlayerController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Subscription is chosen from _player at enable time; changing Player while enabled keeps the
-    /// old bindings until re-enabled.
+    /// Subscribes to the input of the current _player.
     /// </summary>
     private void SubscribeToInput(bool subscribe)
     {

@@ -65,8 +65,8 @@ public class PracticeScene : MatchScene
 		if (player == PlayerType.Player2)
 		{
 			SingletonBase<GameManager>.Instance.StartSloMo(0.8f);
-			// Only a Player2 goal resets skill 2 and triggers slow motion. Because GoalP2 still
-			// reaches EventHappened, ResetSkill2P1 is also sent there.
+			// Only a Player2 goal resets the power shot and triggers slow motion. Because GoalP2
+			// still reaches EventHappened, ResetPowerShotP1 is also sent there.
 			DDSportsEventManager.AddSportsEvent(DDSportsGameplayEvents.ResetPowerShotP1, null);
 			DDSportsEventManager.AddSportsEvent(DDSportsPracticeEvents.GoalP2, null);
 		}

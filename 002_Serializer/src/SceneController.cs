@@ -34,10 +34,11 @@ public class SceneController : SingletonBase<SceneController>
 
 	/// <summary>
 	/// With a loading screen in the scenes, it covers the screen while the scene loads and
-	/// uncovers it afterwards.
+	/// uncovers it afterwards. The change is announced when it starts and when it has ended.
 	/// </summary>
 	private IEnumerator LoadSceneRoutine(string sceneName, LoadSceneMode mode, TransitionScreen transitionScreen)
 	{
+		LorvaRelManager<DDSportsEventManager>.AddGenericEvent(DDMenuTransitionEvents.ScreenTransitionStarted);
 		if (transitionScreen != null)
 			yield return transitionScreen.GetTransitionOutRoutine();
 		yield return SceneManager.LoadSceneAsync(sceneName, mode);
@@ -45,5 +46,6 @@ public class SceneController : SingletonBase<SceneController>
 			yield return transitionScreen.GetTransitionInRoutine();
 		if (NextScene == sceneName)
 			NextScene = null;
+		LorvaRelManager<DDSportsEventManager>.AddGenericEvent(DDMenuTransitionEvents.ScreenTransitionEnded);
 	}
 }

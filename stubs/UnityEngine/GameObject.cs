@@ -46,6 +46,13 @@ namespace UnityEngine
 
         public bool CompareTag(string tag) { return this.tag == tag; }
 
+        // A prefab: out of every scene, so no message reaches it; active, as the asset is.
+        internal void MakeAsset()
+        {
+            PlayerLoop.Unregister(this);
+            m_ActiveSelf = true;
+        }
+
         public void SetActive(bool value)
         {
             if (value == m_ActiveSelf) return;

@@ -87,6 +87,7 @@ namespace UnityEngine
             s_ToDestroy.Clear();
             s_Invokes.Clear();
             s_Operations.Clear();
+            AssetStore.s_Assets.Clear();
             s_QuitRequested = false;
             Time.Reset();
             SceneManagement.SceneManager.Reset();
@@ -104,6 +105,13 @@ namespace UnityEngine
         internal static void Register(GameObject go) { s_GameObjects.Add(go); }
 
         internal static void Register(Component c) { s_Components.Add(c); }
+
+        internal static void Unregister(GameObject go)
+        {
+            s_GameObjects.Remove(go);
+            foreach (Component c in go.m_Components) { s_Components.Remove(c); s_Started.Remove(c); }
+            foreach (Transform child in go.transform.Children()) Unregister(child.gameObject);
+        }
 
         internal static IEnumerable<GameObject> LiveGameObjects() { return s_GameObjects.Where(g => !g.m_Destroyed).ToArray(); }
 

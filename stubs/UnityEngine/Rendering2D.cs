@@ -65,7 +65,7 @@ namespace UnityEngine
 
     public sealed class Sprite : Object
     {
-        float m_PixelsPerUnit;
+        float m_PixelsPerUnit = 100f;
 
         public Rect rect { get; private set; }
 

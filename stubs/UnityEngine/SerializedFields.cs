@@ -39,7 +39,7 @@ namespace UnityEngine
             foreach (FieldInfo f in Of(obj.GetType()))
             {
                 if (f.GetValue(obj) != null || typeof(Object).IsAssignableFrom(f.FieldType) || f.FieldType.IsValueType) continue;
-                f.SetValue(obj, f.FieldType == typeof(string) ? "" : f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : WithDefaults(Activator.CreateInstance(f.FieldType, true), depth + 1));
+                f.SetValue(obj, f.FieldType == typeof(string) ? "" : f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : WithDefaults(New(f.FieldType), depth + 1));
             }
             return obj;
         }
@@ -78,9 +78,16 @@ namespace UnityEngine
                 return list;
             }
             if (t.Assembly == typeof(Object).Assembly || !t.IsDefined(typeof(SerializableAttribute), false)) return value;
-            object clone = Activator.CreateInstance(t, true);
+            object clone = New(t);
             foreach (FieldInfo f in Of(t)) f.SetValue(clone, Copy(f.GetValue(value), map));
             return clone;
+        }
+
+        // As the engine makes a serialized object: through its parameterless constructor, else with none run.
+        static object New(Type t)
+        {
+            return t.IsValueType || t.GetConstructor(Instance & ~BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null) != null
+                ? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
         }
     }
 }
