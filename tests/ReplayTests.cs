@@ -23,25 +23,29 @@ public class ReplayTests
     }
 
     [Fact]
-    public void AnExportedRecordingIsPlayedInTheReplaySceneFromItsPath()
+    public void AMatchIsRecordedThroughTheRecordingManagerAndItsReplayPlaysFromTheExportedPath()
     {
         World.NewRun();
         new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
         SceneManager.sceneLoaded += BuildReplayScene;
         Recorder.MinDiskSpaceRequired = 1;
-        var recorder = new DorvarixRecorder();
-        recorder.Initialize(new RecorderConfig());
-        recorder.StartRecording();
-        World.Frames(30);
-        recorder.StopRecording();
+        // A match with a time limit, in the arena the "Game" scene holds.
+        GameManager.MatchSettings settings = SingletonBase<GameManager>.Instance.matchSettings;
+        settings.level = 2;
+        settings.demoMode = true;
+        settings.timer = 0.5f;
+        new GameObject("Arena").AddComponent<Arena>().id = 2;
+        new GameObject(Loader.SCENE_MANAGER_NAME).AddComponent<BaseScene>();
+        World.Frames(60);
 
-        recorder.PlayLastRecording();
+        new GameObject("ReplayDrone").AddComponent<DroneReplay>().WatchReplay();
         World.Frames(3);
 
+        string path = RecordingManager.Instance.VideoRecorder.GetVideoURL();
         GameObject canvas = GameObject.Find("ReplayCanvas");
         Assert.NotNull(canvas);
-        Assert.True(File.Exists(recorder.GetVideoURL()));
-        Assert.Equal(recorder.GetVideoURL(), canvas.GetComponent<VideoPlayer>().url);
+        Assert.True(File.Exists(path));
+        Assert.Equal(path, canvas.GetComponent<VideoPlayer>().url);
         Assert.NotNull(canvas.GetComponent<VirtualScreen>());
     }
 }

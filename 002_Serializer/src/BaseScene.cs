@@ -35,7 +35,7 @@ public class BaseScene : MonoBehaviour
     public Vector3 CameraVelocity;
     /// <summary>Seconds between the end of a round and the next.</summary>
     public float roundRestartDelay = 2f;
-    /// <summary>Records each match for the replay; none when recording is not set up.</summary>
+    /// <summary>Records each match for the replay: the RecordingManager's, taken when the scene wakes.</summary>
     public IVideoRecorder videoRecorder;
 
     protected GameManager _gman;
@@ -68,6 +68,7 @@ public class BaseScene : MonoBehaviour
     {
         _gman = SingletonBase<GameManager>.Instance;
         _originalFixedDeltaTime = Utils.GlobalConstants.FixedDeltaTime;
+        videoRecorder = SingletonBase<RecordingManager>.Instance.VideoRecorder;
     }
 
     protected virtual void Start()
