@@ -85,28 +85,31 @@ public class LegacyMatchTests
         World.NewRun();
         Settings(3, 5).suddenDeathTime = 0f;
         NewArena(3);
-        var scene = new GameObject(Loader.SCENE_MANAGER_NAME).AddComponent<BaseScene>();
-        var helmets = new GameObject[2];
+        new GameObject(Loader.SCENE_MANAGER_NAME).AddComponent<BaseScene>();
+        // Each car as its prefab holds it: the helmet a body of its own under the car's root.
+        var helmets = new HelmetBehaviour[2];
         for (int player = 1; player <= 2; player++)
         {
             var car = new GameObject("Car" + player).AddComponent<CarBehavior>();
             car.SetPlayer(player);
-            helmets[player - 1] = new GameObject("Helmet") { tag = "Helmet" };
-            helmets[player - 1].transform.SetParent(car.transform);
+            var helmet = new GameObject("Helmet", typeof(Rigidbody2D), typeof(CircleCollider2D)) { tag = "Helmet" };
+            helmet.transform.SetParent(car.transform);
+            helmets[player - 1] = helmet.AddComponent<HelmetBehaviour>();
         }
+        var ground = new Collision2D { collider = new GameObject("Ground") { tag = "Ground" }.AddComponent<BoxCollider2D>() };
         var scored = new List<string>();
         BaseScene.DoOnPlayerScored onScored = (p, s, won) => scored.Add(p + ":" + s + ":" + won);
         BaseScene.PlayerScored += onScored;
         try
         {
             World.Frames(2);
-            scene.HelmetHit(helmets[0]);
-            scene.HelmetHit(helmets[1]);
+            Call(helmets[0], "OnCollisionEnter2D", ground);
+            Call(helmets[1], "OnCollisionEnter2D", ground);
             World.Frames(2);
             Assert.Empty(scored);
 
             World.Frames(150);
-            scene.HelmetHit(helmets[0]);
+            Call(helmets[0], "OnCollisionEnter2D", ground);
             World.Frames(2);
             Assert.Equal(new[] { "2:1:False" }, scored);
         }

@@ -173,6 +173,12 @@ public class CarBehavior : MonoBehaviour
         _tyresOnGround.Remove(tyre);
     }
 
+    /// <summary>The helmet was hit (its HelmetBehaviour tells): the match scene decides the round.</summary>
+    public void HelmetHit(GameObject helmet)
+    {
+        FindObjectOfType<BaseScene>().HelmetHit(helmet);
+    }
+
     /// <summary>A broken-off tyre no longer drives or counts as grounded.</summary>
     public void RemoveTyre(TyreBehaviour tyre)
     {
