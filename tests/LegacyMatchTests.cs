@@ -1,7 +1,10 @@
 using System.Collections.Generic;
 using System.Reflection;
+using Serializer;
 using UnityEngine;
 using UnityEngine.Networking;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 // The older match stack (scene "Game"): rounds, goals, sudden death and the LAN sync of transforms.
@@ -24,6 +27,44 @@ public class LegacyMatchTests
         return arena;
     }
 
+    // What a football "Game" scene holds: the arena, the ball, its score keeper, player 1's goal and the match.
+    static FootballGoal FootballGame(int level, out Collider2D ball)
+    {
+        NewArena(level);
+        ball = new GameObject("Ball", typeof(Rigidbody2D)) { tag = "Football" }.AddComponent<CircleCollider2D>();
+        new GameObject("ScoreCounter").AddComponent<ScoreCounter>().ball = ball.gameObject;
+        var goalParent = new GameObject("Goals", typeof(Animator));
+        var goal = new GameObject("RedGoal").AddComponent<FootballGoal>();
+        goal.transform.SetParent(goalParent.transform);
+        new GameObject(Loader.SCENE_MANAGER_NAME).AddComponent<FootballScene>();
+        return goal;
+    }
+
+    // A mission tree with its root mission node, handed the menu's popup, buttons and scroll view as
+    // NewProgressionMenu hands them.
+    static SportsTree MissionTree(int missionId)
+    {
+        GameObject Ui(string name) => new GameObject(name, typeof(RectTransform), typeof(Image));
+        var tree = new GameObject("Tree", typeof(Canvas)).AddComponent<SportsTree>();
+        var node = Ui("Node").AddComponent<SportsNode>();
+        node.transform.SetParent(tree.transform);
+        World.Set(node, "dataId", missionId);
+        foreach (string part in new[] { "locked", "unlockable", "unlocked", "finished", "colorRing", "justFinishedAnimationObject" })
+            World.Set(node, part, Ui(part));
+        World.Set(tree, "root", node);
+        tree.BackgroundButton = Ui("Background").AddComponent<Button>();
+        tree.MissionPopup = Ui("MissionPopup");
+        tree.MissionTooltip = Ui("MissionTooltip");
+        tree.PlayButton = Ui("Play");
+        tree.UnlockButton = Ui("Unlock");
+        tree.UnlockCost = new GameObject("Cost").AddComponent<Text>();
+        tree.NextMissionButton = Ui("NextMission");
+        tree.NodeZoomLocation = new GameObject("Zoom").transform;
+        tree.ScrollRect = new GameObject("Scroll").AddComponent<ScrollRect>();
+        tree.ScrollRect.content = Ui("Content").GetComponent<RectTransform>();
+        return tree;
+    }
+
     static GameManager.MatchSettings Settings(int level, int matchLength)
     {
         GameManager gman = SingletonBase<GameManager>.Instance;
@@ -41,16 +82,8 @@ public class LegacyMatchTests
     {
         World.NewRun();
         Settings(7, 2).suddenDeathTime = 0f;
-        NewArena(7);
-        var ball = new GameObject("Ball") { tag = "Football" };
-        ball.AddComponent<Rigidbody2D>();
-        var counter = new GameObject("ScoreCounter").AddComponent<ScoreCounter>();
-        counter.ball = ball;
-        var goalParent = new GameObject("Goals");
-        goalParent.AddComponent<Animator>();
-        var goal = new GameObject("RedGoal").AddComponent<FootballGoal>();
-        goal.transform.SetParent(goalParent.transform);
-        new GameObject(Loader.SCENE_MANAGER_NAME).AddComponent<FootballScene>();
+        Collider2D ball;
+        FootballGoal goal = FootballGame(7, out ball);
         var scored = new List<string>();
         var states = new List<GameStateEvent>();
         BaseScene.DoOnPlayerScored onScored = (p, s, won) => scored.Add(p + ":" + s + ":" + won);
@@ -60,14 +93,14 @@ public class LegacyMatchTests
         try
         {
             World.Frames(2);
-            Call(goal, "OnTriggerEnter2D", ball.AddComponent<CircleCollider2D>());
-            Call(goal, "OnTriggerEnter2D", ball.GetComponent<CircleCollider2D>());
+            Call(goal, "OnTriggerEnter2D", ball);
+            Call(goal, "OnTriggerEnter2D", ball);
             World.Frames(2);
             Assert.Equal(new[] { "1:1:False" }, scored);
             Assert.Equal(1, SingletonBase<GameManager>.Instance.footballScore1);
 
             World.Frames(150);
-            Call(goal, "OnTriggerEnter2D", ball.GetComponent<CircleCollider2D>());
+            Call(goal, "OnTriggerEnter2D", ball);
             World.Frames(2);
             Assert.Equal(new[] { "1:1:False", "1:2:True" }, scored);
             Assert.Equal(GameStateEvent.GameEnded, states[states.Count - 1]);
@@ -76,6 +109,51 @@ public class LegacyMatchTests
         {
             BaseScene.PlayerScored -= onScored;
             BaseScene.GameStateChanged -= onState;
+        }
+    }
+
+    [Fact]
+    public void APlayedMissionIsDoneOnlyAfterAMatchThatReachedItsTemplatesScore()
+    {
+        World.NewRun();
+        // The mission's template in the manager's list: one goal to win, within two seconds.
+        var template = ScriptableObject.CreateInstance<SportsMissionTemplate>();
+        World.Set(template, "_missionID", 9);
+        World.Set(template, "level", "7");
+        var score = new SportsMissionSetting();
+        World.Set(score, "MissionSettingParameter", "1_0");
+        var time = new SportsMissionSetting();
+        World.Set(time, "MissionSettingType", SportsMissionSettingType.EndAfterTime_PlayerToWin);
+        World.Set(time, "MissionSettingParameter", "2");
+        World.Set(template, "missionSettings", new[] { score, time });
+        World.Set(NewSportsMissionManager.Instance, "SportsMissions", new List<SportsMissionTemplate> { template });
+        FootballGoal goal = null;
+        Collider2D ball = null;
+        UnityEngine.Events.UnityAction<Scene, LoadSceneMode> buildGame = (scene, mode) => { if (scene.name == "Game") goal = FootballGame(7, out ball); };
+        SceneManager.sceneLoaded += buildGame;
+        // The menu names the tree it opens, under which the nodes' states are kept.
+        GameManager.Instance.activeTree = "Football";
+        SportsTree tree = MissionTree(9);
+        try
+        {
+            foreach (bool scores in new[] { false, true })
+            {
+                tree.Show(null);
+                tree.OnClickNode(tree.Root);
+                tree.OnClickPlay();
+                World.Frames(5);
+                if (scores) Call(goal, "OnTriggerEnter2D", ball);
+                World.Frames(130);
+
+                // Back in the menu, a new copy of the tree resolves the mission just played.
+                tree = MissionTree(9);
+                tree.TryToFinishMission(GameManager.Instance.missionThatWasPlayed);
+                Assert.Equal(scores ? TreeNodeDataObject.NodeStateEnum.Done : TreeNodeDataObject.NodeStateEnum.Unlocked, tree.Root.Status);
+            }
+        }
+        finally
+        {
+            SceneManager.sceneLoaded -= buildGame;
         }
     }
 

@@ -547,6 +547,14 @@ public class BaseScene : MonoBehaviour
         {
             videoRecorder.StopRecording();
         }
+        // A mission being played keeps the score player 1 reached, for its tree to resolve.
+        if (_gman.missionThatWasPlayed != null)
+        {
+            foreach (Serializer.Mission.EndCondition condition in _gman.missionThatWasPlayed.endConditions)
+            {
+                condition.amount = _gman.footballScore1;
+            }
+        }
         RaiseGameStateChanged(GameStateEvent.GameEnded);
         GameUI ui = FindObjectOfType<GameUI>();
         if (ui != null)

@@ -216,7 +216,8 @@ public class SportsTree : MonoBehaviour
 
 	/// <summary>
 	/// Plays the selected node's mission: the match is set up from its template and the mission
-	/// is remembered, so the tree can resolve it when the player comes back.
+	/// is remembered with its end condition, the score the template sets to reach, so the tree
+	/// can resolve it when the player comes back.
 	/// </summary>
 	public void OnClickPlay()
 	{
@@ -227,6 +228,7 @@ public class SportsTree : MonoBehaviour
 		NewSportsMissionManager.Instance.LoadMission(_selectedNode.DataId);
 		Mission mission = new Mission();
 		mission.id = _selectedNode.DataId;
+		mission.endConditions = new Mission.EndCondition[] { new Mission.EndCondition { type = Mission.EndConditionType.FootballGoals, amountRequired = GameManager.Instance.matchLength } };
 		GameManager.Instance.missionThatWasPlayed = mission;
 		SingletonBase<SceneController>.Instance.LoadScene("Game");
 	}
