@@ -35,7 +35,7 @@ public class BaseScene : MonoBehaviour
     public Vector3 CameraVelocity;
     /// <summary>Seconds between the end of a round and the next.</summary>
     public float roundRestartDelay = 2f;
-    /// <summary>Records each match for the replay; none when recording is not set up.</summary>
+    /// <summary>Records each match for the replay: the RecordingManager's, taken when the scene wakes.</summary>
     public IVideoRecorder videoRecorder;
 
     protected GameManager _gman;
@@ -68,6 +68,7 @@ public class BaseScene : MonoBehaviour
     {
         _gman = SingletonBase<GameManager>.Instance;
         _originalFixedDeltaTime = Utils.GlobalConstants.FixedDeltaTime;
+        videoRecorder = SingletonBase<RecordingManager>.Instance.VideoRecorder;
     }
 
     protected virtual void Start()
@@ -545,6 +546,14 @@ public class BaseScene : MonoBehaviour
         if (videoRecorder != null)
         {
             videoRecorder.StopRecording();
+        }
+        // A mission being played keeps the score player 1 reached, for its tree to resolve.
+        if (_gman.missionThatWasPlayed != null)
+        {
+            foreach (Serializer.Mission.EndCondition condition in _gman.missionThatWasPlayed.endConditions)
+            {
+                condition.amount = _gman.footballScore1;
+            }
         }
         RaiseGameStateChanged(GameStateEvent.GameEnded);
         GameUI ui = FindObjectOfType<GameUI>();
