@@ -8,7 +8,7 @@ using Utils;
 using Xunit;
 
 // The parts of the progression that go through GameManager's kothChallengeManager, GetLeaderBoard
-// and PromotionManager.
+// and PromotionManager, and its key-value store.
 public partial class ProgressionTests
 {
     // Monday to Sunday of an even week are challenges 0 to 6, of an odd week 7 to 13.
@@ -82,6 +82,29 @@ public partial class ProgressionTests
         {
             Thread.CurrentThread.CurrentCulture = culture;
         }
+    }
+
+    [Fact]
+    public void TheOffersRotateInTurnFromTheFirstOneShown()
+    {
+        World.NewRun();
+        Program.OpenFirstScene();
+        // The first scene's offer data: two offers, two seconds each.
+        OfferData offers = DDDatabase.Instance.OfferData;
+        var starter = ScriptableObject.CreateInstance<OfferBase>();
+        World.Set(starter, "_id", "starter_pack");
+        var sale = ScriptableObject.CreateInstance<OfferBase>();
+        World.Set(sale, "_id", "coin_sale");
+        World.Set(offers, "_id", "active_offer");
+        World.Set(offers, "_secondsBetweenRotations", 2f);
+        World.Set(offers, "_listOfOffers", new List<OfferBase> { starter, sale });
+
+        World.Frames(4 * 60);
+        Assert.Same(starter, OfferManager.Instance.GetActiveOffer());
+        World.Frames(3 * 60);
+        Assert.Same(sale, OfferManager.Instance.GetActiveOffer());
+        World.Frames(3 * 60);
+        Assert.Same(starter, OfferManager.Instance.GetActiveOffer());
     }
 
     [Fact]

@@ -178,9 +178,11 @@ public class GameManager : SingletonBase<GameManager>
 
 	#region Key-value store
 
+	// Each kind keeps its own keys, so a string and an int may share a name.
+
 	public string GetString(string key)
 	{
-		return PlayerPrefs.GetString(key, "");
+		return PlayerPrefs.GetString("String." + key, "");
 	}
 
 	public string GetString(DatabaseVariables.VariableString key)
@@ -190,7 +192,7 @@ public class GameManager : SingletonBase<GameManager>
 
 	public void SetString(string key, string value)
 	{
-		PlayerPrefs.SetString(key, value);
+		PlayerPrefs.SetString("String." + key, value);
 	}
 
 	public void SetString(DatabaseVariables.VariableString key, string value)
@@ -200,7 +202,7 @@ public class GameManager : SingletonBase<GameManager>
 
 	public int GetInt(string key)
 	{
-		return PlayerPrefs.GetInt(key, 0);
+		return PlayerPrefs.GetInt("Int." + key, 0);
 	}
 
 	public int GetInt(DatabaseVariables.VariableInt key)
@@ -210,7 +212,7 @@ public class GameManager : SingletonBase<GameManager>
 
 	public void SetInt(string key, int value)
 	{
-		PlayerPrefs.SetInt(key, value);
+		PlayerPrefs.SetInt("Int." + key, value);
 	}
 
 	public void SetInt(DatabaseVariables.VariableInt key, int value)
@@ -220,7 +222,7 @@ public class GameManager : SingletonBase<GameManager>
 
 	public bool GetFlag(string key)
 	{
-		return PlayerPrefs.GetInt(key, 0) == 1;
+		return PlayerPrefs.GetInt("Flag." + key, 0) == 1;
 	}
 
 	public bool GetFlag(DatabaseVariables.VariableFlag key)
@@ -230,7 +232,7 @@ public class GameManager : SingletonBase<GameManager>
 
 	public void SetFlag(string key, bool value)
 	{
-		PlayerPrefs.SetInt(key, value ? 1 : 0);
+		PlayerPrefs.SetInt("Flag." + key, value ? 1 : 0);
 	}
 
 	public void SetFlag(DatabaseVariables.VariableFlag key, bool value)

@@ -55,8 +55,8 @@ public class OfferManager : SingletonBase<OfferManager>, ILorvaRelObserver
             if (holdCheck)
                 continue;
             
-            // The same OfferData.Id key stores two values, an int start time and a string offer
-            // id, through separate GetInt and GetString calls.
+            // The OfferData.Id key holds two values, an int start time and a string offer id,
+            // which GameManager keeps apart.
             var secondsSinceOfferStarted = (int)Time.time - SingletonBase<GameManager>.Instance.GetInt(SingletonBase<DDDatabase>.Instance.OfferData.Id);
             if (secondsSinceOfferStarted > SingletonBase<DDDatabase>.Instance.OfferData.SecondsBetweenRotations || secondsSinceOfferStarted < 0)
             {
@@ -73,11 +73,12 @@ public class OfferManager : SingletonBase<OfferManager>, ILorvaRelObserver
 
         if (data != null && data.ListOfOffers != null && data.ListOfOffers.Count > 0)
         {
-            // No offer saved yet: shows the first offer but saves neither id nor time, so the next
-            // poll still sees an empty id.
+            // No offer saved yet: shows the first offer and saves its id and start time.
             if (GameManager.Instance.GetString(DDDatabase.Instance.OfferData.Id) == "")
             {
                 activeOffer = data.ListOfOffers[0];
+                GameManager.Instance.SetString(SingletonBase<DDDatabase>.Instance.OfferData.Id, data.ListOfOffers[0].Id);
+                GameManager.Instance.SetInt(SingletonBase<DDDatabase>.Instance.OfferData.Id, (int)Time.time);
             }
             else if ((secondsSinceOfferStarted > data.SecondsBetweenRotations || secondsSinceOfferStarted < 0))
             {
