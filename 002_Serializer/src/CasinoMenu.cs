@@ -99,6 +99,7 @@ public class CasinoMenu : MonoBehaviour
 		{
 			return;
 		}
+		SingletonBase<GameManager>.Instance.PlayerData.coins -= SpinCost;
 		SingletonBase<GameManager>.Instance.AddCoins(-SpinCost);
 		StartCoroutine(SpinRoutine());
 	}
@@ -219,6 +220,7 @@ public class CasinoMenu : MonoBehaviour
 		switch (prize)
 		{
 			case Prize.Coins:
+				gameManager.PlayerData.coins += value;
 				gameManager.AddCoins(value);
 				gameManager.GotIncomeFromSource(value, "Casino");
 				break;

@@ -464,9 +464,9 @@ public class GameManager : SingletonBase<GameManager>
 		PlayerData.gamePhase = (int)Utils.Phases.Complete;
 	}
 
+	/// <summary>Told of coins the caller has added already: saves them.</summary>
 	public void AddCoins(int amount)
 	{
-		PlayerData.coins += amount;
 		SaveGame();
 	}
 

@@ -102,6 +102,7 @@ public class ResourceManager : SingletonBase<ResourceManager>
 
 	public void GiveCoins(int amount, string source)
 	{
+		SingletonBase<GameManager>.Instance.PlayerData.coins += amount;
 		SingletonBase<GameManager>.Instance.AddCoins(amount);
 		SingletonBase<GameManager>.Instance.GotIncomeFromSource(amount, source);
 	}

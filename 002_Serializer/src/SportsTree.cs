@@ -264,6 +264,7 @@ public class SportsTree : MonoBehaviour
 			switch (reward.RType)
 			{
 				case SportsNodeReward.RewardType.Coins:
+					gameManager.PlayerData.coins += reward.Amount;
 					gameManager.AddCoins(reward.Amount);
 					gameManager.coinsAwardedFromMission += reward.Amount;
 					break;
