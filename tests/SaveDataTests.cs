@@ -5,6 +5,8 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using Serializer;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class SaveDataTests
@@ -95,5 +97,37 @@ public class SaveDataTests
         Assert.Equal(3, playerData.tickets);
         Assert.False(playerData.firstTimeInStore);
         Assert.Equal("Rocket", playerData.CarouselTarget);
+    }
+
+    [Fact]
+    public void ANewPlayersBobbleheadSaysItsFirstMessageFirst()
+    {
+        World.NewRun();
+        // The first scene's bobblehead manager with its messages.
+        var managerObject = new GameObject("NewBobbleheadManager");
+        managerObject.SetActive(false);
+        var messages = new List<BobbleheadMessage>();
+        foreach (string title in new[] { "Welcome!", "Upgrade your car!" })
+        {
+            var message = ScriptableObject.CreateInstance<BobbleheadMessage>();
+            World.Set(message, "id", messages.Count);
+            World.Set(message, "title", title);
+            messages.Add(message);
+        }
+        World.Set(managerObject.AddComponent<NewBobbleheadManager>(), "Messages", messages);
+        managerObject.SetActive(true);
+        Program.OpenFirstScene();
+        World.Frames(30);
+
+        // The main menu's bobblehead with its speech bubble.
+        var bubble = new GameObject("Bubble", typeof(Text));
+        bubble.SetActive(false);
+        var bobblehead = new GameObject("Bobblehead");
+        bobblehead.SetActive(false);
+        World.Set(bobblehead.AddComponent<NewBobbleheadUIScript>(), "_messageUIs", new List<BobbleheadMessageUI> { new BobbleheadMessageUI { MessageObject = bubble } });
+        bobblehead.SetActive(true);
+
+        Assert.True(bubble.activeSelf);
+        Assert.Equal("Welcome!", bubble.GetComponent<Text>().text);
     }
 }

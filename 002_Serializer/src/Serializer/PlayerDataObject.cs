@@ -74,7 +74,7 @@ namespace Serializer
 		public List<int> previousDailyChallengesWithId = new List<int>();
 		public bool waitingForNewLevel;
 
-		public int CurrentBobbleheadIndex;
+		public int CurrentBobbleheadIndex = -1;
 		public SerializableDictionary<int, int> ShownBobbleheadMessages = new SerializableDictionary<int, int>();
 		public SerializableDictionary<int, PromotionSeenData> seenPromotionItems = new SerializableDictionary<int, PromotionSeenData>();
 		public int seenPromotionItemsCount;
