@@ -1,6 +1,10 @@
+using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
 using Serializer;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public partial class ProgressionTests
@@ -47,6 +51,135 @@ public partial class ProgressionTests
         Assert.Equal(0, Game.PlayerData.SportsStatistics.CurrentTournamentsWon);
         Assert.False(TournamentSeasonManager.IsNewPlayer());
         Assert.False(TournamentSeasonManager.CheckSeason());
+    }
+
+    // A UI object under the parent, its components added there, so that they wake with the parent.
+    static GameObject Child(Transform parent, string name, params Type[] components)
+    {
+        var child = new GameObject(name, typeof(RectTransform));
+        child.transform.SetParent(parent);
+        foreach (Type component in components) child.AddComponent(component);
+        return child;
+    }
+
+    // The "Menu" scene's host with its main screen, not yet woken.
+    static MenuHandler MenuScene(out GameObject[] menus)
+    {
+        var handlerObject = new GameObject("MenuHandler");
+        handlerObject.SetActive(false);
+        MenuHandler handler = handlerObject.AddComponent<MenuHandler>();
+        menus = new GameObject[Enum.GetValues(typeof(Utils.Menus)).Length];
+        menus[(int)Utils.Menus.Main] = Child(handlerObject.transform, "Main", typeof(MenuScreenBase));
+        World.Set(handler, "_menus", menus);
+        return handler;
+    }
+
+    // The "Menu" scene with the upgrade screen (its bars, its upgrade markers and its car list, whose
+    // only entry here is the random one), the sprites its asset manager holds and its background.
+    static CharacterUpgradeMenu UpgradeScreen(out MenuHandler handler)
+    {
+        var assets = new GameObject("AssetManager");
+        assets.SetActive(false);
+        assets.AddComponent<AssetManager>().spriteReferences = new[] { "upgrade_preview_button", "upgrade_preview_button_check_mark", "formula_blue_built" }
+            .Select(name => { Sprite sprite = Sprite.Create(null, new Rect(0, 0, 64, 64), Vector2.zero); sprite.name = name; return sprite; }).ToArray();
+        assets.SetActive(true);
+        new GameObject("Background", typeof(MenuBackgroundScript));
+
+        GameObject[] menus;
+        handler = MenuScene(out menus);
+        GameObject screenObject = menus[(int)Utils.Menus.CharacterUpgrade] = Child(handler.transform, "CharacterUpgrade");
+        Func<string, Type, Component> part = (name, type) => Child(screenObject.transform, name, type).GetComponent(type);
+        CharacterUpgradeMenu screen = screenObject.AddComponent<CharacterUpgradeMenu>();
+        foreach (string label in new[] { "points", "massLevel", "accelerationLevel", "handlingLevel" })
+            World.Set(screen, label, part(label, typeof(Text)));
+        foreach (string bar in new[] { "massBar", "massBgBar", "velocityBar", "velocityBgBar", "handlingBar", "handlingBgBar" })
+            World.Set(screen, bar, part(bar, typeof(Image)));
+        foreach (string button in new[] { "plusMassButton", "plusAccelerationButton", "plusHandlingButton" })
+            World.Set(screen, button, part(button, typeof(Button)));
+        foreach (string marker in new[] { "massUpgradePoint", "velocityUpgradePoint", "handlingUpgradePoint" })
+        {
+            Transform point = Child(screenObject.transform, marker).transform;
+            Child(point, "ButtonImage", typeof(Image), typeof(Button));
+            World.Set(screen, marker, point);
+        }
+        screen.popUp = Child(screenObject.transform, "PopUp");
+        screen.CharacterData = Child(screenObject.transform, "CharacterData", typeof(ShowHideUpgrade));
+        screen.UpgradePopupScript = (UpgradePopup)part("UpgradePopup", typeof(UpgradePopup));
+
+        var item = new GameObject("CarItem");
+        item.SetActive(false);
+        CarSelectionScrollViewItem itemPart = item.AddComponent<CarSelectionScrollViewItem>();
+        itemPart.nameObj = Child(item.transform, "Name", typeof(Text));
+        itemPart.imageObj = Child(item.transform, "Image", typeof(SpriteRenderer));
+        itemPart.infobuttonObj = Child(item.transform, "InfoButton");
+        itemPart.questionMark = Child(item.transform, "QuestionMark");
+        var cars = (CarSelectionScrollView)part("Cars", typeof(CarSelectionScrollView));
+        cars.scrollViewItemPrefab = item;
+        cars.p1Portrait = Child(screenObject.transform, "Portrait", typeof(Image));
+        cars.currentItemName = (Text)part("CarName", typeof(Text));
+        Child(cars.currentItemName.transform, "BuyButton", typeof(EmergeButtonScript));
+        screen.scrollViewPortrait = cars.gameObject;
+        handler.gameObject.SetActive(true);
+        return screen;
+    }
+
+    [Fact]
+    public void ANewPlayerUpgradesItsFormulaCarWithThePointsItWinsAndHalfAStatDressesTheCar()
+    {
+        World.NewRun();
+        Program.OpenFirstScene();
+        World.Frames(30);
+        // The cars' data, as Resources would load it: the formula car is the fifth.
+        StaticDataObjects.Cars = Enumerable.Range(1, 5).Select(id =>
+        {
+            var car = new GameObject(((CarID)id).ToString());
+            car.SetActive(false);
+            CarBehavior data = car.AddComponent<CarBehavior>();
+            data.id = id;
+            data.nameKey = ((CarID)id).ToString();
+            data.maxDensityLevel = 4;
+            return data;
+        }).ToArray();
+        try
+        {
+            MenuHandler handler;
+            CharacterUpgradeMenu screen = UpgradeScreen(out handler);
+            World.Frames(2);
+            handler.TransitionToNextScreen(Utils.Menus.CharacterUpgrade);
+            World.Frames(60);
+
+            Assert.True(handler.IsAnimationFinished());
+            Assert.Equal("0", screen.points.text);
+            Assert.Equal("Random", screen.scrollViewPortrait.GetComponent<CarSelectionScrollView>().currentItemName.text);
+
+            // A free spin of the prize machine wins 3 upgrade points of the formula car.
+            var prize = ScriptableObject.CreateInstance<PrizeMachineItemUpgradePoint>();
+            World.Set(prize, "prizeType", PrizeMachineObject.PrizeMachinePrizeType.UpgradePoint);
+            World.Set(prize, "character", CarID.formula);
+            World.Set(prize, "upgradePointAmount", 3);
+            var machineObject = new GameObject("PrizeMachine");
+            machineObject.SetActive(false);
+            World.Set(machineObject.AddComponent<PrizeMachineUI>(), "_prizes", new List<PrizeMachineObject> { prize });
+            machineObject.SetActive(true);
+            Game.PlayerData.freeSpins = 1;
+            machineObject.GetComponent<PrizeMachineUI>().OnClickSpin();
+            World.Frames(150);
+            handler.TransitionToPreviousScreen();
+            World.Frames(60);
+            handler.TransitionToNextScreen(Utils.Menus.CharacterUpgrade);
+            World.Frames(60);
+            Assert.Equal("3", screen.points.text);
+
+            screen.OnClickIncreseMass();
+            screen.OnClickIncreseMass();
+            Assert.Equal("1", screen.points.text);
+            Assert.Equal("2/4", screen.massLevel.text);
+            Assert.Equal("UpgradedformulaSkin", Game.PlayerData.CustomOutfits["formulaP1"].SkinsetGroupToSkinsetID[SkinGroups.Car]);
+        }
+        finally
+        {
+            StaticDataObjects.Cars = null;
+        }
     }
 
     [Fact]

@@ -232,8 +232,8 @@ public class CasinoMenu : MonoBehaviour
 				break;
 			case Prize.UpgradePoints:
 				int points;
-				gameManager.PlayerData.characterUpgradePoints.TryGetValue(gameManager.activeCharacter, out points);
-				gameManager.PlayerData.characterUpgradePoints[gameManager.activeCharacter] = points + value;
+				gameManager.PlayerData.characterUpgradePoints.TryGetValue(gameManager.activeCharacter - 1, out points);
+				gameManager.PlayerData.characterUpgradePoints[gameManager.activeCharacter - 1] = points + value;
 				break;
 		}
 	}

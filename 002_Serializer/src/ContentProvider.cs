@@ -89,7 +89,7 @@ public class ContentProvider : SingletonBase<ContentProvider>
 				SingletonBase<GameManager>.Instance.AddItemToPlayersCollection(Utils.ItemType.Level, (int)Enum.Parse(typeof(LevelID), value[1]), false);
 				break;
 			case PrizeMachineObject.PrizeMachinePrizeType.UpgradePoint:
-				int character = (int)Enum.Parse(typeof(CarID), value[1]);
+				int character = (int)Enum.Parse(typeof(CarID), value[1]) - 1;
 				int points;
 				playerData.characterUpgradePoints.TryGetValue(character, out points);
 				playerData.characterUpgradePoints[character] = points + int.Parse(value[2]);

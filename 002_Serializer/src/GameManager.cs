@@ -71,7 +71,7 @@ public class GameManager : SingletonBase<GameManager>
 	public StoreInfo daStoreInfo = new StoreInfo();
 	public TestGroup TestGroup;
 
-	public int activeCharacter = 1;
+	public int activeCharacter = 5;
 	public Utils.SportsType lastActiveSports;
 	public Utils.SpecialEventType lastActiveEvent;
 	public Utils.Scenes activeScene;
@@ -144,6 +144,14 @@ public class GameManager : SingletonBase<GameManager>
 		}
 		if (PlayerData == null)
 			PlayerData = new PlayerDataObject();
+		if (FirstRun)
+		{
+			// A new player starts with the formula car, its upgrade points and its outfits.
+			PlayerData.openCarIds.Add(activeCharacter);
+			PlayerData.characterUpgradePoints.Add(activeCharacter - 1, 0);
+			SingletonBase<SkinManager>.Instance.GetCustomOufit((CarID)activeCharacter, true);
+			SingletonBase<SkinManager>.Instance.GetCustomOufit((CarID)activeCharacter, false);
+		}
 	}
 
 	/// <summary>Saves at the end of this frame, once however often it is asked.</summary>
