@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Serializer;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -180,6 +181,62 @@ public partial class ProgressionTests
         {
             StaticDataObjects.Cars = null;
         }
+    }
+
+    // The "Menu" scene with its event system and the daily reward popup as its prefab holds it: three
+    // panels of five days, the timer's label, the spin lights and the flying coins.
+    static DailyRewardPopup MenuWithDailyReward()
+    {
+        new GameObject("EventSystem", typeof(EventSystem));
+        GameObject[] menus;
+        MenuHandler handler = MenuScene(out menus);
+        GameObject popupObject = Child(handler.transform, "DailyRewardPopup");
+        popupObject.SetActive(false);
+        DailyRewardPopup popup = popupObject.AddComponent<DailyRewardPopup>();
+        foreach (string part in new[] { "closeButton", "spinButton", "exclamationBubble", "timeUntilRewardObj" })
+            World.Set(popup, part, Child(popupObject.transform, part));
+        Child(popup.timeUntilRewardObj.transform, "Label", typeof(Text));
+        popup.flyingCoinsParticleSystemObj = Child(popupObject.transform, "FlyingCoins", typeof(ParticleSystem));
+        popup.spinLights = Enumerable.Range(1, 5).Select(day => Child(popupObject.transform, "SpinLight" + day)).ToArray();
+        foreach (string panel in new[] { "firstSetOfDaysPanel", "nextSetOfDaysPanel", "nextSetOfDaysAnimatedPanel" })
+        {
+            GameObject days = Child(popupObject.transform, panel, typeof(Animator));
+            for (int day = 1; day <= 5; day++)
+            {
+                GameObject dayObject = Child(days.transform, "Day" + day);
+                foreach (string image in new[] { "BaseImage", "Glow", "CheckMark" }) Child(dayObject.transform, image, typeof(Image));
+                foreach (string label in new[] { "DayLabel", "RewardLabel" }) Child(dayObject.transform, label, typeof(Text));
+            }
+            World.Set(popup, panel, days);
+        }
+        World.Set(handler, "_dailyRewardPopup", popup);
+        handler.gameObject.SetActive(true);
+        return popup;
+    }
+
+    [Fact]
+    public void TheMainMenuGivesTheDailyRewardOnceADayAndTheStreakIsSavedWithTheGame()
+    {
+        World.NewRun();
+        Program.OpenFirstScene();
+        World.Frames(2);
+        PlayerLoop.Quit();
+        Program.OpenFirstScene(); // not the first run any more
+        World.Frames(30);
+        int coins = Game.PlayerData.coins;
+
+        DailyRewardPopup popup = MenuWithDailyReward();
+        World.Frames(60);
+        Assert.True(popup.gameObject.activeSelf);
+        Assert.Equal(coins + 100, Game.PlayerData.coins);
+        PlayerLoop.Quit();
+
+        Program.OpenFirstScene();
+        World.Frames(30);
+        Assert.Equal(1, Game.PlayerData.DailyReward.consecutiveDays);
+        popup = MenuWithDailyReward();
+        World.Frames(60);
+        Assert.False(popup.gameObject.activeSelf);
     }
 
     [Fact]

@@ -21,6 +21,10 @@ public class MenuHandler : MonoBehaviour
 
 	public GameObject Sidebar;
 
+	/// <summary>Shown over the main menu when a daily reward is due.</summary>
+	[SerializeField]
+	private DailyRewardPopup _dailyRewardPopup;
+
 	[SerializeField]
 	private float _transitionTime = 0.3f;
 	/// <summary>How far a screen slides when it enters or exits.</summary>
@@ -33,8 +37,8 @@ public class MenuHandler : MonoBehaviour
 	private bool _animating;
 
 	/// <summary>
-	/// Opens the menus GameManager asks for (the main menu when it asks for none) and readies the
-	/// navigation bar.
+	/// Opens the menus GameManager asks for (the main menu when it asks for none), shows the daily
+	/// reward over the main menu when one is due, and readies the navigation bar.
 	/// </summary>
 	private IEnumerator Start()
 	{
@@ -62,6 +66,14 @@ public class MenuHandler : MonoBehaviour
 		screen.Show();
 		screen.WillEnterMenu();
 		screen.DidEnterMenu();
+		if (_currentMenu == Utils.Menus.Main)
+		{
+			DailyRewardPopup dailyRewardPopup = gameManager.PlayerData.DailyReward.TryGetDailyRewardPopup(_dailyRewardPopup);
+			if (dailyRewardPopup != null)
+			{
+				ShowPopup(dailyRewardPopup);
+			}
+		}
 
 		NavigationBarScript navigationBar = GetComponentInChildren<NavigationBarScript>(true);
 		if (navigationBar != null)
@@ -165,7 +177,7 @@ public class MenuHandler : MonoBehaviour
 	/// Shows the popup above the others; unless asked to keep them, the popups already shown are
 	/// hidden first.
 	/// </summary>
-	public void ShowPopup(Popup popup, bool keepOtherPopups = false)
+	public void ShowPopup(PopupBase popup, bool keepOtherPopups = false)
 	{
 		if (!keepOtherPopups)
 		{

@@ -36,6 +36,7 @@ namespace Serializer
 		public DateTime lastEnergyGiven;
 		public int freeSpins;
 		public int LastChanceUsed;
+		public DailyReward DailyReward = new DailyReward();
 
 		public SerializableSet<int> openCarIds = new SerializableSet<int>();
 		public SerializableSet<int> openLevelIds = new SerializableSet<int>();
