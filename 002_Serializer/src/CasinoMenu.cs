@@ -99,6 +99,7 @@ public class CasinoMenu : MonoBehaviour
 		{
 			return;
 		}
+		SingletonBase<GameManager>.Instance.PlayerData.coins -= SpinCost;
 		SingletonBase<GameManager>.Instance.AddCoins(-SpinCost);
 		StartCoroutine(SpinRoutine());
 	}
@@ -219,6 +220,7 @@ public class CasinoMenu : MonoBehaviour
 		switch (prize)
 		{
 			case Prize.Coins:
+				gameManager.PlayerData.coins += value;
 				gameManager.AddCoins(value);
 				gameManager.GotIncomeFromSource(value, "Casino");
 				break;
@@ -230,8 +232,8 @@ public class CasinoMenu : MonoBehaviour
 				break;
 			case Prize.UpgradePoints:
 				int points;
-				gameManager.PlayerData.characterUpgradePoints.TryGetValue(gameManager.activeCharacter, out points);
-				gameManager.PlayerData.characterUpgradePoints[gameManager.activeCharacter] = points + value;
+				gameManager.PlayerData.characterUpgradePoints.TryGetValue(gameManager.activeCharacter - 1, out points);
+				gameManager.PlayerData.characterUpgradePoints[gameManager.activeCharacter - 1] = points + value;
 				break;
 		}
 	}

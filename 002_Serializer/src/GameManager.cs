@@ -71,7 +71,7 @@ public class GameManager : SingletonBase<GameManager>
 	public StoreInfo daStoreInfo = new StoreInfo();
 	public TestGroup TestGroup;
 
-	public int activeCharacter = 1;
+	public int activeCharacter = 5;
 	public Utils.SportsType lastActiveSports;
 	public Utils.SpecialEventType lastActiveEvent;
 	public Utils.Scenes activeScene;
@@ -144,6 +144,14 @@ public class GameManager : SingletonBase<GameManager>
 		}
 		if (PlayerData == null)
 			PlayerData = new PlayerDataObject();
+		if (FirstRun)
+		{
+			// A new player starts with the formula car, its upgrade points and its outfits.
+			PlayerData.openCarIds.Add(activeCharacter);
+			PlayerData.characterUpgradePoints.Add(activeCharacter - 1, 0);
+			SingletonBase<SkinManager>.Instance.GetCustomOufit((CarID)activeCharacter, true);
+			SingletonBase<SkinManager>.Instance.GetCustomOufit((CarID)activeCharacter, false);
+		}
 	}
 
 	/// <summary>Saves at the end of this frame, once however often it is asked.</summary>
@@ -178,9 +186,11 @@ public class GameManager : SingletonBase<GameManager>
 
 	#region Key-value store
 
+	// Each kind keeps its own keys, so a string and an int may share a name.
+
 	public string GetString(string key)
 	{
-		return PlayerPrefs.GetString(key, "");
+		return PlayerPrefs.GetString("String." + key, "");
 	}
 
 	public string GetString(DatabaseVariables.VariableString key)
@@ -190,7 +200,7 @@ public class GameManager : SingletonBase<GameManager>
 
 	public void SetString(string key, string value)
 	{
-		PlayerPrefs.SetString(key, value);
+		PlayerPrefs.SetString("String." + key, value);
 	}
 
 	public void SetString(DatabaseVariables.VariableString key, string value)
@@ -200,7 +210,7 @@ public class GameManager : SingletonBase<GameManager>
 
 	public int GetInt(string key)
 	{
-		return PlayerPrefs.GetInt(key, 0);
+		return PlayerPrefs.GetInt("Int." + key, 0);
 	}
 
 	public int GetInt(DatabaseVariables.VariableInt key)
@@ -210,7 +220,7 @@ public class GameManager : SingletonBase<GameManager>
 
 	public void SetInt(string key, int value)
 	{
-		PlayerPrefs.SetInt(key, value);
+		PlayerPrefs.SetInt("Int." + key, value);
 	}
 
 	public void SetInt(DatabaseVariables.VariableInt key, int value)
@@ -220,7 +230,7 @@ public class GameManager : SingletonBase<GameManager>
 
 	public bool GetFlag(string key)
 	{
-		return PlayerPrefs.GetInt(key, 0) == 1;
+		return PlayerPrefs.GetInt("Flag." + key, 0) == 1;
 	}
 
 	public bool GetFlag(DatabaseVariables.VariableFlag key)
@@ -230,7 +240,7 @@ public class GameManager : SingletonBase<GameManager>
 
 	public void SetFlag(string key, bool value)
 	{
-		PlayerPrefs.SetInt(key, value ? 1 : 0);
+		PlayerPrefs.SetInt("Flag." + key, value ? 1 : 0);
 	}
 
 	public void SetFlag(DatabaseVariables.VariableFlag key, bool value)
@@ -462,9 +472,9 @@ public class GameManager : SingletonBase<GameManager>
 		PlayerData.gamePhase = (int)Utils.Phases.Complete;
 	}
 
+	/// <summary>Told of coins the caller has added already: saves them.</summary>
 	public void AddCoins(int amount)
 	{
-		PlayerData.coins += amount;
 		SaveGame();
 	}
 

@@ -36,6 +36,7 @@ namespace Serializer
 		public DateTime lastEnergyGiven;
 		public int freeSpins;
 		public int LastChanceUsed;
+		public DailyReward DailyReward = new DailyReward();
 
 		public SerializableSet<int> openCarIds = new SerializableSet<int>();
 		public SerializableSet<int> openLevelIds = new SerializableSet<int>();
@@ -74,7 +75,7 @@ namespace Serializer
 		public List<int> previousDailyChallengesWithId = new List<int>();
 		public bool waitingForNewLevel;
 
-		public int CurrentBobbleheadIndex;
+		public int CurrentBobbleheadIndex = -1;
 		public SerializableDictionary<int, int> ShownBobbleheadMessages = new SerializableDictionary<int, int>();
 		public SerializableDictionary<int, PromotionSeenData> seenPromotionItems = new SerializableDictionary<int, PromotionSeenData>();
 		public int seenPromotionItemsCount;
