@@ -93,7 +93,7 @@ public static class Program
         Set(Hold<ThemeManager>(scene), "_defaultThemeData", defaultTheme);
         Hold<UpdateManager>(scene);
         Hold<ManagerLoader>(scene);
-        foreach (GameObject go in scene) go.SetActive(true);
+        PlayerLoop.ActivateTogether(scene);
     }
 
     // One skin set for the formula car, the car the league plays: its parts in every group are empty.

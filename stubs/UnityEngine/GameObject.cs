@@ -50,8 +50,11 @@ namespace UnityEngine
         internal void MakeAsset()
         {
             PlayerLoop.Unregister(this);
-            m_ActiveSelf = true;
+            MarkActive();
         }
+
+        // Active without waking: the caller sends Awake and OnEnable.
+        internal void MarkActive() { m_ActiveSelf = true; }
 
         public void SetActive(bool value)
         {

@@ -94,6 +94,17 @@ namespace UnityEngine
             PlayerPrefs.Unload();
         }
 
+        /// <summary>
+        /// Activates objects as a scene load does: all of them are active, so found, before the
+        /// first of them wakes.
+        /// </summary>
+        public static void ActivateTogether(IEnumerable<GameObject> objects)
+        {
+            GameObject[] all = objects.ToArray();
+            foreach (GameObject go in all) go.MarkActive();
+            foreach (GameObject go in all) go.ActivateHierarchy();
+        }
+
         /// <summary>The application gains or loses focus (OnApplicationFocus).</summary>
         public static void SetFocus(bool hasFocus) { SendToAll("OnApplicationFocus", false, new object[] { hasFocus }); }
 
