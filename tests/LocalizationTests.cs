@@ -23,10 +23,12 @@ public class LocalizationTests
         Assert.Equal(LocalizationManager.Languages.English, texts.GetCurrentLanguage());
         Assert.Equal("Paused", texts.GetString("paused"));
         Assert.Equal("Use 100 coins to buy Rocket?", texts.GetFormattedString("use_x_coins_to_buy_y", "100", "Rocket"));
+        Assert.Equal("Energy refills twice as fast for 30 minutes", texts.GetFormattedString("booster_energy_x_minutes", "30"));
         Assert.Equal("no_such_key", texts.GetString("no_such_key"));
 
-        // A language whose table is not shipped shows the keys.
+        // A language whose table is not shipped leaves English in place.
         texts.LoadLanguage("German");
-        Assert.Equal("paused", texts.GetString("paused"));
+        Assert.Equal(LocalizationManager.Languages.English, texts.GetCurrentLanguage());
+        Assert.Equal("Paused", texts.GetString("paused"));
     }
 }

@@ -110,14 +110,12 @@ public class LocalizationManager : SingletonBase<LocalizationManager>
         if (newLanguage == _currentLanguage || newLanguage == Languages.None)
             return;
 
-        this._strings.Clear();
         TextAsset textAsset = Resources.Load<TextAsset>("Localization/" + newLanguage.ToString());
 
-
-        // The table has already been cleared here, so a missing file leaves GetString returning
-        // keys.
         if (textAsset == null)
             return;
+
+        this._strings.Clear();
 
         string[] lines = textAsset.text.Split('\n');
 
