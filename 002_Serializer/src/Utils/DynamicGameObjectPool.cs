@@ -46,7 +46,10 @@ namespace Utils
 
             // This returns the first object of the new batch. For example, with 10 objects and
             // growBy 3 it returns index 10.
-            return pool[pool.Count - growBy];
+            var added = pool[pool.Count - growBy];
+            added.SetActive(true);
+
+            return added;
         }
 
         public void Clear()
