@@ -182,6 +182,30 @@ public class MenuTests
     }
 
     [Fact]
+    public void TheFacebookLikeAndLinksOpenThePageInTheBrowserAndTheLikePaysOnce()
+    {
+        World.NewRun();
+        Program.OpenFirstScene();
+        World.Frames(5);
+        MainMenu2 menu = new GameObject("MainMenu").AddComponent<MainMenu2>();
+        var facebookMessage = ScriptableObject.CreateInstance<BobbleheadMessage>();
+        World.Set(facebookMessage, "parameterType", BobbleheadParameterType.Facebook);
+        var player = GameManager.Instance.PlayerData;
+        int coins = player.coins;
+
+        string log = World.Log(menu.FacebookLikeClicked);
+        int paid = player.coins;
+        log += World.Log(() => { menu.FacebookLikeClicked(); menu.OnClickFacebook(); NewBobbleheadManager.Instance.DoButtonStuff(facebookMessage); });
+
+        Assert.True(paid > coins);
+        Assert.Equal(paid, player.coins);
+        Assert.True(player.fbLikeRewardReclaimed);
+        Assert.Equal(2, log.Split("Application.OpenURL: https://www.facebook.com/100000000000000/").Length - 1);
+        Assert.Contains("Application.OpenURL: https://www.facebook.com/page/100000000000000/", log);
+        Assert.Contains("Application.OpenURL: https://www.facebook.com/page/251580915244851/", log);
+    }
+
+    [Fact]
     public void TheMusicToggleMutesTheMusicAndTheChoiceHoldsInTheNextRun()
     {
         World.NewRun();

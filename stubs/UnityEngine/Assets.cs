@@ -38,18 +38,21 @@ namespace UnityEngine
         public static string EscapeURL(string s) { return Uri.EscapeDataString(s).Replace("%20", "+"); }
     }
 
-    // The Java side of an Android device is not there: calls do nothing and answer the default.
+    // The Java side of an Android device on which no other app is installed (a device: plain): calls
+    // do nothing; an object-typed answer is a stand-in object, another package's launch intent is
+    // null, and any other answer is the default.
     public class AndroidJavaObject
     {
-        public T Call<T>(string methodName, params object[] args) { return default(T); }
-        public T GetStatic<T>(string fieldName) { return default(T); }
+        public T Call<T>(string methodName, params object[] args) { return methodName == "getLaunchIntentForPackage" ? default(T) : Answer<T>(); }
+        public T GetStatic<T>(string fieldName) { return Answer<T>(); }
+        protected static T Answer<T>() { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject() : default(T); }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
     {
         public AndroidJavaClass(string className) { }
         public void CallStatic(string methodName, params object[] args) { }
-        public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
+        public T CallStatic<T>(string methodName, params object[] args) { return Answer<T>(); }
     }
 
     public static class QualitySettings
