@@ -73,6 +73,9 @@ public class EconomyTests
         var store = NewIAPSetup.IAPManager.Instance;
         World.Set(store, "_iapInfos", new List<IAPInfo> { pack });
         World.Run(store.Init());
+        var dialog = new GameObject("CoinsPurchasedDialog", typeof(Text)).AddComponent<CoinsPurchasedDialog>();
+        World.Set(dialog, "coinText", dialog.GetComponent<Text>());
+        World.Set(DialogManager.Instance, "_dialogs", new Dialog[] { dialog });
         int coins = Game.PlayerData.coins, energy = Game.PlayerData.energy;
 
         store.BuyProduct(SKUEnum.sku_coin_pack_recruit, "Test");
@@ -87,6 +90,7 @@ public class EconomyTests
         StandInStore.Pay("coins_recruit");
         Assert.Equal(coins + 500, Game.PlayerData.coins);
         Assert.Equal(energy + 3, Game.PlayerData.energy);
+        Assert.Equal("+500", DialogManager.Instance.GetComponentInChildren<CoinsPurchasedDialog>().GetComponent<Text>().text);
     }
 
     /// <summary>A reward card as its prefab would be: every part of it there, no art.</summary>

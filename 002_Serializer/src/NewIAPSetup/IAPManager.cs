@@ -137,6 +137,7 @@ namespace NewIAPSetup
 			if (coins > 0)
 			{
 				GiveCoins(coins);
+				SingletonBase<DialogManager>.Instance.GetDialog<CoinsPurchasedDialog>().Show(coins);
 			}
 			Debug.Log("IAPManager: " + info.SKU + " bought in " + _purchaseLocation);
 			DDSportsEventManager.AddSportsEvent(DDSportsEvents.ItemBought, info.SkuEnum);
