@@ -128,10 +128,8 @@ public partial class ProgressionTests
     public void ANewPlayerUpgradesItsFormulaCarWithThePointsItWinsAndHalfAStatDressesTheCar()
     {
         World.NewRun();
-        Program.OpenFirstScene();
-        World.Frames(30);
-        // The cars' data, as Resources would load it: the formula car is the fifth.
-        StaticDataObjects.Cars = Enumerable.Range(1, 5).Select(id =>
+        // The cars' prefabs in the build's Resources: the formula car is the fifth.
+        foreach (int id in Enumerable.Range(1, 5))
         {
             var car = new GameObject(((CarID)id).ToString());
             car.SetActive(false);
@@ -139,48 +137,43 @@ public partial class ProgressionTests
             data.id = id;
             data.nameKey = ((CarID)id).ToString();
             data.maxDensityLevel = 4;
-            return data;
-        }).ToArray();
-        try
-        {
-            MenuHandler handler;
-            CharacterUpgradeMenu screen = UpgradeScreen(out handler);
-            World.Frames(2);
-            handler.TransitionToNextScreen(Utils.Menus.CharacterUpgrade);
-            World.Frames(60);
-
-            Assert.True(handler.IsAnimationFinished());
-            Assert.Equal("0", screen.points.text);
-            Assert.Equal("Random", screen.scrollViewPortrait.GetComponent<CarSelectionScrollView>().currentItemName.text);
-
-            // A free spin of the prize machine wins 3 upgrade points of the formula car.
-            var prize = ScriptableObject.CreateInstance<PrizeMachineItemUpgradePoint>();
-            World.Set(prize, "prizeType", PrizeMachineObject.PrizeMachinePrizeType.UpgradePoint);
-            World.Set(prize, "character", CarID.formula);
-            World.Set(prize, "upgradePointAmount", 3);
-            var machineObject = new GameObject("PrizeMachine");
-            machineObject.SetActive(false);
-            World.Set(machineObject.AddComponent<PrizeMachineUI>(), "_prizes", new List<PrizeMachineObject> { prize });
-            machineObject.SetActive(true);
-            Game.PlayerData.freeSpins = 1;
-            machineObject.GetComponent<PrizeMachineUI>().OnClickSpin();
-            World.Frames(150);
-            handler.TransitionToPreviousScreen();
-            World.Frames(60);
-            handler.TransitionToNextScreen(Utils.Menus.CharacterUpgrade);
-            World.Frames(60);
-            Assert.Equal("3", screen.points.text);
-
-            screen.OnClickIncreseMass();
-            screen.OnClickIncreseMass();
-            Assert.Equal("1", screen.points.text);
-            Assert.Equal("2/4", screen.massLevel.text);
-            Assert.Equal("UpgradedformulaSkin", Game.PlayerData.CustomOutfits["formulaP1"].SkinsetGroupToSkinsetID[SkinGroups.Car]);
+            AssetStore.Put("Cars/" + car.name, car);
         }
-        finally
-        {
-            StaticDataObjects.Cars = null;
-        }
+        Program.OpenFirstScene();
+        World.Frames(30);
+        MenuHandler handler;
+        CharacterUpgradeMenu screen = UpgradeScreen(out handler);
+        World.Frames(2);
+        handler.TransitionToNextScreen(Utils.Menus.CharacterUpgrade);
+        World.Frames(60);
+
+        Assert.True(handler.IsAnimationFinished());
+        Assert.Equal("0", screen.points.text);
+        Assert.Equal("Random", screen.scrollViewPortrait.GetComponent<CarSelectionScrollView>().currentItemName.text);
+
+        // A free spin of the prize machine wins 3 upgrade points of the formula car.
+        var prize = ScriptableObject.CreateInstance<PrizeMachineItemUpgradePoint>();
+        World.Set(prize, "prizeType", PrizeMachineObject.PrizeMachinePrizeType.UpgradePoint);
+        World.Set(prize, "character", CarID.formula);
+        World.Set(prize, "upgradePointAmount", 3);
+        var machineObject = new GameObject("PrizeMachine");
+        machineObject.SetActive(false);
+        World.Set(machineObject.AddComponent<PrizeMachineUI>(), "_prizes", new List<PrizeMachineObject> { prize });
+        machineObject.SetActive(true);
+        Game.PlayerData.freeSpins = 1;
+        machineObject.GetComponent<PrizeMachineUI>().OnClickSpin();
+        World.Frames(150);
+        handler.TransitionToPreviousScreen();
+        World.Frames(60);
+        handler.TransitionToNextScreen(Utils.Menus.CharacterUpgrade);
+        World.Frames(60);
+        Assert.Equal("3", screen.points.text);
+
+        screen.OnClickIncreseMass();
+        screen.OnClickIncreseMass();
+        Assert.Equal("1", screen.points.text);
+        Assert.Equal("2/4", screen.massLevel.text);
+        Assert.Equal("UpgradedformulaSkin", Game.PlayerData.CustomOutfits["formulaP1"].SkinsetGroupToSkinsetID[SkinGroups.Car]);
     }
 
     // The "Menu" scene with its event system and the daily reward popup as its prefab holds it: three

@@ -111,6 +111,9 @@ public class GameManager : SingletonBase<GameManager>
 	{
 		resolutionRatio = (float)Screen.width / Screen.height;
 		LoadGame();
+		// The cars' and arenas' data, which the menus read from the start.
+		StaticDataObjects.LoadCarData();
+		StaticDataObjects.LoadLevelData();
 		PlayerData.sessionNumber++;
 		PlayfabManager.Initialize();
 		RequestServerTime();
