@@ -20,15 +20,10 @@ public class MatchTests
         public string ObserverId() { return "Observer"; }
     }
 
-    static InputSettings Input()
-    {
-        return ScriptableObject.CreateInstance<InputSettings>();
-    }
-
     // The frame-driven input of a match scene: the update hub and the input manager reading the settings.
     static InputSettings InputInScene()
     {
-        InputSettings settings = Input();
+        InputSettings settings = ScriptableObject.CreateInstance<InputSettings>();
         new GameObject("UpdateManager").AddComponent<UpdateManager>();
         var input = new GameObject("SportsInputManager");
         input.SetActive(false);
@@ -77,10 +72,9 @@ public class MatchTests
         return carObject;
     }
 
-    static Car NewCar(PlayerType player, float x = 0f)
+    static Car NewCar(PlayerType player)
     {
         GameObject carObject = CarPrefab(player);
-        carObject.transform.position = new Vector3(x, 0f, 0f);
         carObject.SetActive(true);
         carObject.GetComponent<Car>().Init();
         return carObject.GetComponent<Car>();
