@@ -902,9 +902,9 @@ namespace renrilix.NextGenRecorder
 			private static void UpdateScreenBlitCamera(Camera camera) {
 				if (s_ScreenBlitCamera == null) {
 					GameObject go = new GameObject("NextGenRecorder.ScreenBlitCamera");
-					// Uses the recorder host object's ID, so this assumes IsInitialized has
-					// already created it.
-					go.name += m_GameObject.GetInstanceID();
+					// Uses this object's own ID, so it does not depend on the recorder host
+					// object existing yet.
+					go.name += go.GetInstanceID();
 					s_ScreenBlitCamera = go.AddComponent<VirtualScreenBase.ScreenBlitCamera>();
 					DontDestroyOnLoad(go);
 				}
