@@ -311,7 +311,7 @@ public class AISuperSoccerController : ICarController
 					closestOpponentBehind = cb.Body.transform.position;
 					distanceToClosestOpponentBehind = -result;
 				}
-				else
+				else if (result > 0)
 				{
 					closestOpponentInFront = cb.Body.transform.position;
 					distanceToClosestOpponentInFront = result;
@@ -357,7 +357,7 @@ public class AISuperSoccerController : ICarController
 						closestBallBehind = spawnedBall.transform.position;
 						distanceToClosestBallBehind = -result;
 					}
-					else
+					else if (result > 0)
 					{
 						closestBallInFront = spawnedBall.transform.position;
 						distanceToClosestBallInFront = result;
@@ -381,7 +381,7 @@ public class AISuperSoccerController : ICarController
 					closestBallBehind = scoreCounter.ball.transform.position;
 					distanceToClosestBallBehind = -result;
 				}
-				else
+				else if (result > 0)
 				{
 					closestBallInFront = scoreCounter.ball.transform.position;
 					distanceToClosestBallInFront = result;
