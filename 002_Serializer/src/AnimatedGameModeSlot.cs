@@ -25,6 +25,8 @@ public class AnimatedGameModeSlot : DisablingButtonContent
 
     private IEnumerator _animationRoutine;
 
+    private Coroutine _stepRoutine;
+
 
 
 
@@ -52,6 +54,10 @@ public class AnimatedGameModeSlot : DisablingButtonContent
         {
             StopCoroutine(_animationRoutine);
         }
+        if (_stepRoutine != null)
+        {
+            StopCoroutine(_stepRoutine);
+        }
 
         _animationRoutine = AnimationRoutine();
         StartCoroutine(_animationRoutine);
@@ -72,6 +78,10 @@ public class AnimatedGameModeSlot : DisablingButtonContent
             {
                 StopCoroutine(_animationRoutine);
             }
+            if (_stepRoutine != null)
+            {
+                StopCoroutine(_stepRoutine);
+            }
             transform.localScale = new Vector3(1, 1, 1);
             GetComponent<UnityEngine.UI.Image>().color = new Color(1, 1, 1, 1);
         }
@@ -86,12 +96,14 @@ public class AnimatedGameModeSlot : DisablingButtonContent
         }
 
 
-        yield return StartCoroutine(_inScaleAnimation.AnimationRoutine(transform, 0, null, null, null));
+        _stepRoutine = StartCoroutine(_inScaleAnimation.AnimationRoutine(transform, 0, null, null, null));
+        yield return _stepRoutine;
         if (_delayBetweenAnimations > 0)
         {
             yield return new WaitForSecondsRealtime(_delayBetweenAnimations);
         }
-        yield return StartCoroutine(_outFadeAnimation.AnimationRoutine(transform, 0, null, null, null));
+        _stepRoutine = StartCoroutine(_outFadeAnimation.AnimationRoutine(transform, 0, null, null, null));
+        yield return _stepRoutine;
 
         // Restarting from here makes the loop endless; a zero start delay makes it restart right
         // away.
