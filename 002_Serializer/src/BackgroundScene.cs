@@ -143,12 +143,30 @@ public class BackgroundScene : BaseScene {
         // Hit an AI player
         if (_aiHelmetsHit.Count > 0)
         {
+            bool pairHit = false;
             foreach (GameObject helmetHit in _aiHelmetsHit)
             {
                 // The helmet's parent object is taken to be the car, so the whole car is removed
                 // after a 1 second delay.
                 GameObject car = helmetHit.transform.parent.gameObject;
+                if (spawnedCars.Exists(c => c.gameObject == car))
+                {
+                    pairHit = true;
+                    continue;
+                }
                 RemoveCar(car, 1f);
+            }
+            if (pairHit)
+            {
+                // A pair car was hit; both pair cars are removed and replaced so the list stays at
+                // two entries.
+                RemoveCar(spawnedCars[0].gameObject, 1f);
+                RemoveCar(spawnedCars[1].gameObject, 1f);
+                spawnedCars.Clear();
+                int player1CarIndex = Random.Range(0, sceneCars.Length);
+                int player2CarIndex = Random.Range(0, sceneCars.Length);
+                spawnedCars.Add(LoadCar((int)sceneCars[player1CarIndex], -1, 1, true, mapScript.SpawnPositionP1));
+                spawnedCars.Add(LoadCar((int)sceneCars[player2CarIndex], -1, 2, true, mapScript.SpawnPositionP2));
             }
         }
     }
