@@ -31,6 +31,7 @@ public class BobbleheadController : MonoBehaviour
 		if (!GameManager.Instance.PromotionManager.IsNextPromotionItemAvailable()) return;
 		gameObject.SetActive(true);
 		bubble.gameObject.SetActive(true);
+		_hidden = false;
 		ShowBubble();
 	}
 
