@@ -6,10 +6,11 @@ public class BodyBehaviour : MonoBehaviour
 	/// <summary>
 	/// A layer index compared with gameObject.layer, not a bit mask.
 	/// </summary>
-	private int waterLayerMask = LayerMask.NameToLayer("Water");
+	private int waterLayerMask;
 
 	private void Awake()
 	{
+		waterLayerMask = LayerMask.NameToLayer("Water");
 		parentGameobject = transform.parent.gameObject;
 	}
 
