@@ -62,6 +62,7 @@ public class BoosterUIManager : MonoBehaviour, ILorvaRelObserver
         aPos = BoosterContainer.anchoredPosition;
         // The panel always starts off-screen so that the Show below slides it in, and never jumps.
         aPos.x = startX + 2 * width;
+        showing = false;
         BoosterContainer.anchoredPosition = aPos;
         BoosterContainer.gameObject.SetActive(true);
         CurrentBooster = SingletonBase<BoosterManager>.Instance.GetActiveBooster();
@@ -113,6 +114,7 @@ public class BoosterUIManager : MonoBehaviour, ILorvaRelObserver
         BoosterContainer.gameObject.SetActive(true);
 
         
+        CurrentBooster = booster;
         BoosterUI findForBooster = null;
 
         // Only one booster visual exists at a time; the previous clone is destroyed before a
