@@ -137,12 +137,22 @@ public class BracketPath : MonoBehaviour
             // Matches with an AI player get an idle scaling animation on the icon.
             if(homePlayer.PlayerType == TournamentPlayerType.CPU || awayPlayer.PlayerType == TournamentPlayerType.CPU)
             {
-                _matchIconGO.AddComponent<IdleScalingAnimation>();
+                if (_matchIconGO.GetComponent<IdleScalingAnimation>() == null)
+                {
+                    _matchIconGO.AddComponent<IdleScalingAnimation>();
+                }
             }
         }
         else
         {
             matchIcon.sprite = _inactiveIcon;
+
+            IdleScalingAnimation idleAnimation = _matchIconGO.GetComponent<IdleScalingAnimation>();
+            if (idleAnimation != null)
+            {
+                Destroy(idleAnimation);
+                _matchIconGO.transform.localScale = Vector3.one;
+            }
         }
     }
 
