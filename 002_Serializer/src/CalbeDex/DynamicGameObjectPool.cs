@@ -33,9 +33,9 @@ namespace CalbeDex
         {
             for (int i = pool.Count, j = 0; j < i; ++j)
             {
-                // An object counts as free when it is inactive in the hierarchy, so one sitting
-                // under an inactive parent is also handed out.
-                if (!pool[j].activeInHierarchy)
+                // An object counts as free when it is itself inactive, whatever the state
+                // of its parent.
+                if (!pool[j].activeSelf)
                 {
                     GameObject unused = pool[j];
                     unused.SetActive(true);

@@ -27,13 +27,13 @@ namespace Utils
         }
 
         /// <summary>
-        /// Any object that is not active in the hierarchy counts as free. The first one found is
-        /// activated and returned.
+        /// Any object that is itself inactive counts as free, whatever the state of its parent. The
+        /// first one found is activated and returned.
         /// </summary>
         public GameObject AcquireObject()
         {
             for (int i = 0, cnt = pool.Count; i < cnt; i++)
-                if (!pool[i].activeInHierarchy)
+                if (!pool[i].activeSelf)
                 {
                     var result = pool[i];
                     result.SetActive(true);
