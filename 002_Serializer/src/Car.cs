@@ -229,13 +229,12 @@ public class Car : MonoBehaviour, ILorvaRelObserver
         {
             _rotationalAngleses = new List<CarRotationalAngles>();
             // The constructor takes (state, maxAngle, minAngle). These defaults therefore pass the
-            // lower bound second, and the Upright and TiltedCCW entries end up with MaxAngle below
-            // MinAngle.
-            _rotationalAngleses.Add(new CarRotationalAngles(CarRotationalState.Upright, 0, 80));
-            _rotationalAngleses.Add(new CarRotationalAngles(CarRotationalState.TiltedCCW, 80, 120));
-            _rotationalAngleses.Add(new CarRotationalAngles(CarRotationalState.UpsideDown, 120, 240));
-            _rotationalAngleses.Add(new CarRotationalAngles(CarRotationalState.TiltedCW, 240, 280));
-            _rotationalAngleses.Add(new CarRotationalAngles(CarRotationalState.Upright, 280, 360));
+            // upper bound first and the lower bound second.
+            _rotationalAngleses.Add(new CarRotationalAngles(CarRotationalState.Upright, 80, 0));
+            _rotationalAngleses.Add(new CarRotationalAngles(CarRotationalState.TiltedCCW, 120, 80));
+            _rotationalAngleses.Add(new CarRotationalAngles(CarRotationalState.UpsideDown, 240, 120));
+            _rotationalAngleses.Add(new CarRotationalAngles(CarRotationalState.TiltedCW, 280, 240));
+            _rotationalAngleses.Add(new CarRotationalAngles(CarRotationalState.Upright, 360, 280));
         }
         
         listOfConnectedRigidbodies = new List<Rigidbody2D>();
@@ -1125,9 +1124,8 @@ public class Car : MonoBehaviour, ILorvaRelObserver
                         PowerShot(other.collider.attachedRigidbody, GetPowerShotTargetPosition(PracticeSceneManager.ActiveP1Goals));
                     }
 
-                    // This compares the raw charge with the activation limit, unlike the charging
-                    // code, which compares against limit × max.
-                    if (currentSuperShotCharge > _superSoccerCarData.SuperShotChargedModeActivationLimit)
+                    // This compares the raw charge against limit × max, like the charging code.
+                    if (currentSuperShotCharge >= _superSoccerCarData.SuperShotChargedModeActivationLimit * _superSoccerCarData.MaxSuperShotCharge)
                     {
                         other.collider.attachedRigidbody.GetComponent<Ball>().SuperShot();
                     }
@@ -1224,7 +1222,7 @@ public class Car : MonoBehaviour, ILorvaRelObserver
 
         shootDirection = shootDirection.Rotate(offset - offset * reduceOffset);
 
-        if (currentSuperShotCharge >= _superSoccerCarData.SuperShotChargedModeActivationLimit)
+        if (currentSuperShotCharge >= _superSoccerCarData.SuperShotChargedModeActivationLimit * _superSoccerCarData.MaxSuperShotCharge)
         {
             objectToShoot.velocity = Vector2.zero;
         }
