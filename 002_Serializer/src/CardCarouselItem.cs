@@ -104,8 +104,8 @@ public class CardCarouselItem : ScrollViewItem {
     void Update() {
         Button.transform.position = this.transform.position;
         Button.transform.localScale = this.transform.localScale;
-        Rect buttonRect = ButtonRect.rect;
-        buttonRect.Set(ThisRect.rect.x, ThisRect.rect.y, ThisRect.rect.width, ThisRect.rect.height);
+        ButtonRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, ThisRect.rect.width);
+        ButtonRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ThisRect.rect.height);
     }
 
     /// <summary>

@@ -48,6 +48,16 @@ namespace UnityEngine
         }
 
         public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
+
+        public enum Axis { Horizontal, Vertical }
+
+        // Sizes the rect along one axis, keeping its anchors and pivot.
+        public void SetSizeWithCurrentAnchors(Axis axis, float size)
+        {
+            Vector2 s = ParentSize;
+            if (axis == Axis.Horizontal) m_SizeDelta.x = size - s.x * (m_AnchorMax.x - m_AnchorMin.x);
+            else m_SizeDelta.y = size - s.y * (m_AnchorMax.y - m_AnchorMin.y);
+        }
         public Vector2 anchorMin { get { return m_AnchorMin; } set { Vector2 p = anchoredPosition; m_AnchorMin = value; anchoredPosition = p; } }
         public Vector2 anchorMax { get { return m_AnchorMax; } set { Vector2 p = anchoredPosition; m_AnchorMax = value; anchoredPosition = p; } }
         public Vector2 pivot { get { return m_Pivot; } set { Vector2 p = anchoredPosition; m_Pivot = value; anchoredPosition = p; } }
