@@ -36,8 +36,8 @@ public partial class CurveMovement : MonoBehaviour
 		float horizontal = horizontalMovement.Evaluate (timePassed * horizontalSpeed) * horizontalOffset;
 		float vertical = verticalMovement.Evaluate (timePassed * verticalSpeed) * verticalOffset;
 
-		// The curve result is added to the position every frame instead of being assigned, so the
-		// offsets add up over time.
-		_transform.position += new Vector3(horizontal, vertical, _transform.position.z);
+		// The curve result is added to the saved origin every frame, so the
+		// object moves around that origin.
+		_transform.position = new Vector3(origPos.x + horizontal, origPos.y + vertical, _transform.position.z);
 	}
 }
