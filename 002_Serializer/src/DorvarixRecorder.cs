@@ -38,7 +38,7 @@ public class DorvarixRecorder : IVideoRecorder
         Recorder.RecordingExported += RecordingExported;
         
         // we want to check when its too much to handle for mobile (cause of framerate drops)
-        if (Application.targetFrameRate > RecorderConfig.TargetFrameRate)
+        if (Application.targetFrameRate <= 0 || Application.targetFrameRate > RecorderConfig.TargetFrameRate)
         {
             // requested recording frame rate is lower than Unity main thread frame rate, so we enable frame skipping
             Recorder.TargetFrameRate = RecorderConfig.TargetFrameRate;
