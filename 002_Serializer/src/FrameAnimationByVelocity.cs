@@ -57,14 +57,14 @@ public class FrameAnimationByVelocity : MonoBehaviour
 
         while (true)
         {
-            timeDiff = Time.deltaTime;
+            timeDiff = Time.time - timeOld;
+            timeOld = Time.time;
 
             PositionXNew = transform.position.x;
 
             distance = Mathf.Abs(PositionXNew - PositionXOld);
 
-            // The distance covers 0.2 seconds, but it is divided by one frame's deltaTime, so the
-            // value is scaled by the frame rate.
+            // The distance is divided by the time elapsed since the previous sample.
             velocity = distance / timeDiff;
 
             if( float.IsNaN( velocity ) )
