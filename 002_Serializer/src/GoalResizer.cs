@@ -16,6 +16,7 @@ public partial class GoalResizer : MonoBehaviour
 	private int _height_up = 33;
 	private int _height_down = 33;
 	private bool resize = true;
+	private Coroutine resizer = null;
 
 	/// <summary>
 	/// Restarts the animation toward size, moving CurrentSize by stepSize each frame until it
@@ -26,7 +27,11 @@ public partial class GoalResizer : MonoBehaviour
 		step = stepSize;
 		NewSize = size;
 		resize = true;
-		StartCoroutine( Resizer() );
+		if ( resizer != null )
+		{
+			StopCoroutine( resizer );
+		}
+		resizer = StartCoroutine( Resizer() );
 	}
 
 	/// <summary>
@@ -95,7 +100,7 @@ public partial class GoalResizer : MonoBehaviour
 
 	/// <summary>
 	/// Each pass lays out the children for the current size first and only then steps toward
-	/// NewSize, so the layout lags one step behind the value.
+	/// NewSize, so the layout lags one step behind the value until NewSize is reached.
 	/// </summary>
 	IEnumerator Resizer()
 	{
@@ -168,6 +173,11 @@ public partial class GoalResizer : MonoBehaviour
 					{
 						CurrentSize = NewSize;
 					}
+				}
+
+				if ( CurrentSize == NewSize )
+				{
+					ResizeGoal( CurrentSize );
 				}
 
 				yield return null;
