@@ -14,8 +14,8 @@ public class JumpSkill : CarSkillBase
     {
         Debug.Log("Do jump");
 
-        // Takes the base cost, while CanUseSkill checks the super-jump cost.
-        state.charge -= _skillChargeCost;
+        // Takes the same super-jump cost that CanUseSkill checks.
+        state.charge -= ChargeCost(state);
         Vector2 forceDirection = state.car.Body.transform.up;
 			
 
