@@ -28,6 +28,7 @@ public class LocalizedLabel : MonoBehaviour
 		// The subscription follows the enabled state, so disabled labels miss a language change
 		// until SetText runs again.
 		LocalizationManager.LanguageChanged += SetText;
+		SetText();
 	}
 	private void OnDisable()
 	{
