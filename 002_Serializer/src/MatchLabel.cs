@@ -13,7 +13,7 @@ public class MatchLabel : MonoBehaviour
 	[SerializeField] private float _inAnimationDuration = 0.5f;
 	[SerializeField] private AnimationCurve _inAnimationEasing = AnimationCurve.EaseInOut(0.0f, 0.0f, 1.0f, 1.0f);
 	[SerializeField] private float _outAnimationDuration = 0.5f;
-	[SerializeField] private AnimationCurve _outAnimationEasing = AnimationCurve.EaseInOut(1.0f, 1.0f, 0.0f, 0.0f);
+	[SerializeField] private AnimationCurve _outAnimationEasing = AnimationCurve.EaseInOut(0.0f, 1.0f, 1.0f, 0.0f);
 	[Header("Animation Variables"), SerializeField] private float _inDelay;
 	[SerializeField] private float _outDelay;
 
