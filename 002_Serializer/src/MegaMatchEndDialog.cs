@@ -65,6 +65,11 @@ public class MegaMatchEndDialog : Dialog<MegaMatchEndDialog>
 
     protected void OnBooleanButtonOnClick(bool buttonValue)
     {
+        if (inputGivenAlready)
+        {
+            return;
+        }
+
         // Set before the callbacks run so the timeout in Update cannot add a second "no" after a
         // click.
         inputGivenAlready = true;
