@@ -61,10 +61,10 @@ public class MenuManager : SingletonBase<MenuManager> {
             if(_menus[i].GetType() == _targetMenuType) {
                 GameObject gameObj = Instantiate(_menus[i].gameObject, Vector3.zero, Quaternion.identity);
 
-                // Only prefabs that destroy on close are cached, and the cache holds the prefab,
-                // not the copy just made.
-                if (_menus[i].DestroyOnClose) {
-                    _cachedMenus.Add(_targetMenuType, _menus[i]);
+                // Only menus that persist after closing are cached, and the cache holds the copy
+                // just made.
+                if (!_menus[i].DestroyOnClose) {
+                    _cachedMenus.Add(_targetMenuType, gameObj.GetComponent<T>());
                 }
 
                 return gameObj.GetComponent<T>();
