@@ -260,8 +260,8 @@ public class MenuScreen : MonoBehaviour
 		{
 			for( int i = 0; i < animatedElements.Count; i++ )
 			{
-				// This plays the in animation of each element taken from the out list.
-				animatedElements[i].PlayInAnimation( animationCompletedAction: () =>
+				// This plays the out animation of each element taken from the out list.
+				animatedElements[i].PlayOutAnimation( animationCompletedAction: () =>
 				{
 					completedAnimations++;
 					if( completedAnimations >= animatedElements.Count )
