@@ -38,9 +38,9 @@ public class ModifiedShadow : Shadow
 		}
 
 		// When vertex 0 and vertex 8 sit at the same position, six entries from start onward are
-		// reordered; both index reads need start plus 8 inside the list, which the count check
+		// reordered; the index reads reach start plus 14 inside the list, which the count check
 		// guards.
-		if (start + 8 < verts.Count && verts [start + 0].position == verts [start + 8].position) {
+		if (start + 14 < verts.Count && verts [start + 0].position == verts [start + 8].position) {
 			verts [start + 8] = verts [start + 1];
 			verts [start + 1] = verts [start + 2];
 			verts [start + 2] = verts [start + 7];
