@@ -339,8 +339,8 @@ public class NetworkConnector : MonoBehaviour
     //==============================================================================================================================
     private void StartGame(Matchmaking matchmaking)
     {
-        // Only the client starts NetworkManager here, aimed at the address it connected back to.
-        // Any other status throws.
+        // The client starts NetworkManager aimed at the address it connected back to, and the
+        // host starts NetworkManager as host. Any other status throws.
         if (matchmaking.status == Matchmaking.Status.ConnectedAsClient)
         {
             NetworkManager.singleton.networkAddress = matchmaking.connectionAddress;
@@ -355,6 +355,7 @@ public class NetworkConnector : MonoBehaviour
         }
         else if (matchmaking.status == Matchmaking.Status.ConnectedAsHost)
         {
+            NetworkManager.singleton.StartHost();
             Debug.Log("Started host");
         }
         else
