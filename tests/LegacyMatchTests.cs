@@ -125,7 +125,11 @@ public class LegacyMatchTests
         var time = new SportsMissionSetting();
         World.Set(time, "MissionSettingType", SportsMissionSettingType.EndAfterTime_PlayerToWin);
         World.Set(time, "MissionSettingParameter", "2");
-        World.Set(template, "missionSettings", new[] { score, time });
+        // The cars' scales, written with a decimal point whatever the device's language.
+        var scale = new SportsMissionSetting();
+        World.Set(scale, "MissionSettingType", SportsMissionSettingType.ScaleP1_P2);
+        World.Set(scale, "MissionSettingParameter", "1.5_0.8");
+        World.Set(template, "missionSettings", new[] { score, time, scale });
         World.Set(NewSportsMissionManager.Instance, "SportsMissions", new List<SportsMissionTemplate> { template });
         FootballGoal goal = null;
         Collider2D ball = null;
@@ -134,6 +138,8 @@ public class LegacyMatchTests
         // The menu names the tree it opens, under which the nodes' states are kept.
         GameManager.Instance.activeTree = "Football";
         SportsTree tree = MissionTree(9);
+        System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("fr-FR");
         try
         {
             foreach (bool scores in new[] { false, true })
@@ -142,6 +148,7 @@ public class LegacyMatchTests
                 tree.OnClickNode(tree.Root);
                 tree.OnClickPlay();
                 World.Frames(5);
+                Assert.Equal(1.5f, GameManager.Instance.matchSettings.p1Scale);
                 if (scores) Call(goal, "OnTriggerEnter2D", ball);
                 World.Frames(130);
 
@@ -154,6 +161,7 @@ public class LegacyMatchTests
         finally
         {
             SceneManager.sceneLoaded -= buildGame;
+            System.Threading.Thread.CurrentThread.CurrentCulture = culture;
         }
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class NewSportsMissionManager : SingletonBase<NewSportsMissionManager>
@@ -50,7 +51,7 @@ public class NewSportsMissionManager : SingletonBase<NewSportsMissionManager>
 
     /// <summary>
     /// Resets match settings to defaults before applying the mission's own settings, so nothing
-    /// carries over from an earlier match.
+    /// but the chosen cars carries over from an earlier match.
     /// </summary>
     private void SetupMissionParameters()
     {
@@ -61,6 +62,7 @@ public class NewSportsMissionManager : SingletonBase<NewSportsMissionManager>
 
         gm.footballScore1 = 0;
         gm.footballScore2 = 0;
+        gm.foundFlawless = false;
         
         gm.matchSettings.p2Helmet = 5;
         gm.matchSettings.p1Helmet = 5;
@@ -103,7 +105,7 @@ public class NewSportsMissionManager : SingletonBase<NewSportsMissionManager>
                     break;
 
                 case SportsMissionSettingType.SuddenDeathAfterXSeconds:
-                    GameManager.instance.matchSettings.suddenDeathTime = float.Parse(param);
+                    GameManager.instance.matchSettings.suddenDeathTime = float.Parse(param, CultureInfo.InvariantCulture);
                     break;
                 
                 // Player To win
@@ -174,8 +176,8 @@ public class NewSportsMissionManager : SingletonBase<NewSportsMissionManager>
     {
         // Expects two values such as "1.5_0.8"; a single value throws on split[1].
         var split = parameter.Split('_');
-        GameManager.instance.matchSettings.p1Scale = float.Parse(split[0]);
-        GameManager.instance.matchSettings.p2Scale = float.Parse(split[1]);
+        GameManager.instance.matchSettings.p1Scale = float.Parse(split[0], CultureInfo.InvariantCulture);
+        GameManager.instance.matchSettings.p2Scale = float.Parse(split[1], CultureInfo.InvariantCulture);
     }
 
     private void ScaleBalls(float scale)
@@ -187,7 +189,7 @@ public class NewSportsMissionManager : SingletonBase<NewSportsMissionManager>
     {
         var split = param.Split('_');
         // Only the first value is used; for "90_1" the timer becomes 90.
-        GameManager.instance.matchSettings.timer = float.Parse(split[0]);
+        GameManager.instance.matchSettings.timer = float.Parse(split[0], CultureInfo.InvariantCulture);
     }
 
     private void SetScores(string parameter)
