@@ -48,6 +48,7 @@ public partial class Plane : MonoBehaviour
     private bool suspended = false;
     private bool planeIsActive = true;
     private bool moveTowardsTarget;
+    private Coroutine moveRoutine;
 
     private int currentFlightPoint = -1,
         nextFlightPoint = -1;
@@ -188,7 +189,7 @@ public partial class Plane : MonoBehaviour
                     else if (Mathf.Abs(Mathf.Abs(PlaneBody.rotation) - targetRot) < 1 && Mathf.Abs(PlaneBody.angularVelocity) < 0.1f)
                     {
                         // frenar
-                        PlaneBody.rotation = 0;
+                        PlaneBody.rotation = targetRot;
                         PlaneBody.angularVelocity = 0;
                         slowRotation = 0;
                     }
@@ -250,16 +251,18 @@ public partial class Plane : MonoBehaviour
 
         // -1 makes SetNextFlightPoint start at child 0.
         currentFlightPoint = -1;
+        hoverCurrentPoint = false;
         planeIsActive = true;
         SetNextFlightPoint();
-        StartCoroutine(MoveThroughFlightPaths());
+        moveRoutine = StartCoroutine(MoveThroughFlightPaths());
     }
 
     public void OnDisable()
     {
         planeIsActive = false;
+        if (moveRoutine != null) StopCoroutine(moveRoutine);
         // Marks the coroutine as stopped so OnEnable restarts it exactly once.
-        suspended = true;
+        suspended = currentFlightPoint >= 0;
     }
 
     public void OnEnable()
@@ -267,7 +270,7 @@ public partial class Plane : MonoBehaviour
         planeIsActive = true;
         if (suspended)
         {
-            StartCoroutine(MoveThroughFlightPaths());
+            moveRoutine = StartCoroutine(MoveThroughFlightPaths());
         }
         suspended = false;
     }
@@ -318,7 +321,7 @@ public partial class Plane : MonoBehaviour
             if ((target - this.transform.position).magnitude < TriggerDistance / 10)
             {
 
-                InformTriggers(); 
+                if (!hoverCurrentPoint) InformTriggers(); 
                 SetNextFlightPoint();
 
                 hover = true;
@@ -326,7 +329,7 @@ public partial class Plane : MonoBehaviour
             else if ((target - this.transform.position).magnitude < TriggerDistance)
             {
 
-                InformTriggers(); 
+                if (!hoverCurrentPoint) InformTriggers(); 
 
                 SetNextFlightPoint();
 
