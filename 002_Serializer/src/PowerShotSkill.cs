@@ -108,9 +108,8 @@ public class PowerShotSkill : CarSkillBase
         // the target, and a drop-off of 0 applies the whole offset.
         targetDirection = targetDirection.Rotate(aimOffset - (aimOffset * aimDropOff));
 
-        // This compares raw charge against the limit, not against _maxCharge times the limit as
-        // CanUseSkill does.
-        if (state.charge >= _superShotChargedModeActivationLimit)
+        // This compares charge against _maxCharge times the limit, as CanUseSkill does.
+        if (state.charge >= (this._maxCharge * _superShotChargedModeActivationLimit))
         {
             objectToInteractWith.velocity = Vector2.zero;
             GameManager.Instance.StartSloMo(0.8f);
