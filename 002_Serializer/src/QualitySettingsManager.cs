@@ -30,7 +30,16 @@ public class QualitySettingsManager : SingletonBase<QualitySettingsManager>
 
     public void DetermineDevicePower()
     {
+        StartCoroutine(DetermineDevicePowerAfterTest());
+    }
+
+    private IEnumerator DetermineDevicePowerAfterTest()
+    {
         RunFrameRateTest();
+
+        // The result is only read once the frame rate test has finished.
+        while (_testIsRunning)
+            yield return null;
 
         // The setting is only written while the player's game phase is 1 or lower.
         if (isLowPowered && GameManager.instance.PlayerData.gamePhase <= 1)
@@ -64,7 +73,7 @@ public class QualitySettingsManager : SingletonBase<QualitySettingsManager>
         Debug.Log("Testing Frames...");
         int frames = 0;
         float accumulatedTime = 0.0f;
-        float previousMeasureTime = 0.0f;
+        float previousMeasureTime = Time.realtimeSinceStartup;
         List<int> fpsRecords = new List<int>();
 
         // The public duration is copied so that a running test counts down its own value.
