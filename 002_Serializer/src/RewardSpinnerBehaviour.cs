@@ -232,6 +232,9 @@ public class RewardSpinnerBehaviour : MonoBehaviour
             yield return null;
         }
 
+        rotation.z = -_rollCurve.Evaluate(1) * rollAmount;
+        _wheelGameObject.rotation = Quaternion.Euler(rotation);
+
         SetSpinningParticles(false);
         this._fireSplash.Play();
 
