@@ -89,11 +89,12 @@ public abstract class RingViewBehavior : TouchArea
         set
         {
             // Clamps the index into 0 to itemCount - 1 and places the list straight on it, and
-            // moving the timer past its end keeps a timed move from overriding the jump.
+            // clearing the scroll state keeps a timed move, wait or fling from overriding the jump.
             int lowestInvalidIndex = (itemCount - 1);
             int itemIndexCopy = Mathf.Min(lowestInvalidIndex, value);
             itemIndexCopy = Mathf.Max(itemIndexCopy, 0);
             _cameraMoveTimePosition = _cameraMoveTime + 1;
+            _scrollState = ScrollState.None;
             _swipingDelta = 0;
             _currentItem = itemIndexCopy;
             _currentPosition = _springLength + itemIndexCopy * _distanceBetweenItems;
@@ -626,11 +627,12 @@ public abstract class RingViewBehavior : TouchArea
                 // Items outside the visible arc are still fetched and kept as children but are
                 // switched off.
                 GameObject objectAtIndex = ObjectAtIndex(i, true);
+                bool wasActive = objectAtIndex.activeSelf;
                 objectAtIndex.SetActive(false);
                 objectAtIndex.transform.SetParent(transform);
 
 
-                if (objectAtIndex != null && objectAtIndex.transform.parent == transform && objectAtIndex.activeSelf)
+                if (objectAtIndex != null && objectAtIndex.transform.parent == transform && wasActive)
                 {
                     objectAtIndex.SetActive(false);
                     ObjectHidden(objectAtIndex);
@@ -662,6 +664,8 @@ public abstract class RingViewBehavior : TouchArea
         _swipeLastPosition = _swipeStartPosition;
         _swipeStartListPosition = _currentPosition;
         _fingerIdleCounter = 0;
+        _swipingDelta = 0;
+        _deltaDataCount = 0;
         _scrollState = ScrollState.None;
         _fingerIdleCounterEnabled = true;
     }
