@@ -35,6 +35,7 @@ public class ScaleAnimatedMenuElement : AnimatedMenuElement
 		if( _animationRoutine != null )
 		{
 			StopCoroutine( _animationRoutine );
+			RaiseAnimatedMenuElementAnimatingCompleteEvent( this );
 		}
 
 		_animationRoutine = ScaleRoutine( -1 );
@@ -86,6 +87,7 @@ public class ScaleAnimatedMenuElement : AnimatedMenuElement
 		// Snaps to the exact end value in case the last frame fell short of it.
 		myTransform.localScale = animationDirection > 0 ? new Vector3( xEasing.Evaluate( 1.0f ), yEasing.Evaluate( 1.0f ) ) : new Vector3( xEasing.Evaluate( 0.0f ), yEasing.Evaluate( 0.0f ) );
 
+		_animationRoutine = null;
 		RaiseAnimatedMenuElementAnimatingCompleteEvent( this );
 	}
 }
