@@ -103,9 +103,10 @@ public class ScoreStar : MonoBehaviour
         float time = 0;
         float progress = 0;
 
-        // The curve output is added to _origScale while delta is taken from the current scale;
+        // The curve output is added to the starting scale, from which delta is also taken;
         // with the reset to 0 and target 1, delta is 1.
-        float delta = targetScale - trans.localScale.x;
+        float startScale = trans.localScale.x;
+        float delta = targetScale - startScale;
 
         while (progress < 1.0f)
         {
@@ -114,9 +115,9 @@ public class ScoreStar : MonoBehaviour
             progress = time / duration;
             progress = Mathf.Clamp01(progress);
 
-            trans.localScale = new Vector3(_origScale + (delta * easing.Evaluate(progress)), 
-                                            _origScale + (delta * easing.Evaluate(progress)), 
-                                            _origScale + (delta * easing.Evaluate(progress)));
+            trans.localScale = new Vector3(startScale + (delta * easing.Evaluate(progress)), 
+                                            startScale + (delta * easing.Evaluate(progress)), 
+                                            startScale + (delta * easing.Evaluate(progress)));
 
             yield return null;
         }
