@@ -118,9 +118,9 @@ public class CarSelectionScrollViewItem : ScrollViewItem
 	{
 		if(rotate)
 		{
-            // Dividing by timeScale cancels scaling, so at timeScale 0.5 a scaled 0.016 s counts
-            // as 0.032 and slow motion does not slow the cycling.
-            _timer += Time.deltaTime / Time.timeScale;
+            // Unscaled delta time keeps the interval in real time, so slow motion does not slow
+            // the cycling, whatever the timeScale.
+            _timer += Time.unscaledDeltaTime;
 			if(_timer >= _rotateInterval)
 			{
 				// Reset rather than decremented, so time past the 0.5 s interval is discarded.

@@ -25,9 +25,9 @@ public class ScrollListItem : MonoBehaviour {
 
 	void Update () {
 		if (rotate) {
-			// Dividing by timeScale keeps the 0.5 s frame interval in real time; with a timeScale
-			// of 0 this yields infinity or NaN.
-			_timer += Time.deltaTime / Time.timeScale;
+			// Unscaled delta time keeps the 0.5 s frame interval in real time, whatever the
+			// timeScale.
+			_timer += Time.unscaledDeltaTime;
 			if (_timer >= _rotateInterval) {
 				_timer = 0f;
 
