@@ -302,10 +302,10 @@ public partial class ScrollView : ScrollRect {
     // used for looping scroll to pass back the correct index
     private int GetLoopingIndex(int i) {
         if (i == 0) {
-            // Assumes at least five children; fewer would return a negative index.
-            return children.Length - 5;
+            // Assumes at least six children; fewer would return a negative index.
+            return children.Length - 6;
         } else if (i == 1) {
-            return children.Length - 4;
+            return children.Length - 5;
         }
 
         if (i == children.Length - 1) {
