@@ -594,6 +594,7 @@ public abstract class ScrollViewBehavior : TouchArea
 		}
 		_swipeLastPosition = _swipeStartPosition;
 		_swipeStartListPosition = _currentPosition;
+		_deltaDataCount = 0;
 		_fingerIdleCounter = 0;
         _scrollState = ScrollState.None;
 		_fingerIdleCounterEnabled = true;
