@@ -5,9 +5,15 @@ using UnityEngine.UI;
 public class SecretSoccerProgressionSlotController : MonoBehaviour
 {
     /// <summary>
-    /// Subscribes in Start but unsubscribes in OnDisable, so after being disabled and enabled again
-    /// it no longer listens.
+    /// Subscribes in Start and OnEnable and unsubscribes in OnDisable, so it listens again
+    /// after being disabled and enabled again.
     /// </summary>
+    private void OnEnable()
+    {
+        SubscribeToGameModeMenuEvents(true);
+    }
+
+
     private void Start()
     {
         SubscribeToGameModeMenuEvents(true);
