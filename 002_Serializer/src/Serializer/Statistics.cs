@@ -301,6 +301,10 @@ namespace Serializer
         /// </summary>
         public int WhichCarIsFavorite()
         {
+            if (favoriteCarDict == null)
+            {
+                favoriteCarDict = new SerializableDictionary<int, int>();
+            }
             int times = -1;
             int key = -1;
             foreach (KeyValuePair<int, int> kvp in favoriteCarDict)
