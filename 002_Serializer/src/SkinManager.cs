@@ -458,8 +458,7 @@ public class SkinManager : SingletonBase<SkinManager>
         string kStr = character.ToString() + (isPlayer1 ? "P1" : "P2");
         if (!GameManager.instance.PlayerData.CustomOutfits.ContainsKey(kStr))
         {
-            GameManager.instance.PlayerData.CustomOutfits.Add(kStr, new SportsCustomOutfit());
-            GameManager.instance.PlayerData.CustomOutfits[kStr].character = character;
+            GetCustomOufit(character, isPlayer1);
         }
 
         // set the the id of the saved outfit
