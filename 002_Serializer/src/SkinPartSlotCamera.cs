@@ -16,16 +16,27 @@ public class SkinpartSlotCamera : MonoBehaviour
     [Header("components")]
     private RenderTexture _renderTexture;
 
+    private bool _ownsRenderTexture;
+
     public void Initialise()
     {
         // 16-bit depth buffer; point filtering keeps pixel edges sharp when the texture is scaled.
         _renderTexture = new RenderTexture(_renderTextureSize.x, _renderTextureSize.y, 16, RenderTextureFormat.ARGB32);
         _renderTexture.filterMode = FilterMode.Point;
         _renderTexture.Create();
+        _ownsRenderTexture = true;
 
         var camera = GetComponent<Camera>();
         // From now on the camera draws only into the texture, not to the screen.
         camera.targetTexture = _renderTexture;
 
+    }
+
+    private void OnDestroy()
+    {
+        if (_ownsRenderTexture && _renderTexture != null)
+        {
+            Destroy(_renderTexture);
+        }
     }
 }
