@@ -86,7 +86,7 @@ public class SportsMissionPool
                     // multiplier 4 the time becomes 75.
                     if (parsedTimes.Length > 1)
                     {
-                        newTimeParam = float.Parse(setting.param);
+                        newTimeParam = float.Parse(parsedTimes[0]);
                         if (difficultyMultiplier == 3)
                         {
                             newTimeParam = float.Parse(parsedTimes[0]);
