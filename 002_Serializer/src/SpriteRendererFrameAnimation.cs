@@ -50,9 +50,11 @@ public class SpriteRendererFrameAnimation : MonoBehaviour {
 						// The bounce skips repeating the end frame; for three frames the order is
 						// 0,1,2,1,0,1.
 						idx = AnimationFrames.Count-1;
-						idx--;
 						if(!PlayOnce)
+						{
+							idx--;
 							positiveDirection = false;
+						}
 					}
 				}
 				else
