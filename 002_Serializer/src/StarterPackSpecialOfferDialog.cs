@@ -103,6 +103,7 @@ public class StarterPackSpecialOfferDialog : Dialog<StarterPackSpecialOfferDialo
                 // disabled.
                 if (animationsCompleted >= animatedElements.Length)
                 {
+                    _button.gameObject.SetActive(true);
                     _button.interactable = true;
                 }
             }));
