@@ -193,14 +193,14 @@ public static class EventDates {
     {
         var currentTime = SingletonBase<GameManager>.Instance.GetServerOrDeviceTime();
 
-        if (currentTime > HalloweenEndDate)
+        if (currentTime >= HalloweenEndDate.AddDays(1))
         {
             HalloweenEndDate = new DateTime(currentTime.Year, HalloweenEndDate.Month, HalloweenEndDate.Day);
             HalloweenStartDate = new DateTime(currentTime.Year, HalloweenStartDate.Month, HalloweenStartDate.Day);
             // If the time is still past the end after moving to this year, the season is already
             // over and it moves to next year; for example on November 5 it becomes October 28 to
             // 31 of the next year.
-            if (currentTime > HalloweenEndDate)
+            if (currentTime >= HalloweenEndDate.AddDays(1))
             {
                 HalloweenEndDate = new DateTime(currentTime.Year + 1, HalloweenEndDate.Month, HalloweenEndDate.Day);
                 HalloweenStartDate = new DateTime(currentTime.Year + 1, HalloweenStartDate.Month, HalloweenStartDate.Day);
@@ -213,8 +213,8 @@ public static class EventDates {
     {
         DateTime currentTime = SingletonBase<GameManager>.Instance.GetServerOrDeviceTime();
 
-        // The end is a midnight date, so the last day counts only at its exact start time.
-        if (currentTime >= eventDateStart && currentTime <= eventDateEnd)
+        // The end is a midnight date, so the whole last day counts up to the following midnight.
+        if (currentTime >= eventDateStart && currentTime < eventDateEnd.AddDays(1))
         {
             return true;
         }
