@@ -314,6 +314,14 @@ public class MatchTests
         Assert.Equal(SuperSoccerAIController.AITarget.BallFront, ai.CurrentAITarget);
         Assert.Equal(1f, own.MovingRight);
 
+        // A second, nearer ball ahead: the AI still drives at the ball in front.
+        Rigidbody2D nearer = new GameObject("NearerBallAhead").AddComponent<Rigidbody2D>();
+        nearer.position = new Vector2(200f, 0f);
+        BasicScene.ActiveBalls.Add(nearer);
+        ai.OnUpdate(1f / 60f);
+        Assert.Equal(SuperSoccerAIController.AITarget.BallFront, ai.CurrentAITarget);
+        Assert.Equal(1f, own.MovingRight);
+
         BasicScene.ActiveBalls.Clear();
         Rigidbody2D behind = new GameObject("BallBehind").AddComponent<Rigidbody2D>();
         behind.position = new Vector2(-50f, 0f);

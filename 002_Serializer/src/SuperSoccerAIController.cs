@@ -287,7 +287,7 @@ public class SuperSoccerAIController
                         closestOpponentBehind = car.Body.transform.position;
                         distanceToClosestOpponentBehind = -distance;
                     }
-                    else
+                    else if (distance > 0f)
                     {
                         closestOpponentInFront = car.Body.transform.position;
                         distanceToClosestOpponentInFront = distance;
@@ -326,7 +326,7 @@ public class SuperSoccerAIController
                         closestBallBehind = ball.transform.position;
                         distanceToClosestBallBehind = -distance;
                     }
-                    else
+                    else if (distance > 0f)
                     {
                         closestBallInFront = ball.transform.position;
                         distanceToClosestBallInFront = distance;
@@ -334,7 +334,7 @@ public class SuperSoccerAIController
                 }
             }
         }
-        if (BasicScene.ActiveBalls.Count > 0)
+        else if (BasicScene.ActiveBalls.Count > 0)
         {
             // Does not skip a null first ball, unlike the loop above.
             float distance = this.SetItemDistance(BasicScene.ActiveBalls[0].transform.position, distanceToClosestBallBehind > 0f ? distanceToClosestBallBehind : float.PositiveInfinity, distanceToClosestBallInFront > 0f ? distanceToClosestBallInFront : float.PositiveInfinity);
@@ -556,7 +556,7 @@ public class SuperSoccerAIController
         if (jumpViability && !doNotJump)
         {
             // A jump is skipped with chance (skill + 10) in 1000; otherwise it is wanted. Jump
-            // stays set from earlier frames when not viable.
+            // is cleared when not viable or not allowed.
             if (UnityEngine.Random.Range(0, 1000) < _aiSkill + 10)
             {
                 jump = false;
@@ -567,6 +567,10 @@ public class SuperSoccerAIController
                 jump = true;
 
             }
+        }
+        else
+        {
+            jump = false;
         }
         lastControl = control;
         // reachedTarget is re-armed on a target change, and every frame while chasing a ball, with
