@@ -79,7 +79,7 @@ public class ThemedButton : MonoBehaviour
 			}
 			EventIsOn = true;
 		}
-		else if(currentTime.AddDays(TeaseEventDaysBefore) < firstDay)
+		else if(currentTime.AddDays(TeaseEventDaysBefore) < firstDay || currentTime > lastDay)
 		{
 			if (DisableAfterEvent != null && DisableAfterEvent.Length > 0) 
 			{
@@ -135,7 +135,7 @@ public class ThemedButton : MonoBehaviour
 					}
 				}
 				EventIsOn = false;
-				if(currentTime.AddDays(TeaseEventDaysBefore) < firstDay)
+				if(currentTime.AddDays(TeaseEventDaysBefore) < firstDay || currentTime > lastDay)
 				{
 					if (DisableAfterEvent != null && DisableAfterEvent.Length > 0) 
 					{
