@@ -132,11 +132,14 @@ public class TicketCountUpdater : CountUpdater
 		}
 		else
 		{
+			int sourceCount = PositionListWhereTicketsAreComingFrom.Count;
+			int sourceIndex = 0;
 			foreach (Vector3 position in PositionListWhereTicketsAreComingFrom)
 			{
-				// Integer division splits diff across sources, e.g. 10 over 3 gives 3 each, so 9
-				// particles fly and the buffer keeps 1 that ItemAdded never clears.
-				ParticleGenerator.CreateParticleAttraction(itemImage.transform, position, diff / PositionListWhereTicketsAreComingFrom.Count,
+				// Splits diff across sources and hands the remainder to the first sources, e.g. 10
+				// over 3 gives 4, 3 and 3, so every buffered ticket flies.
+				int share = diff / sourceCount + (sourceIndex++ < diff % sourceCount ? 1 : 0);
+				ParticleGenerator.CreateParticleAttraction(itemImage.transform, position, share,
 					delegate
 					{
 						ItemAdded(1);
