@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using CalbeDex;
 
@@ -16,6 +17,8 @@ public abstract partial class TouchArea : MonoBehaviour
 	private bool _mouseButtonDown;
 
 	private int _touchesDown;
+
+	private readonly HashSet<int> _countedFingers = new HashSet<int>();
  
 	// Reads touches and mouse input
 	private void Start()
@@ -48,7 +51,8 @@ public abstract partial class TouchArea : MonoBehaviour
 					if (allowTouchFromAnywhere || RectTransformUtility.RectangleContainsScreenPoint(component, touch.position, uiCamera))
 					{
 						TouchBegan(touch.fingerId, position);
-                        _touchesDown++;
+                        if (_countedFingers.Add(touch.fingerId))
+                            _touchesDown++;
 						flag = true;
 					}
 				}
@@ -59,12 +63,14 @@ public abstract partial class TouchArea : MonoBehaviour
 				else if (touch.phase == TouchPhase.Ended)
 				{
 					TouchEnded(touch.fingerId, position);
-                    _touchesDown--;
+                    if (_countedFingers.Remove(touch.fingerId))
+                        _touchesDown--;
 				}
                 else if (touch.phase == TouchPhase.Canceled)
                 {
                     TouchCanceled(touch.fingerId);
-                    _touchesDown--;
+                    if (_countedFingers.Remove(touch.fingerId))
+                        _touchesDown--;
                 }
 			}
 			if (!flag)
