@@ -151,12 +151,10 @@ public class TournamentGameScene : MatchScene
 					// the game stays paused.
 					SingletonBase<DialogManager>.Instance.GetDialog<TournamentForfeitDialog>().Show(delegate
 					{
-						SingletonBase<DialogManager>.Instance.CloseDialog();
 						this.UnPause();
 						SingletonBase<SceneController>.Instance.LoadScene("TournamentMenuBase");
 					}, delegate
 					{
-						SingletonBase<DialogManager>.Instance.CloseDialog();
 					});
 				}
 			}
