@@ -78,6 +78,8 @@ public class TournamentPrizeBarUINew : MonoBehaviour, IMenuScreenElementBehaviou
         if (GameManager.Instance.GetInt("oldPrizeAmount") > 0)
         {
             points = GameManager.Instance.GetInt("oldPrizeAmount");
+            lastPoints = SingletonBase<TournamentPrizeManager>.Instance.GetLastPrizePoints(points);
+            nextPoints = GetNextSeasonPrizePoints(SingletonBase<TournamentPrizeManager>.Instance.GetPrizeTiers(), points);
         }
 
         float fill = 0;
