@@ -100,34 +100,39 @@ public class SaveDataTests
     }
 
     [Fact]
-    public void ANewPlayersBobbleheadSaysItsFirstMessageFirst()
+    public void ANewPlayersBobbleheadSaysItsFirstMessageFirstAndStaysSilentWhenNoneCanBeShown()
     {
-        World.NewRun();
-        // The first scene's bobblehead manager with its messages.
-        var managerObject = new GameObject("NewBobbleheadManager");
-        managerObject.SetActive(false);
-        var messages = new List<BobbleheadMessage>();
-        foreach (string title in new[] { "Welcome!", "Upgrade your car!" })
+        foreach (bool crossPromotionsOnly in new[] { false, true })
         {
-            var message = ScriptableObject.CreateInstance<BobbleheadMessage>();
-            World.Set(message, "id", messages.Count);
-            World.Set(message, "title", title);
-            messages.Add(message);
+            World.NewRun();
+            // The first scene's bobblehead manager with its messages.
+            var managerObject = new GameObject("NewBobbleheadManager");
+            managerObject.SetActive(false);
+            var messages = new List<BobbleheadMessage>();
+            foreach (string title in new[] { "Welcome!", "Upgrade your car!" })
+            {
+                var message = ScriptableObject.CreateInstance<BobbleheadMessage>();
+                World.Set(message, "id", messages.Count);
+                World.Set(message, "title", title);
+                // A cross-promotion shows only when its app is installed, which none is.
+                if (crossPromotionsOnly) World.Set(message, "parameterType", BobbleheadParameterType.DACrosspromo);
+                messages.Add(message);
+            }
+            World.Set(managerObject.AddComponent<NewBobbleheadManager>(), "Messages", messages);
+            managerObject.SetActive(true);
+            Program.OpenFirstScene();
+            World.Frames(30);
+
+            // The main menu's bobblehead with its speech bubble.
+            var bubble = new GameObject("Bubble", typeof(Text));
+            bubble.SetActive(false);
+            var bobblehead = new GameObject("Bobblehead");
+            bobblehead.SetActive(false);
+            World.Set(bobblehead.AddComponent<NewBobbleheadUIScript>(), "_messageUIs", new List<BobbleheadMessageUI> { new BobbleheadMessageUI { MessageObject = bubble } });
+            Assert.True(System.Threading.Tasks.Task.Run(() => bobblehead.SetActive(true)).Wait(5000));
+
+            Assert.Equal(!crossPromotionsOnly, bubble.activeSelf);
+            if (!crossPromotionsOnly) Assert.Equal("Welcome!", bubble.GetComponent<Text>().text);
         }
-        World.Set(managerObject.AddComponent<NewBobbleheadManager>(), "Messages", messages);
-        managerObject.SetActive(true);
-        Program.OpenFirstScene();
-        World.Frames(30);
-
-        // The main menu's bobblehead with its speech bubble.
-        var bubble = new GameObject("Bubble", typeof(Text));
-        bubble.SetActive(false);
-        var bobblehead = new GameObject("Bobblehead");
-        bobblehead.SetActive(false);
-        World.Set(bobblehead.AddComponent<NewBobbleheadUIScript>(), "_messageUIs", new List<BobbleheadMessageUI> { new BobbleheadMessageUI { MessageObject = bubble } });
-        bobblehead.SetActive(true);
-
-        Assert.True(bubble.activeSelf);
-        Assert.Equal("Welcome!", bubble.GetComponent<Text>().text);
     }
 }

@@ -88,6 +88,10 @@ public class NewBobbleheadManager : SingletonBase<NewBobbleheadManager>
 		{
 			messageIndx = 0;
 		}
+		if (originalIndex < 0 || originalIndex >= Messages.Count)
+		{
+			originalIndex = messageIndx;
+		}
 		while (foundValidMessage == false)
 		{
 			msg = Messages[messageIndx];
@@ -99,8 +103,8 @@ public class NewBobbleheadManager : SingletonBase<NewBobbleheadManager>
 					messageIndx = 0;
 				}
 				// A full lap back to the start index means nothing qualifies. The start entry
-				// itself is tried only as the first step, so when originalIndex is -1 the loop
-				// relies on index 0 to stop.
+				// itself is tried only as the first step; an out-of-range saved index is replaced
+				// by the index of that first step.
 				if (originalIndex == messageIndx) {
 					foundValidMessage = true;
 					msg = null;
