@@ -64,6 +64,11 @@ public class BasicMatchEndDialog : Dialog<BasicMatchEndDialog>
 
     protected void OnBooleanButtonOnClick(bool buttonValue)
     {
+        if (inputGivenAlready)
+        {
+            return;
+        }
+
         // Set before the callbacks so the timeout cannot add a second "no" after a click.
         inputGivenAlready = true;
 

@@ -73,6 +73,10 @@ public class SpecialRules2vs2Dialog : Dialog<SpecialRules2vs2Dialog>
 
     protected void OnBooleanButtonOnClick(bool buttonValue)
     {
+        if (inputGivenAlready)
+        {
+            return;
+        }
         // Set before the callbacks run so that Update cannot fire a second "no" while the dialog
         // closes.
         inputGivenAlready = true;

@@ -66,6 +66,10 @@ public class SpecialRulesHyperDialog : Dialog<SpecialRulesHyperDialog>
 
     protected void OnBooleanButtonOnClick(bool buttonValue)
     {
+        if (inputGivenAlready)
+        {
+            return;
+        }
         // Set first so that Update's timeout cannot answer again after a button press.
         inputGivenAlready = true;
         if (buttonValue)
