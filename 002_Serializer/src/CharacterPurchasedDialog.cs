@@ -76,6 +76,7 @@ public class CharacterPurchasedDialog : Dialog<CharacterPurchasedDialog>
 				animationsCompleted++;
 				if (animationsCompleted >= animatedElements.Length)
 				{
+					_button.gameObject.SetActive(true);
 					_button.interactable = true;
 				}
 			}));

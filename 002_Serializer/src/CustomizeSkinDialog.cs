@@ -90,6 +90,7 @@ public class CustomizeSkinDialog : Dialog<CustomizeSkinDialog> {
                 if (completedAnimations >= animatedElements.Length)
                 {
                     waitForMainElements = false;
+                    _closeButton.gameObject.SetActive(true);
                     _closeButton.interactable = true;
                 }
             }));

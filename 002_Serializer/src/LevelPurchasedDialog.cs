@@ -60,6 +60,7 @@ public class LevelPurchasedDialog : Dialog<LevelPurchasedDialog>
                 completedAnimations++;
                 if (completedAnimations >= animatedElements.Length)
                 {
+                    _closeButton.gameObject.SetActive(true);
                     _closeButton.interactable = true;
                 }
             }));

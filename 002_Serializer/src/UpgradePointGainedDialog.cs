@@ -52,6 +52,7 @@ public class UpgradePointGainedDialog : Dialog<UpgradePointGainedDialog>
 				completedAnimations++;
 				if (completedAnimations >= animatedElements.Length)
 				{
+					_closeButton.gameObject.SetActive(true);
 					_closeButton.interactable = true;
 				}
 			}));
