@@ -71,7 +71,7 @@ public class GameManager : SingletonBase<GameManager>
 	public StoreInfo daStoreInfo = new StoreInfo();
 	public TestGroup TestGroup;
 
-	public int activeCharacter = 5;
+	public int activeCharacter = (int)CarID.formula;
 	public Utils.SportsType lastActiveSports;
 	public Utils.SpecialEventType lastActiveEvent;
 	public Utils.Scenes activeScene;
