@@ -138,10 +138,10 @@ public abstract class ScrollViewBehavior : TouchArea
             // Jumps without animation. Out-of-range values clamp to 0..itemCount-1, and with
             // itemCount 0 this gives 0.
             int maxValue = itemCount - 1;
-            int num = Mathf.Min(maxValue, value);
-            num = Mathf.Max(num, 0);
-            _currentItem = num;
-            _currentPosition = _springLength + num * distanceBetweenItems;
+            int clampedIndex = Mathf.Min(maxValue, value);
+            clampedIndex = Mathf.Max(clampedIndex, 0);
+            _currentItem = clampedIndex;
+            _currentPosition = _springLength + clampedIndex * distanceBetweenItems;
             UpdateDelegate();
             UpdateItemPositions();
         }
@@ -186,54 +186,54 @@ public abstract class ScrollViewBehavior : TouchArea
 
 	public override void ScrollUpdate()
 	{
-		float num = 0f;
+		float horizontalInput = 0f;
 		// Skipped in the frame a touch ended, so the Sliding or spring state set by the release is
 		// not overwritten before it runs.
 		if (inputControlEnabled && _currentTouchIndex < -1 && !_touchEndedThisFrame)
 		{
-			num = Input.GetAxis("HorizontalP1");
-			if (num == 0f)
+			horizontalInput = Input.GetAxis("HorizontalP1");
+			if (horizontalInput == 0f)
 			{
-				num = Input.GetAxis("HorizontalP2");
+				horizontalInput = Input.GetAxis("HorizontalP2");
 			}
-			bool flag = false;
-			num = -num;
+			bool inputHandled = false;
+			horizontalInput = -horizontalInput;
 			// Steps only on the frame the axis goes from 0 to full deflection. Partial deflection
 			// falls through to continuous scrolling below.
-			if (_previousInput == 0f && num == 1f)
+			if (_previousInput == 0f && horizontalInput == 1f)
 			{
-				int num2 = (_currentItem >= itemCount - 1) ? 0 : (_currentItem + 1);
-				GoToItem(num2);
-				flag = true;
+				int nextIndex = (_currentItem >= itemCount - 1) ? 0 : (_currentItem + 1);
+				GoToItem(nextIndex);
+				inputHandled = true;
 			}
-			else if (_previousInput == 0f && num == -1f)
+			else if (_previousInput == 0f && horizontalInput == -1f)
 			{
-				int num3 = (_currentItem <= 0) ? (itemCount - 1) : (_currentItem - 1);
-				GoToItem(num3);
-				flag = true;
+				int previousIndex = (_currentItem <= 0) ? (itemCount - 1) : (_currentItem - 1);
+				GoToItem(previousIndex);
+				inputHandled = true;
 			}
 			// Shoulder buttons repeat while held, but only once each 0.2 s move finishes, and only
 			// while the stick is idle.
-			if (num == 0f && _scrollState != ScrollState.CameraMoving)
+			if (horizontalInput == 0f && _scrollState != ScrollState.CameraMoving)
 			{
 				if (Input.GetButton("R1R2P1") || Input.GetButton("R1R2P2"))
 				{
-					int num4 = (_currentItem <= 0) ? (itemCount - 1) : (_currentItem - 1);
-					GoToItem(num4);
-					flag = true;
+					int previousIndex = (_currentItem <= 0) ? (itemCount - 1) : (_currentItem - 1);
+					GoToItem(previousIndex);
+					inputHandled = true;
 				}
 				else if (Input.GetButton("L1L2P1") || Input.GetButton("L1L2P2"))
 				{
-					int num5 = (_currentItem >= itemCount - 1) ? 0 : (_currentItem + 1);
-					GoToItem(num5);
-					flag = true;
+					int nextIndex = (_currentItem >= itemCount - 1) ? 0 : (_currentItem + 1);
+					GoToItem(nextIndex);
+					inputHandled = true;
 				}
 			}
-			if (!flag && num != 0f)
+			if (!inputHandled && horizontalInput != 0f)
 			{
-				_currentPosition += num * inputControlSpeed * Time.deltaTime;
+				_currentPosition += horizontalInput * inputControlSpeed * Time.deltaTime;
                 // Kept as a velocity so releasing the stick coasts via Sliding.
-                _swipingDelta = num * (inputControlSpeed / INPUT_CONTROL_MULTIPLIER) * Time.deltaTime;
+                _swipingDelta = horizontalInput * (inputControlSpeed / INPUT_CONTROL_MULTIPLIER) * Time.deltaTime;
 
                 _inputUsed = true;
 				_scrollState = ScrollState.None;
@@ -250,9 +250,9 @@ public abstract class ScrollViewBehavior : TouchArea
 						// Rubber band: up to 200 units of overshoot map through a quarter sine
 						// onto at most _springLength. For example, 100 over gives sin(0.785) * 30
 						// ≈ 21.
-						float num6 = Mathf.Min(Mathf.Abs((_currentPosition - _scrollMinPosition) / 200f), 1f);
-						float d = Mathf.Sin(num6 * 1.57079637f) * _springLength;
-						_currentPosition = _scrollMinPosition - d;
+						float overshootFraction = Mathf.Min(Mathf.Abs((_currentPosition - _scrollMinPosition) / 200f), 1f);
+						float springOffset = Mathf.Sin(overshootFraction * 1.57079637f) * _springLength;
+						_currentPosition = _scrollMinPosition - springOffset;
 					}
 				}
 				else if (_currentPosition > _scrollMaxPosition)
@@ -263,9 +263,9 @@ public abstract class ScrollViewBehavior : TouchArea
 					}
 					else
 					{
-						float num7 = Mathf.Min(Mathf.Abs((_currentPosition - _scrollMaxPosition) / 200f), 1f);
-						float d2 = Mathf.Sin(num7 * 1.57079637f) * _springLength;
-						_currentPosition = _scrollMaxPosition + d2;
+						float overshootFraction = Mathf.Min(Mathf.Abs((_currentPosition - _scrollMaxPosition) / 200f), 1f);
+						float springOffset = Mathf.Sin(overshootFraction * 1.57079637f) * _springLength;
+						_currentPosition = _scrollMaxPosition + springOffset;
 					}
 				}
 			}
@@ -274,31 +274,31 @@ public abstract class ScrollViewBehavior : TouchArea
 				_inputUsed = false;
 				_scrollState = ScrollState.Sliding;
 			}
-			_previousInput = num;
+			_previousInput = horizontalInput;
 		}
         if (repeating)
         {
             // Rounds to the nearest item. For example, position 135 gives 105 / 70 + 0.5 = 2.0,
             // which is item 2. Just below item 0, e.g. -50 / 70 + 0.5 = -0.21, floors to -1 and
             // becomes the last item.
-            float num8 = Mathf.Floor(_currentPosition - _springLength) / distanceBetweenItems + 0.5f;
-            int num9;
-            if (num8 < 0f)
+            float indexPlusHalf = Mathf.Floor(_currentPosition - _springLength) / distanceBetweenItems + 0.5f;
+            int nearestIndex;
+            if (indexPlusHalf < 0f)
             {
-                num9 = (int)Mathf.Floor(num8);
-                if (num9 < 0)
+                nearestIndex = (int)Mathf.Floor(indexPlusHalf);
+                if (nearestIndex < 0)
                 {
-                    num9 += itemCount;
+                    nearestIndex += itemCount;
                 }
             }
             else
             {
-                num9 = (int)num8;
+                nearestIndex = (int)indexPlusHalf;
             }
 
             // Folds the index itemCount, reached between the last item and the wrap point, back to
             // 0.
-            _currentItem = num9 % itemCount;
+            _currentItem = nearestIndex % itemCount;
         }
         else
         {
@@ -354,7 +354,7 @@ public abstract class ScrollViewBehavior : TouchArea
 			{
 				// Cosine ease-in-out: halfway through the 0.2 s the list has covered (-cos(π/2) +
 				// 1) / 2 = 0.5 of the distance.
-				_currentPosition = _cameraStartingPosition + (-Mathf.Cos(_cameraMoveTimePosition / _cameraMoveTime * 3.14159274f) + 1f) / 2f * _cameraMovementLength;
+				_currentPosition = _cameraStartingPosition + (-Mathf.Cos(_cameraMoveTimePosition / _cameraMoveTime * Mathf.PI) + 1f) / 2f * _cameraMovementLength;
 			}
 		}
 		else if (_scrollState == ScrollState.EnteringSpring)
@@ -412,7 +412,7 @@ public abstract class ScrollViewBehavior : TouchArea
 				_scrollState = ScrollState.None;
 			}
 		}
-		else if (_scrollState == ScrollState.None && Mathf.Abs(_currentPosition - (_springLength + _currentItem * distanceBetweenItems)) > 0.1f && _currentTouchIndex < -1 && num == 0f)
+		else if (_scrollState == ScrollState.None && Mathf.Abs(_currentPosition - (_springLength + _currentItem * distanceBetweenItems)) > 0.1f && _currentTouchIndex < -1 && horizontalInput == 0f)
 		{
 			GoToItem(_currentItem);
 		}
@@ -500,76 +500,76 @@ public abstract class ScrollViewBehavior : TouchArea
 		}
 		for (int i = 0; i < itemCount; i++)
 		{
-			float num = i * distanceBetweenItems + _springLength;
-			float num2 = num - _currentPosition;
+			float itemPosition = i * distanceBetweenItems + _springLength;
+			float movementAmount = itemPosition - _currentPosition;
 			if (repeating)
 			{
 				// Picks the nearest wrapped copy, keeping each offset within half the span.
-				if (num2 > _fullScrollingLength * 0.5f)
+				if (movementAmount > _fullScrollingLength * 0.5f)
 				{
-					num2 -= _fullScrollingLength + distanceBetweenItems;
+					movementAmount -= _fullScrollingLength + distanceBetweenItems;
 				}
-				else if (num2 < -_fullScrollingLength * 0.5f)
+				else if (movementAmount < -_fullScrollingLength * 0.5f)
 				{
-					num2 += _fullScrollingLength + distanceBetweenItems;
+					movementAmount += _fullScrollingLength + distanceBetweenItems;
 				}
 			}
-			float num3 = Mathf.Abs(num2);
-			if (num3 <= distanceItemVisible)
+			float absoluteMovementAmount = Mathf.Abs(movementAmount);
+			if (absoluteMovementAmount <= distanceItemVisible)
 			{
-                float num4;
-                GameObject gameObject = ObjectAtIndex(i, true);
-				if (gameObject.transform.parent == null || !gameObject.activeSelf)
+                float scaleShouldBe;
+                GameObject objectAtIndex = ObjectAtIndex(i, true);
+				if (objectAtIndex.transform.parent == null || !objectAtIndex.activeSelf)
 				{
-					gameObject.transform.SetParent(base.transform);
-					gameObject.SetActive(true);
+					objectAtIndex.transform.SetParent(transform);
+					objectAtIndex.SetActive(true);
 				}
                 // Full size within scalingMinDistance, shrinking linearly to minObjectScale at
                 // scalingMaxDistance. For example, min 50, max 100, scale 0.5 and distance 75 give
                 // 0.5 + 0.5 * 0.5 = 0.75.
-                if (num3 < scalingMaxDistance)
+                if (absoluteMovementAmount < scalingMaxDistance)
                 {
-                    if (num3 > scalingMinDistance)
+                    if (absoluteMovementAmount > scalingMinDistance)
                     {
-                        float num5 = num3 - scalingMinDistance;
-                        float num6 = scalingMaxDistance - scalingMinDistance;
-                        if (num6 <= 0f)
+                        float distancePastMinimum = absoluteMovementAmount - scalingMinDistance;
+                        float scalingRange = scalingMaxDistance - scalingMinDistance;
+                        if (scalingRange <= 0f)
                         {
-                            num4 = 1f;
+                            scaleShouldBe = 1f;
                         }
                         else
                         {
-                            num4 = Mathf.Min(minObjectScale + (1f - num5 / num6) * (1f - minObjectScale), 1f);
+                            scaleShouldBe = Mathf.Min(minObjectScale + (1f - distancePastMinimum / scalingRange) * (1f - minObjectScale), 1f);
                         }
                     }
                     else
                     {
-                        num4 = 1f;
+                        scaleShouldBe = 1f;
                     }
                 }
                 else
                 {
-                    num4 = minObjectScale;
+                    scaleShouldBe = minObjectScale;
                 }
                 // itemScaleFactor is applied last and is also the ceiling.
-                num4 = Mathf.Min(num4 * itemScaleFactor, itemScaleFactor);
-				gameObject.transform.localScale = new Vector3(num4, num4, gameObject.transform.localScale.z);
+                scaleShouldBe = Mathf.Min(scaleShouldBe * itemScaleFactor, itemScaleFactor);
+				objectAtIndex.transform.localScale = new Vector3(scaleShouldBe, scaleShouldBe, objectAtIndex.transform.localScale.z);
 				if (vertical)
 				{
-					gameObject.transform.localPosition = new Vector3(0f, num2, 1f);
+					objectAtIndex.transform.localPosition = new Vector3(0f, movementAmount, 1f);
 				}
 				else
 				{
-					gameObject.transform.localPosition = new Vector3(num2, 0f, 1f);
+					objectAtIndex.transform.localPosition = new Vector3(movementAmount, 0f, 1f);
 				}
 			}
 			else
 			{
-				GameObject gameObject2 = ObjectAtIndex(i, false);
-				if (gameObject2 != null && gameObject2.transform.parent == base.transform && gameObject2.activeSelf) // With many different lists the same item can be assigned to other scrollview, then deactivation will hid other item instance.
+				GameObject objectAtIndex = ObjectAtIndex(i, false);
+				if (objectAtIndex != null && objectAtIndex.transform.parent == transform && objectAtIndex.activeSelf) // With many different lists the same item can be assigned to other scrollview, then deactivation will hid other item instance.
 				{
-					gameObject2.SetActive(false);
-					ObjectHidden(gameObject2);
+					objectAtIndex.SetActive(false);
+					ObjectHidden(objectAtIndex);
 				}
 			}
 		}
@@ -606,30 +606,30 @@ public abstract class ScrollViewBehavior : TouchArea
 		{
 			return;
 		}
-		float num;
+		float delta;
 		if (vertical)
 		{
 			// Per-event delta, last minus current, so it points the way the list moves. It becomes
 			// the fling speed on release.
 			_swipingDelta = _swipeLastPosition - position.y;
 			_swipeLastPosition = position.y;
-			num = position.y - _swipeStartPosition;
+			delta = position.y - _swipeStartPosition;
 		}
 		else
 		{
 			_swipingDelta = _swipeLastPosition - position.x;
 			_swipeLastPosition = position.x;
-			num = position.x - _swipeStartPosition;
+			delta = position.x - _swipeStartPosition;
 		}
 		if (!_touchMovedEnoughToStartScrolling)
 		{
-			if (Mathf.Abs(num) > _distanceToStartScrolling)
+			if (Mathf.Abs(delta) > _distanceToStartScrolling)
 			{
 				_touchMovedEnoughToStartScrolling = true;
 				// Re-bases the start once past the 3-unit dead zone, so the list does not jump by
 				// that distance.
 				_swipeStartPosition = (vertical ? position.y : position.x);
-                num = 0f;
+                delta = 0f;
 			}
 			else
 			{
@@ -639,7 +639,7 @@ public abstract class ScrollViewBehavior : TouchArea
 		_deltaDataCount++;
         _fingerIdleCounter = 0;
         // The drag is relative to where the list stood when the touch began.
-        _currentPosition = _swipeStartListPosition - num;
+        _currentPosition = _swipeStartListPosition - delta;
 		if (_currentPosition < _scrollMinPosition)
 		{
 			if (repeating)
@@ -648,9 +648,9 @@ public abstract class ScrollViewBehavior : TouchArea
 			}
 			else
 			{
-				float num2 = Mathf.Min(Mathf.Abs((_currentPosition - _scrollMinPosition) / 200f), 1f);
-				float d = Mathf.Sin(num2 * 1.57079637f) * _springLength;
-				_currentPosition = _scrollMinPosition - d;
+				float overshootFraction = Mathf.Min(Mathf.Abs((_currentPosition - _scrollMinPosition) / 200f), 1f);
+				float springOffset = Mathf.Sin(overshootFraction * 1.57079637f) * _springLength;
+				_currentPosition = _scrollMinPosition - springOffset;
 			}
 		}
 		else if (_currentPosition > _scrollMaxPosition)
@@ -661,9 +661,9 @@ public abstract class ScrollViewBehavior : TouchArea
 			}
 			else
 			{
-				float num3 = Mathf.Min(Mathf.Abs((_currentPosition - _scrollMaxPosition) / 200f), 1f);
-				float d2 = Mathf.Sin(num3 * 1.57079637f) * _springLength;
-				_currentPosition = _scrollMaxPosition + d2;
+				float overshootFraction = Mathf.Min(Mathf.Abs((_currentPosition - _scrollMaxPosition) / 200f), 1f);
+				float springOffset = Mathf.Sin(overshootFraction * 1.57079637f) * _springLength;
+				_currentPosition = _scrollMaxPosition + springOffset;
 			}
 		}
 	}
@@ -685,8 +685,8 @@ public abstract class ScrollViewBehavior : TouchArea
 		{
 			_scrollState = ScrollState.Sliding;
 			// The fling is clamped to ±60, the same scale MAX_SCROLL_SWIPING_DELTA uses.
-			_swipingDelta = Mathf.Min(_swipingDelta, 60f);
-			_swipingDelta = Mathf.Max(_swipingDelta, -60f);
+			_swipingDelta = Mathf.Min(_swipingDelta, MAX_SCROLL_SWIPING_DELTA);
+			_swipingDelta = Mathf.Max(_swipingDelta, -MAX_SCROLL_SWIPING_DELTA);
 		}
 		else if (snapToClosest)
 		{
@@ -729,11 +729,11 @@ public abstract class ScrollViewBehavior : TouchArea
 	/// </summary>
 	public void Refresh()
 	{
-		foreach (Transform transform in base.transform)
+		foreach (Transform child in transform)
 		{
-			if (transform != null)
+			if (child != null)
 			{
-				transform.gameObject.SetActive(false);
+				child.gameObject.SetActive(false);
 			}
 		}
 	}
