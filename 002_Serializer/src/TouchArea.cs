@@ -40,20 +40,20 @@ public abstract partial class TouchArea : MonoBehaviour
 		{
 			// The mouse is read only when no finger is down or began this frame, so emulated mouse
 			// events from touches are not handled twice.
-			bool flag = _touchesDown > 0;
-			RectTransform component = GetComponent<RectTransform>();
+			bool touchActive = _touchesDown > 0;
+			RectTransform rectTransform = GetComponent<RectTransform>();
 			foreach (Touch touch in Input.touches)
 			{
 				Vector2 position;
-				RectTransformUtility.ScreenPointToLocalPointInRectangle(component, touch.position, uiCamera, out position);
+				RectTransformUtility.ScreenPointToLocalPointInRectangle(rectTransform, touch.position, uiCamera, out position);
 				if (touch.phase == TouchPhase.Began)
 				{
-					if (allowTouchFromAnywhere || RectTransformUtility.RectangleContainsScreenPoint(component, touch.position, uiCamera))
+					if (allowTouchFromAnywhere || RectTransformUtility.RectangleContainsScreenPoint(rectTransform, touch.position, uiCamera))
 					{
 						TouchBegan(touch.fingerId, position);
                         if (_countedFingers.Add(touch.fingerId))
                             _touchesDown++;
-						flag = true;
+						touchActive = true;
 					}
 				}
 				else if (touch.phase == TouchPhase.Moved)
@@ -73,23 +73,23 @@ public abstract partial class TouchArea : MonoBehaviour
                         _touchesDown--;
                 }
 			}
-			if (!flag)
+			if (!touchActive)
 			{
-				Vector2 position2;
-				RectTransformUtility.ScreenPointToLocalPointInRectangle(component, new Vector2(Input.mousePosition.x, Input.mousePosition.y), uiCamera, out position2);
-				if (Input.GetMouseButtonDown(0) && (allowTouchFromAnywhere || RectTransformUtility.RectangleContainsScreenPoint(component, Input.mousePosition, uiCamera)))
+				Vector2 localMousePosition;
+				RectTransformUtility.ScreenPointToLocalPointInRectangle(rectTransform, new Vector2(Input.mousePosition.x, Input.mousePosition.y), uiCamera, out localMousePosition);
+				if (Input.GetMouseButtonDown(0) && (allowTouchFromAnywhere || RectTransformUtility.RectangleContainsScreenPoint(rectTransform, Input.mousePosition, uiCamera)))
 				{
-                    TouchBegan(-1, position2);
+                    TouchBegan(-1, localMousePosition);
 					_mouseButtonDown = true;
 				}
 				// Sent every frame while the button is held, even without movement.
 				if (_mouseButtonDown)
 				{
-                    TouchMoved(-1, position2);
+                    TouchMoved(-1, localMousePosition);
 				}
 				if (Input.GetMouseButtonUp(0))
 				{
-                    TouchEnded(-1, position2);
+                    TouchEnded(-1, localMousePosition);
 					_mouseButtonDown = false;
 				}
 			}
