@@ -11,29 +11,29 @@ public class PrizeUIManagerNew : MonoBehaviour
 	public void InitializeState(int currentPoints, List<TournamentPrizeTier> prizeTiers)
 	{
 		this.tiers = prizeTiers;
-		int num = 0;
+		int tierNumber = 0;
 		if (this.tiers != null)
 		{
 			// oldPoints stays -1 while tiers is null, so UpdateState does nothing until a list is
 			// given.
 			this.oldPoints = currentPoints;
-			bool flag = false;
+			bool ongoingMarked = false;
 			foreach (TournamentPrizeTier tournamentPrizeTier in this.tiers)
 			{
 				bool isOngoing = false;
-				num++;
+				tierNumber++;
 				// The first tier not yet reached is marked ongoing. This assumes tiers are sorted
 				// by RequiredPoints; for example with 150 points and tiers 100, 200, 300, tier 200
 				// is ongoing.
-				if (!flag && tournamentPrizeTier.RequiredPoints > currentPoints)
+				if (!ongoingMarked && tournamentPrizeTier.RequiredPoints > currentPoints)
 				{
-					flag = true;
+					ongoingMarked = true;
 					isOngoing = true;
 				}
 				// Every tier is opened, even those above the current points.
 				SingletonBase<TournamentPrizeManager>.Instance.OpenTier(tournamentPrizeTier.RequiredPoints);
 				// The tier label counts from 1.
-				this.CreateSlot(tournamentPrizeTier, tournamentPrizeTier.RequiredPoints <= currentPoints, num.ToString(), isOngoing);
+				this.CreateSlot(tournamentPrizeTier, tournamentPrizeTier.RequiredPoints <= currentPoints, tierNumber.ToString(), isOngoing);
 			}
 		}
 	}
@@ -44,7 +44,7 @@ public class PrizeUIManagerNew : MonoBehaviour
 		{
 			return;
 		}
-		bool flag = false;
+		bool ongoingMarked = false;
 		foreach (PrizeSlot prizeSlot in this.createdSlots)
 		{
 			if (!prizeSlot.isUnlocked && prizeSlot.tier.RequiredPoints <= currentPoints)
@@ -54,9 +54,9 @@ public class PrizeUIManagerNew : MonoBehaviour
 			}
 			// Only the first unreached slot is marked ongoing; slots that were ongoing before are
 			// not reset.
-			if (!flag && prizeSlot.tier.RequiredPoints > currentPoints)
+			if (!ongoingMarked && prizeSlot.tier.RequiredPoints > currentPoints)
 			{
-				flag = true;
+				ongoingMarked = true;
 				prizeSlot.SetAsOngoing();
 			}
 		}
@@ -64,14 +64,14 @@ public class PrizeUIManagerNew : MonoBehaviour
 
 	private void CreateSlot(TournamentPrizeTier tier, bool unlocked, string tierText, bool isOngoing)
 	{
-		PrizeSlot component = UnityEngine.Object.Instantiate<GameObject>(this.SlotTemplate.gameObject).GetComponent<PrizeSlot>();
-		component.transform.SetParent(base.transform);
+		PrizeSlot slot = UnityEngine.Object.Instantiate<GameObject>(this.SlotTemplate.gameObject).GetComponent<PrizeSlot>();
+		slot.transform.SetParent(transform);
 		// Scale and position are reset after reparenting, so the parent's transform does not
 		// distort the new slot.
-		component.transform.localScale = Vector3.one;
-		component.transform.localPosition = Vector3.zero;
-		component.CreateSlot(tier, unlocked, tierText, isOngoing);
-		this.createdSlots.Add(component);
+		slot.transform.localScale = Vector3.one;
+		slot.transform.localPosition = Vector3.zero;
+		slot.CreateSlot(tier, unlocked, tierText, isOngoing);
+		this.createdSlots.Add(slot);
 	}
 
 	private void UnlockSlot(PrizeSlot slot)
