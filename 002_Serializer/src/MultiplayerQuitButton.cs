@@ -62,7 +62,7 @@ public class MultiplayerQuitButton : MonoBehaviour
             {
                 UnityEngine.Networking.NetworkManager.singleton.Invoke("StopClient", 0.5f);
             }
-            base.GetComponentInParent<GameUI>().OnClickBack();
+            GetComponentInParent<GameUI>().OnClickBack();
         }
         else
         {
@@ -75,21 +75,21 @@ public class MultiplayerQuitButton : MonoBehaviour
 
     private void SetInactiveSprites()
     {
-        Button component = base.gameObject.GetComponent<Button>();
+        Button button = gameObject.GetComponent<Button>();
         // SpriteState is a struct, so it is copied, edited and assigned back; editing the property
         // directly would not compile.
-        SpriteState spriteState = component.spriteState;
+        SpriteState spriteState = button.spriteState;
         spriteState.pressedSprite = this.quitInactiveDown;
-        component.spriteState = spriteState;
+        button.spriteState = spriteState;
         this.targetImage.sprite = this.quitInactiveUp;
     }
 
     private void SetActiveSprites()
     {
-        Button component = base.gameObject.GetComponent<Button>();
-        SpriteState spriteState = component.spriteState;
+        Button button = gameObject.GetComponent<Button>();
+        SpriteState spriteState = button.spriteState;
         spriteState.pressedSprite = quitActiveDown;
-        component.spriteState = spriteState;
+        button.spriteState = spriteState;
         this.targetImage.sprite = this.quitActiveUp;
     }
 }
