@@ -16,9 +16,7 @@ public abstract partial class TouchArea : MonoBehaviour
 
 	private bool _mouseButtonDown;
 
-	private int _touchesDown;
-
-	private readonly HashSet<int> _countedFingers = new HashSet<int>();
+	private readonly HashSet<int> _touchesDown = new HashSet<int>();
  
 	// Reads touches and mouse input
 	private void Start()
@@ -40,7 +38,7 @@ public abstract partial class TouchArea : MonoBehaviour
 		{
 			// The mouse is read only when no finger is down or began this frame, so emulated mouse
 			// events from touches are not handled twice.
-			bool touchActive = _touchesDown > 0;
+			bool touchActive = _touchesDown.Count > 0;
 			RectTransform rectTransform = GetComponent<RectTransform>();
 			foreach (Touch touch in Input.touches)
 			{
@@ -51,8 +49,7 @@ public abstract partial class TouchArea : MonoBehaviour
 					if (allowTouchFromAnywhere || RectTransformUtility.RectangleContainsScreenPoint(rectTransform, touch.position, uiCamera))
 					{
 						TouchBegan(touch.fingerId, position);
-                        if (_countedFingers.Add(touch.fingerId))
-                            _touchesDown++;
+                        _touchesDown.Add(touch.fingerId);
 						touchActive = true;
 					}
 				}
@@ -63,14 +60,12 @@ public abstract partial class TouchArea : MonoBehaviour
 				else if (touch.phase == TouchPhase.Ended)
 				{
 					TouchEnded(touch.fingerId, position);
-                    if (_countedFingers.Remove(touch.fingerId))
-                        _touchesDown--;
+                    _touchesDown.Remove(touch.fingerId);
 				}
                 else if (touch.phase == TouchPhase.Canceled)
                 {
                     TouchCanceled(touch.fingerId);
-                    if (_countedFingers.Remove(touch.fingerId))
-                        _touchesDown--;
+                    _touchesDown.Remove(touch.fingerId);
                 }
 			}
 			if (!touchActive)
