@@ -182,6 +182,28 @@ public class MenuTests
     }
 
     [Fact]
+    public void TheMenuManagerShowsOneMenuAtATimeAndBackReopensTheOneBefore()
+    {
+        World.NewRun();
+        MenuManager manager = MenuManager.Instance;
+        World.Set(manager, "_menus", new Menu[] { new GameObject("IapShopMenu").AddComponent<IapShopMenu>(), new GameObject("PrizeMachineMenu").AddComponent<PrizeMachineMenu>() });
+        World.Run(manager.Init());
+        IapShopMenu shop = manager.GetMenu<IapShopMenu>();
+        PrizeMachineMenu prizes = manager.GetMenu<PrizeMachineMenu>();
+
+        manager.ShowMenu(shop);
+        manager.ShowMenu(prizes);
+        World.Frames(2);
+        Assert.False(shop.gameObject.activeSelf);
+        Assert.True(prizes.gameObject.activeSelf);
+
+        manager.Back();
+        World.Frames(2);
+        Assert.True(shop.gameObject.activeSelf);
+        Assert.False(prizes.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void TheFacebookLikeAndLinksOpenThePageInTheBrowserAndTheLikePaysOnce()
     {
         World.NewRun();

@@ -26,6 +26,8 @@ public abstract class Menu : MonoBehaviour {
     protected virtual void Awake() {}
 
     public virtual void ShowMenu(System.Action OnShowCompleteCallback = null) {
+        // A coroutine cannot start on an inactive object, so a closed menu is activated first.
+        gameObject.SetActive(true);
         StartCoroutine(ShowRoutine(OnShowCompleteCallback));
     }
 
@@ -42,8 +44,8 @@ public abstract class Menu : MonoBehaviour {
     }
 
     /// <summary>
-    /// The object is activated first because a coroutine cannot run on an inactive object, and the
-    /// in animation needs it visible.
+    /// The object is activated first because the in animation needs it visible; a routine taken
+    /// through GetShowRoutine runs on its caller's object.
     /// </summary>
     protected virtual IEnumerator ShowRoutine(System.Action OnShowCompleteCallback = null) {
         if (!gameObject.activeInHierarchy) {

@@ -20,20 +20,28 @@ public class MenuManager : SingletonBase<MenuManager> {
     public IEnumerator Init() {
 
         _cachedMenus = new Dictionary<System.Type, Menu>();
+        _menuHistory = new Stack<Menu>();
         
         yield return null;
     }
 
     /// <summary>
-    /// Throws if the history is empty; nothing shown here pushes onto it.
+    /// Closes the active menu and shows the one it replaced. Throws if the history is empty.
     /// </summary>
     public void Back() {
         Menu menu = _menuHistory.Pop();
-        menu.ShowMenu();
+        _activeMenu.CloseMenu(() => {
+            _activeMenu = menu;
+            menu.ShowMenu();
+        });
     }
 
     public void ShowMenu(Menu menu) {
         if(_activeMenu != null) {
+            // A menu destroyed on close can't be shown again, so only the others are kept for Back.
+            if (!_activeMenu.DestroyOnClose) {
+                _menuHistory.Push(_activeMenu);
+            }
             // The active menu changes only after the close animation ends, so during that time it
             // still points to the closing menu.
             _activeMenu.CloseMenu(() => { 
