@@ -203,6 +203,26 @@ public class MenuTests
         Assert.False(prizes.gameObject.activeSelf);
     }
 
+    // The main menu's sports card: its icon, its frame (whose sprite is 80 pixels high at the usual
+    // 100 pixels a unit), its highlight and its far-off-unlock image.
+    [Fact]
+    public void ACardLeftByTheCarouselShrinksToItsFramesHeight()
+    {
+        World.NewRun();
+        CardCarouselItem card = Inactive<CardCarouselItem>("Card", typeof(RectTransform));
+        var images = new System.Collections.Generic.List<Image>();
+        for (int i = 0; i < 4; i++) images.Add(new GameObject("Image" + i, typeof(RectTransform), typeof(Image)).GetComponent<Image>());
+        images[1].sprite = Sprite.Create(null, new Rect(0, 0, 120, 80), Vector2.zero, 100f);
+        World.Set(card, "Images", images);
+        card.gameObject.SetActive(true);
+        card.GetComponent<RectTransform>().sizeDelta = new Vector2(120, 110);
+
+        card.Shorten();
+        World.Frames(60);
+
+        Assert.Equal(80f, card.GetComponent<RectTransform>().sizeDelta.y, 3);
+    }
+
     [Fact]
     public void TheFacebookLikeAndLinksOpenThePageInTheBrowserAndTheLikePaysOnce()
     {

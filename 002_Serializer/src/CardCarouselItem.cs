@@ -175,8 +175,8 @@ public class CardCarouselItem : ScrollViewItem {
     }
 
     /// <summary>
-    /// The target height is the native height of the Images[1] sprite. The optional overshoot is 5
-    /// units above it, and the default duration is 0.3 seconds.
+    /// The target height is the native height of the Images[1] sprite, in pixels. The optional
+    /// overshoot is 5 above it, and the default duration is 0.3 seconds.
     /// </summary>
     public void Shorten(float time = -1, bool oversizeBeforeEnd = true) {
         QuareNex.StopAnimation(heightenAnimationId);
@@ -184,9 +184,9 @@ public class CardCarouselItem : ScrollViewItem {
         SizingCurveDown = new AnimationCurve();
         SizingCurveDown.AddKey(0, startingSize);
         if (oversizeBeforeEnd) {
-            SizingCurveDown.AddKey(0.85f, Images[1].sprite.bounds.size.y + 5);
+            SizingCurveDown.AddKey(0.85f, Images[1].sprite.rect.height + 5);
         }
-        SizingCurveDown.AddKey(1f, Images[1].sprite.bounds.size.y);
+        SizingCurveDown.AddKey(1f, Images[1].sprite.rect.height);
         if (oversizeBeforeEnd) {
             SizingCurveDown.SmoothTangents(1, .1f);
         }
