@@ -85,7 +85,7 @@ public partial class ProgressionTests
     }
 
     [Fact]
-    public void TheOffersRotateInTurnFromTheFirstOneShown()
+    public void TheOffersRotateInTurnHoldWhileOneIsOpenAndMakeWayForAnAcceptedOne()
     {
         World.NewRun();
         Program.OpenFirstScene();
@@ -104,6 +104,17 @@ public partial class ProgressionTests
         World.Frames(3 * 60);
         Assert.Same(sale, OfferManager.Instance.GetActiveOffer());
         World.Frames(3 * 60);
+        Assert.Same(starter, OfferManager.Instance.GetActiveOffer());
+
+        // An open offer holds the rotation until it closes; an accepted one makes way at once.
+        LorvaRelManager<DDSportsEventManager>.AddGenericEvent(CalveViaOfferEvents.OfferOpened);
+        World.Frames(4 * 60);
+        Assert.Same(starter, OfferManager.Instance.GetActiveOffer());
+        LorvaRelManager<DDSportsEventManager>.AddGenericEvent(CalveViaOfferEvents.OfferClosed);
+        World.Frames(60);
+        Assert.Same(sale, OfferManager.Instance.GetActiveOffer());
+        LorvaRelManager<DDSportsEventManager>.AddGenericEvent(CalveViaOfferEvents.OfferAccepted);
+        World.Frames(60);
         Assert.Same(starter, OfferManager.Instance.GetActiveOffer());
     }
 

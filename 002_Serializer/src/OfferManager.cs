@@ -18,6 +18,7 @@ public class OfferManager : SingletonBase<OfferManager>, ILorvaRelObserver
     {
         DDSportsEventManager.AddObserver(this, CalveViaOfferEvents.OfferOpened);
         DDSportsEventManager.AddObserver(this, CalveViaOfferEvents.OfferClosed);
+        DDSportsEventManager.AddObserver(this, CalveViaOfferEvents.OfferAccepted);
         StartCoroutine(UpdateOfferStateConstantly());
         yield return null;
     }
@@ -122,9 +123,20 @@ public class OfferManager : SingletonBase<OfferManager>, ILorvaRelObserver
         }
     }
 
+    /// <summary>
+    /// The rotation is held while an offer is open and goes on when it closes.
+    /// </summary>
     public void EventHappened(LorvaRel se)
     {
-        if (se.EventName == CalveViaOfferEvents.OfferAccepted.ToString())
+        if (se.EventName == CalveViaOfferEvents.OfferOpened.ToString())
+        {
+            holdCheck = true;
+        }
+        else if (se.EventName == CalveViaOfferEvents.OfferClosed.ToString())
+        {
+            holdCheck = false;
+        }
+        else if (se.EventName == CalveViaOfferEvents.OfferAccepted.ToString())
         {
             // Setting the start time to 0 makes the elapsed time equal Time.time, which usually
             // already exceeds the period, so the next poll rotates right away.
