@@ -31,14 +31,26 @@ public partial class ProgressionTests
         World.Run(TournamentSeasonManager.Init());
         World.Run(TournamentRankManager.Instance.Init());
 
+        // The tournament screen's counters of the season, once the loader has opened that screen.
+        World.Frames(60);
+        var info = new GameObject("TournamentInfo");
+        info.SetActive(false);
+        TournamentInfoUI infoUI = info.AddComponent<TournamentInfoUI>();
+        Text[] counters = new[] { "PlayerRank", "PlayerWins", "PlayerTrophies" }.Select(counter => Child(info.transform, counter, typeof(Text)).GetComponent<Text>()).ToArray();
+        foreach (Text counter in counters) World.Set(infoUI, counter.name, counter);
+        World.Set(infoUI, "SimpleBounce", AnimationCurve.Linear(0f, 0f, 1f, 1f));
+        info.SetActive(true);
+
         TournamentRankManager ranks = TournamentRankManager.Instance;
         ranks.UpdateRankPoints(40);
         ranks.UpdateRankPoints(200);
         ranks.UpdateWins(2);
         ranks.UpdateTrophies(1);
         Game.PlayerData.SportsStatistics.CurrentTournamentsWon = 1;
+        World.Frames(60);
         Assert.Equal(240, ranks.GetSeasonRankPoints());
         Assert.Equal(2, ranks.GetSeasonWins());
+        Assert.Equal(new[] { "240", "2", "1" }, counters.Select(counter => counter.text));
         Assert.True(TournamentSeasonManager.IsNewPlayer());
 
         SeasonData("Season3");

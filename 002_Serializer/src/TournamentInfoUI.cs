@@ -69,6 +69,9 @@ public class TournamentInfoUI : MonoBehaviour, ILorvaRelObserver
     /// </summary>
     private void UpdateCounts(float time)
     {
+        StartCoroutine(CounterAnimation(oldRank, SingletonBase<TournamentRankManager>.Instance.GetSeasonRankPoints(), time, this.PlayerRank));
+        oldRank = SingletonBase<TournamentRankManager>.Instance.GetSeasonRankPoints();
+
         StartCoroutine(CounterAnimation(oldPlayerTrophies, SingletonBase<TournamentRankManager>.Instance.GetSeasonTrophies(), time, this.PlayerTrophies));
         oldPlayerTrophies = SingletonBase<TournamentRankManager>.Instance.GetSeasonTrophies();
 
