@@ -210,9 +210,8 @@ public class MenuScreen : MonoBehaviour
 	/// </summary>
 	protected virtual IEnumerator OpenMenuElement( MenuScreenElement screenElement, IMenuScreenElementBehaviour behaviour )
 	{
-		// The list constructor needs a non-null array, so GetAnimatedElementsIN must return one
-		// for this element.
-		List<AnimatedElement> animatedElements = new List<AnimatedElement>( screenElement.GetAnimatedElementsIN() );
+		// A null array means the element has no in animations.
+		List<AnimatedElement> animatedElements = new List<AnimatedElement>( screenElement.GetAnimatedElementsIN() ?? new AnimatedElement[0] );
 
 		int completedAnimations = 0;
 		bool runAnimations = true;
@@ -250,7 +249,7 @@ public class MenuScreen : MonoBehaviour
 	/// </summary>
 	protected virtual IEnumerator CloseMenuElement( MenuScreenElement screenElement, IMenuScreenElementBehaviour behaviour )
 	{
-		List<AnimatedElement> animatedElements = new List<AnimatedElement>( screenElement.GetAnimatedElementsOUT() );
+		List<AnimatedElement> animatedElements = new List<AnimatedElement>( screenElement.GetAnimatedElementsOUT() ?? new AnimatedElement[0] );
 
 
 		int completedAnimations = 0;
